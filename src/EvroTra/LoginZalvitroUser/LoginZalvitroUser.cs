@@ -1,0 +1,154 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+
+namespace EvroTra.LoginZalvitroUser
+{
+	/// <summary>
+    /// Summary description for LoginZalvitroUser.
+	/// </summary>
+	public class LoginZalvitroUser : System.Web.UI.Page
+	{
+		protected System.Web.UI.WebControls.TextBox txtUserName;
+		protected System.Web.UI.WebControls.TextBox txtPassword;
+		protected System.Web.UI.WebControls.Button cmdsubmit;
+		protected System.Web.UI.WebControls.Label lblmsg;
+        public string ConnectionString;
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+            lblmsg.Text = "";
+            this.cmdsubmit.Attributes.Add("onclick", "return Validation();");
+		}
+
+		#region Web Form Designer generated code
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: This call is required by the ASP.NET Web Form Designer.
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.cmdsubmit.Click += new System.EventHandler(this.cmdsubmit_Click);
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+		#endregion
+
+		private void cmdsubmit_Click(object sender, System.EventArgs e)
+		{
+			string UserName;
+			string Password;
+			string SaltedPassword;
+            Filterlb.filter filterclass = new Filterlb.filter();
+            UserName = filterclass.getfilter(this.txtUserName.Text.Trim());
+            Password = filterclass.getfilter(this.txtPassword.Text.Trim()).Replace("'", "''");
+			CryptoSysAPI.Md5 MyMd5;
+			MyMd5 = CryptoSysAPI.Md5.Instance(); // create CryptoAPI_MD5 object
+			MyMd5.Init();
+			MyMd5.AddData(Password);
+			SaltedPassword = MyMd5.HexDigest().ToUpper();
+			SqlDataReader dr;	
+			string strSelect = "";
+			strSelect = "SELECT LOGIN_ID," +
+				"SCRIP_ID,USER_ID,ROLE_ID,WRONG_PASSWORD_ATTEMPTS_1 FROM " +
+				" ZALVITRO_USER_MASTER WHERE LOGIN_ID=@LOGIN_ID and PASSWORD_1=@PASSWORD_1";
+            byte[] b = Convert.FromBase64String(System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]);
+            ConnectionString = System.Text.Encoding.ASCII.GetString(b);
+            SqlConnection mycon = new SqlConnection(ConnectionString);
+			SqlCommand mycommand = new SqlCommand(strSelect, mycon);
+			mycommand.Parameters.Add("@LOGIN_ID", SqlDbType.VarChar).Value = UserName;
+			mycommand.Parameters.Add("@PASSWORD_1", SqlDbType.VarChar).Value = SaltedPassword;
+			mycon.Open();
+			dr = mycommand.ExecuteReader();
+            if (dr.Read()) // if the password is correct and user is authorised
+            {
+                int wrongpassword;
+                wrongpassword = (int)dr["WRONG_PASSWORD_ATTEMPTS_1"];
+                if (wrongpassword == 3)
+                {
+                    lblmsg.Text = "Your login and password has been blocked.";
+                }
+                else
+                {
+                    Session["USRLOGINID"] = dr["LOGIN_ID"].ToString();
+                    Session["USERID"] = Convert.ToInt32(dr["USER_ID"]);
+                    Response.Redirect("../home/index.aspx?keyvalue=loginbseuser");
+                }
+            }
+            else
+            {
+                int checkid;
+                checkid = checkloginid();
+                if (checkid > 0)
+                {
+                    lblmsg.Text = "You entered wrong password";
+                    wrongICount++;
+                    if (wrongICount == 3)
+                    {
+                        chkStatus();
+                        lblmsg.Text = "Your Account has been locked please contact to your system admin";
+                        wrongICount = 0;
+                    }
+                }
+                else
+                {
+                    lblmsg.Text = "You entered wrong login id or password";
+                }
+            }
+			mycommand.Dispose();
+			mycon.Dispose();
+	    }
+        public static int wrongICount = 0;
+        public int checkloginid()
+        {
+            string strSelect1 = "";
+            strSelect1 = "SELECT count(*) from  ZALVITRO_USER_MASTER " +
+                "WHERE LOGIN_ID=@LOGIN_ID";
+            byte[] b = Convert.FromBase64String(System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]);
+            ConnectionString = System.Text.Encoding.ASCII.GetString(b);
+            SqlConnection mycon1 = new SqlConnection(ConnectionString);
+            SqlCommand mycommand1 = new SqlCommand(strSelect1, mycon1);
+            mycommand1.Parameters.Add("@LOGIN_ID", SqlDbType.VarChar).Value = this.txtUserName.Text.Trim();
+            mycon1.Open();
+            int count;
+            count = (int)mycommand1.ExecuteScalar();
+            mycommand1.Dispose();
+            mycon1.Dispose();
+            return count;
+        }
+        public void chkStatus()
+        {
+            byte[] b = Convert.FromBase64String(System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]);
+            ConnectionString = System.Text.Encoding.ASCII.GetString(b);
+            SqlConnection myConn = new SqlConnection(ConnectionString);
+            SqlCommand myCommand = new SqlCommand("updateSp_attstatu_BSEUSERLOGMST", myConn);
+            myCommand.CommandType = CommandType.StoredProcedure;
+            SqlParameter param = new SqlParameter("@LOGIN_ID", SqlDbType.VarChar, 100);
+            param.Value = this.txtUserName.Text.ToString();
+            myCommand.Parameters.Add(param);
+            SqlParameter param1 = new SqlParameter("@WRONG_PASSWORD_ATTEMPTS_1", SqlDbType.Int);
+            param1.Value = Convert.ToInt32(wrongICount);
+            myCommand.Parameters.Add(param1);
+            SqlParameter param2 = new SqlParameter("@ISLOCKED_1", SqlDbType.Bit);
+            param2.Value = Convert.ToByte("1");
+            myCommand.Parameters.Add(param2);
+            myConn.Open();
+            myCommand.ExecuteNonQuery();
+            myConn.Close();
+            myCommand.Dispose();
+            myConn.Dispose();
+        }
+	}
+}
