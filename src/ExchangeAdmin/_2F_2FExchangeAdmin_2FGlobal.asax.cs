@@ -6,8 +6,8 @@ using System.Web.SessionState;
 namespace ExchangeAdmin
 {
 	/// <summary>
-	/// All application and session handlers are empty, so nothing runs here per request, per
-	/// session or on error. Login and token checks are done inside each page.
+	/// Session_Start puts the mail server setting into Session["Mailserver"]; the other handlers
+	/// are empty. Login and token checks are done inside each page.
 	/// </summary>
 	public class Global : System.Web.HttpApplication
 	{
@@ -22,7 +22,7 @@ namespace ExchangeAdmin
  
 		protected void Session_Start(Object sender, EventArgs e)
 		{
-
+			Session["Mailserver"] = System.Configuration.ConfigurationSettings.AppSettings["smtpServer"];
 		}
 
 		protected void Application_BeginRequest(Object sender, EventArgs e)

@@ -13,6 +13,7 @@ using System.IO;
 using System.Web.Mail; 
 using System.Net.Mime;
 using System.Text;
+using Message;
 
 
 namespace EvroTra.approveList
@@ -543,7 +544,7 @@ namespace EvroTra.approveList
 
 				MailMessage msg =new MailMessage();
 
-				SmtpMail.SmtpServer = "";
+				SmtpMail.SmtpServer = System.Configuration.ConfigurationSettings.AppSettings["smtpServer"];
 
 				msg.From="corpfilingadmin@corpfiling.example";
 				msg.To= strEmail;
@@ -586,7 +587,7 @@ namespace EvroTra.approveList
 			{
 
 				MailMessage msg =new MailMessage();
-				SmtpMail.SmtpServer = "";
+				SmtpMail.SmtpServer = System.Configuration.ConfigurationSettings.AppSettings["smtpServer"];
 				msg.From="corpfilingadmin@corpfiling.example";
 				msg.To= to;
 				msg.Subject =subject;

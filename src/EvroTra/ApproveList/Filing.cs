@@ -90,7 +90,7 @@ namespace EvroTra.ApproveList
 		public Record_Details() // Constructor
 		{
 			// A default record therefore carries exactly one empty entity.
-			entyDet[0] = new ApproveList.Entity_Details();
+			entyDet[0] = new Entity_Details();
 			recRank = 0;
 			recID = 0;
 			recordResultID = 0;

@@ -923,8 +923,7 @@ namespace EvroTra.ApproveList
 		
 			try
 			{
-				// An empty server name makes System.Web.Mail use the local SMTP service.
-				System.Web.Mail.SmtpMail.SmtpServer = "";
+				System.Web.Mail.SmtpMail.SmtpServer = System.Configuration.ConfigurationSettings.AppSettings["smtpServer"];
 				System.Web.Mail.MailMessage msgMail = new System.Web.Mail.MailMessage();
 				msgMail.From = "corpfilingadmin@filing-admin.example";
 				msgMail.To = Email;
@@ -1556,7 +1555,7 @@ namespace EvroTra.ApproveList
 		{
 			try
 			{
-				System.Web.Mail.SmtpMail.SmtpServer = "";
+				System.Web.Mail.SmtpMail.SmtpServer = System.Configuration.ConfigurationSettings.AppSettings["smtpServer"];
 				System.Web.Mail.MailMessage msgMail = new System.Web.Mail.MailMessage();
 				msgMail.From = "corpfilingadmin@filing-admin.example";
 				msgMail.To = to;

@@ -6,13 +6,10 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Orion.Constants;
 using System.Data.SqlClient ;
 using System.Text;
 using System.Configuration ;
 using EvroTra;
-using DataAccessLayer ;
-using CorporateAnnouncements ;
 
 using System.Resources;
 

@@ -3,10 +3,8 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Orion.Constants;
 using System.Data.SqlClient ;
 using EvroTra;
-using DataAccessLayer ;
 
 namespace EvroTra.ViewApprovedFiles
 {

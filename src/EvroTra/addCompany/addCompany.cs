@@ -237,7 +237,7 @@ namespace EvroTra.addCompany
             Flag = 0;
 			try
 			{
-				System.Web.Mail.SmtpMail.SmtpServer	= "";								//	Host name
+				System.Web.Mail.SmtpMail.SmtpServer	= System.Configuration.ConfigurationSettings.AppSettings["smtpServer"];								//	Host name
 				System.Web.Mail.MailMessage mailMessage	= new System.Web.Mail.MailMessage();	//	Message object
 				mailMessage.From		= "filingadmin@mailhost.example";			//	From who
 				mailMessage.To			= to;		//	To whom

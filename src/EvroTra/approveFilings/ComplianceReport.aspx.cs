@@ -12,7 +12,7 @@ namespace EvroTra.approveFilings
     using System.Configuration;
     using System.Text;
     using System.Security.Cryptography;
-	using CommonLib;
+	using Message;
 	using CryptoSysAPI;
 
 	/// <summary>

@@ -483,7 +483,7 @@ namespace EvroTra.approveFilings
 			try 
 			{
 				System.Web.Mail.MailMessage mailObj = new System.Web.Mail.MailMessage();
-				System.Web.Mail.SmtpMail.SmtpServer = ""; 
+				System.Web.Mail.SmtpMail.SmtpServer = System.Configuration.ConfigurationSettings.AppSettings["smtpServer"];
 				
 				mailObj.From = "corpfilingadmin@filings.example"; 
 				mailObj.To = to; 
@@ -550,7 +550,7 @@ namespace EvroTra.approveFilings
 			try 
 			{
 				System.Web.Mail.MailMessage mailObj = new System.Web.Mail.MailMessage();
-				System.Web.Mail.SmtpMail.SmtpServer = ""; 
+				System.Web.Mail.SmtpMail.SmtpServer = System.Configuration.ConfigurationSettings.AppSettings["smtpServer"];
 				
 				mailObj.From = "corpfilingadmin@filings.example"; 
 				mailObj.To = toEmail; 

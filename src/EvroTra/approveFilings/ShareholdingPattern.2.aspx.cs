@@ -10,12 +10,10 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Xml.Xsl;
 using System.Xml.XPath;
-using BusinessExchange;
 using System.Data.SqlClient;
 using System.Web.Mail;
 using System.Net.Mail;
 using System.Configuration;
-using ZalvitroSecurity;
 
 
 namespace EvroTra.approveFilings

@@ -224,7 +224,7 @@ namespace EvroTra.passwordchange
 		{
 			try
 			{
-				System.Web.Mail.SmtpMail.SmtpServer = "";
+				System.Web.Mail.SmtpMail.SmtpServer = System.Configuration.ConfigurationSettings.AppSettings["smtpServer"];
 				System.Web.Mail.MailMessage objApp = new System.Web.Mail.MailMessage();
 
 				objApp.From = "filingadmin@mailhost.example";

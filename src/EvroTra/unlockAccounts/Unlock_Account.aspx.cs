@@ -289,7 +289,7 @@ namespace EvroTra.unlockAccounts
 			try
 			{
 				
-				System.Web.Mail.SmtpMail.SmtpServer = ""; //your real server goes here
+				System.Web.Mail.SmtpMail.SmtpServer = System.Configuration.ConfigurationSettings.AppSettings["smtpServer"];
 
 				System.Web.Mail.MailMessage mail = new System.Web.Mail.MailMessage();
 				mail.From="filingadmin@mail.example"; 

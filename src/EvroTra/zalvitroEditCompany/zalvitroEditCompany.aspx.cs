@@ -338,7 +338,7 @@ namespace EvroTra.zalvitroEditCompany
 		{
 			try
 			{
-				System.Web.Mail.SmtpMail.SmtpServer = "";
+				System.Web.Mail.SmtpMail.SmtpServer = System.Configuration.ConfigurationSettings.AppSettings["smtpServer"];
 				System.Web.Mail.MailMessage objApp = new System.Web.Mail.MailMessage();
 
 				objApp.From = "filingadmin@mailhost.example";

@@ -400,7 +400,7 @@ namespace corpAdmin.checkerModule
 			try
 			{
 
-				SmtpMail.SmtpServer="";
+				SmtpMail.SmtpServer = System.Configuration.ConfigurationSettings.AppSettings["smtpServer"];
 				MailMessage mailMessage = new MailMessage();
 				mailMessage.From="corpfilingadmin@corpfiling.example";
 
@@ -455,7 +455,7 @@ namespace corpAdmin.checkerModule
 
 			try
 			{
-				SmtpMail.SmtpServer="";
+				SmtpMail.SmtpServer = System.Configuration.ConfigurationSettings.AppSettings["smtpServer"];
 				MailMessage mailMessage = new MailMessage();
 				mailMessage.From="corpfilingadmin@corpfiling.example";
 

@@ -1,0 +1,1 @@
+<%@ Application Inherits="ExchangeAdmin.Global" Language="C#" %>
