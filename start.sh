@@ -7,6 +7,7 @@ ROOT="$(cd "$(dirname "$0")" && pwd)"
 cd "$ROOT"
 VAR="$ROOT/var"
 mkdir -p "$VAR/log"
+exec 9>"$VAR/start.lock"; flock 9
 
 # 1. Install
 missing=""
