@@ -149,7 +149,7 @@ namespace EvroTra.approveFilings
                 scmdCompliance.Transaction = trans;
 				drCompliance = scmdCompliance.ExecuteReader();
 				if(drCompliance.Read())
-					intUserID  = Convert.ToInt64( drCompliance.GetSqlDecimal(0));				
+					intUserID  = (long)drCompliance.GetSqlDecimal(0);				
 				drCompliance.Close();
 
 				cmdApprove.Enabled = false;
@@ -164,9 +164,9 @@ namespace EvroTra.approveFilings
 				
 				// createXMLFile writes into c:\XMLFiles. The file is then moved to ApprovedFiles
 				// under the same name.
-				string strFileName1 = @"c:\\XMLFiles\" + this.strFileName;
+				string strFileName1 = @"c:\XMLFiles\" + this.strFileName;
 				
-				string strFileName2 = @"c:\\XMLFiles\ApprovedFiles\" + this.strFileName;
+				string strFileName2 = @"c:\XMLFiles\ApprovedFiles\" + this.strFileName;
 
 				this.moveXML(strFileName1,strFileName2);
 
@@ -215,7 +215,7 @@ namespace EvroTra.approveFilings
                 scmdCompliance.Transaction = trans;
 				drCompliance = scmdCompliance.ExecuteReader();
 				if(drCompliance.Read())
-					scrip_id = Convert.ToInt64(drCompliance.GetSqlDecimal(0));				
+					scrip_id = (long)drCompliance.GetSqlDecimal(0);				
 				drCompliance.Close();
 
 				cmdApprove.Enabled = false;
@@ -266,7 +266,7 @@ namespace EvroTra.approveFilings
 			drCompliance = scmdCompliance.ExecuteReader();
 			
 			if(drCompliance.Read())
-				scripID = Convert.ToInt64(drCompliance.GetSqlDecimal(0));
+				scripID = (long)drCompliance.GetSqlDecimal(0);
             
 			drCompliance.Close();
 
@@ -316,7 +316,7 @@ namespace EvroTra.approveFilings
 				drCompliance = scmdCompliance.ExecuteReader();
 				if(drCompliance.Read())
 					if(drCompliance.IsDBNull(0)==false)
-						scripID = Convert.ToInt64(drCompliance.GetSqlDecimal(0));  				
+						scripID = (long)drCompliance.GetSqlDecimal(0);  				
 				drCompliance.Close();
 				objComplItems.scripID = scripID;
 
@@ -369,7 +369,7 @@ namespace EvroTra.approveFilings
 							objComplItems.complItemList[index] = new Compliance_Items_WS();
 
 							if(! drCompliance.IsDBNull(0))
-								objComplItems.complItemList[index].itemID = Convert.ToInt64(drCompliance.GetSqlDecimal(0));
+								objComplItems.complItemList[index].itemID = (long)drCompliance.GetSqlDecimal(0);
 
 							if(! drCompliance.IsDBNull(1))
 								objComplItems.complItemList[index].itemDescription = drCompliance.GetString(1).ToString();

@@ -377,8 +377,8 @@ namespace EvroTra.approveFilings
 				CreateXML(intITID,scrip_ID);
 				lblmessage.Text="";
 				lblmessage.Text="Insider Trading "+ formName + " Has Been Approved.File Created Successfully";
-				string strPath = "c:\\\\XMLFiles\\" + strFileName;
-				string strPathToMoveFrom = "c:\\\\XMLFiles\\ApprovedFiles\\" +  strFileName;
+				string strPath = "c:\\XMLFiles\\" + strFileName;
+				string strPathToMoveFrom = "c:\\XMLFiles\\ApprovedFiles\\" +  strFileName;
 				moveXML(strPath,strPathToMoveFrom);
 				string strXMLUpdate="update ITF_FILING_MASTER set XML_FILE_NAME = '" + strFileName +  "'  where Filing_ID=" + intITID;
 				SqlCommand scmdUpdateXML = new SqlCommand(strXMLUpdate,Conn);
@@ -677,7 +677,7 @@ namespace EvroTra.approveFilings
 			try
 			{
 				string p ="";
-				p = "IT_" + scrip_ID + "_" + dtFileDate + ".xml";
+				p = strFileName;
 				StreamWriter sr = new StreamWriter ("c:\\XMLFiles\\" + p);
 				sr.WriteLine(xmlString);
 				sr.Close();

@@ -1,0 +1,27 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="EvroTra.approveFilings.ComplianceReport" %>
+<!DOCTYPE html>
+<html>
+<head>
+<title>Exchange Administration - Compliance Report</title>
+<script type="text/javascript">
+function ValidateFormField() {
+	if (document.getElementById("txtComment").value.replace(/\s/g, "") == "") { alert("Please enter the reason for rejection."); return false; }
+	return true;
+}
+</script>
+</head>
+<body>
+<form id="Form1" method="post" runat="server">
+<h2>Compliance Report</h2>
+<p>Company: <asp:Label id="errLabel" runat="server" Font-Bold="True" /></p>
+<asp:DataGrid id="dgComplianceReport" runat="server" AutoGenerateColumns="True" CellPadding="3" BorderWidth="1" />
+<p>Comments<br /><asp:TextBox id="txtComment" runat="server" TextMode="MultiLine" Rows="4" Columns="60" /></p>
+<p><asp:Button id="cmdApprove" runat="server" Text="Approve" /> <asp:Button id="cmdReject" runat="server" Text="Reject" />
+<input type="button" id="cmdNewReject" runat="server" visible="false" value="Reject" />
+<input type="button" id="Button1" runat="server" visible="false" value="Button" />
+<input type="button" id="Submit1" runat="server" visible="false" value="Submit" /></p>
+<asp:Label id="lblmsg" runat="server" ForeColor="Red" />
+<p><a href="../ApproveList/ApproveList.aspx">Back to the approve list</a></p>
+</form>
+</body>
+</html>
