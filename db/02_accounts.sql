@@ -1,0 +1,16 @@
+-- Account procedures: the administrator's password change and the company users' lockout.
+-- ExecuteNonQuery on updateSp_ChgPassword_EVROTRALOGMST gets the UPDATE's row count (> 0: changed).
+CREATE PROCEDURE updateSp_ChgPassword_EVROTRALOGMST
+	@LOGIN_ID varchar(100),
+	@PASSWORD varchar(100)
+AS
+UPDATE ZALVITRO_ADMIN_LOGIN_MASTER SET PASSWORD = @PASSWORD WHERE LOGIN_ID = @LOGIN_ID
+GO
+CREATE PROCEDURE updateSp_attstatu_BSEUSERLOGMST
+	@LOGIN_ID varchar(100),
+	@WRONG_PASSWORD_ATTEMPTS_1 int,
+	@ISLOCKED_1 bit
+AS
+UPDATE ZALVITRO_USER_MASTER SET WRONG_PASSWORD_ATTEMPTS_1 = @WRONG_PASSWORD_ATTEMPTS_1, ISLOCKED_1 = @ISLOCKED_1
+WHERE LOGIN_ID = @LOGIN_ID
+GO
