@@ -74,9 +74,9 @@ namespace EvroTra.approveFilings
 
 				//Move the XML file in Sharedholding folder.
 				//Initialising the variables to move the file from sharedholding to approved folder.
-				string fromDir ="c:\\\\XMLFiles\\"+strFileName;		
+				string fromDir ="c:\\XMLFiles\\"+strFileName;		
 				// Both paths use the strFileName field as it stands after CreateXML returns.
-				string toDir="c:\\\\XMLFiles\\ApprovedFiles\\"+strFileName;
+				string toDir="c:\\XMLFiles\\ApprovedFiles\\"+strFileName;
 
 				//Calling a method to move the file to Approved folder.
 				moveXML(fromDir,toDir);
@@ -676,7 +676,7 @@ namespace EvroTra.approveFilings
 				trans.Commit();
 				Conn.Close();
 				SendMailAdmin();
-				sendMailToMakerAndChecker(1, scripID);
+				sendMailToMakerAndChecker(0, scripID);
 				lblmsg.Text="ShareHolding Pattern Has Been Rejected";
 
 			}
