@@ -26,6 +26,8 @@ sealed class Session : IDisposable
     public static readonly ConcurrentDictionary<string, string> Names = new(); // column name, lower case -> as declared
     public static readonly ConcurrentDictionary<string, bool> Bits = new();    // lower-case names of bit columns
     static readonly CultureInfo CI = CultureInfo.InvariantCulture;
+    static readonly HashSet<string> AutoNames = new() // PostgreSQL's names for unnamed expressions; SQL Server leaves them blank
+    { "?column?", "count", "max", "min", "sum", "avg", "to_char", "to_timestamp", "coalesce", "replace", "substring", "case", "getdate", "tds_identity", "len", "upper", "lower", "ltrim", "rtrim", "int4", "numeric", "text", "varchar", "timestamp", "year", "month", "day" };
 
     readonly NpgsqlConnection pg;
     public bool InTx;
@@ -344,7 +346,7 @@ sealed class Session : IDisposable
         for (int i = 0; i < n; i++)
         {
             string pn = r.GetName(i);
-            var c = cols[i] = new Col { Name = aliases.TryGetValue(pn, out var a) ? a : Names.TryGetValue(pn, out var dn) ? dn : pn == "?column?" ? "" : pn };
+            var c = cols[i] = new Col { Name = aliases.TryGetValue(pn, out var a) ? a : Names.TryGetValue(pn, out var dn) ? dn : AutoNames.Contains(pn) ? "" : pn };
             var ft = r.GetFieldType(i);
             c.T = ft == typeof(int) ? 'i' : ft == typeof(long) ? 'I' : ft == typeof(short) ? 's' : ft == typeof(bool) ? 'b'
                 : ft == typeof(decimal) ? 'd' : ft == typeof(double) ? 'f' : ft == typeof(float) ? 'r'

@@ -41,7 +41,7 @@ static class Program
         Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
         string path = File.Exists("appsettings.json") ? "appsettings.json" : Path.Combine(AppContext.BaseDirectory, "appsettings.json");
         var st = JsonSerializer.Deserialize<Settings>(File.ReadAllText(path), new JsonSerializerOptions { PropertyNameCaseInsensitive = true });
-        var cs = new NpgsqlConnectionStringBuilder(st.Postgres) { Options = "-c DateStyle=ISO,DMY" };
+        var cs = new NpgsqlConnectionStringBuilder(st.Postgres) { Options = "-c DateStyle=ISO,DMY", IncludeErrorDetail = true };
         Session.ConnString = cs.ToString();
         if (args.Length > 0 && args[0] != "load")
         {
