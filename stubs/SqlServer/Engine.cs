@@ -42,6 +42,16 @@ sealed class Session : IDisposable
         pg.Dispose();
     }
 
+    // Declared column names and bit columns, also those that another process (load) created.
+    public void LoadNames()
+    {
+        foreach (var r in Rows("SELECT lname, name, isbit FROM tds_names"))
+        {
+            Names[(string)r[0]] = (string)r[1];
+            if ((bool)r[2]) Bits[(string)r[0]] = true;
+        }
+    }
+
     public void Exec(string sql) { using var c = new NpgsqlCommand(sql, pg); c.ExecuteNonQuery(); }
     public void Begin() { if (!InTx) Exec("BEGIN"); InTx = true; }
     public void Commit() { try { if (InTx) Exec("COMMIT"); } finally { InTx = false; } }

@@ -93,11 +93,7 @@ CREATE OR REPLACE FUNCTION month(timestamp) RETURNS int LANGUAGE sql IMMUTABLE A
 CREATE OR REPLACE FUNCTION day(timestamp) RETURNS int LANGUAGE sql IMMUTABLE AS 'SELECT extract(day FROM $1)::int';
 CREATE OR REPLACE FUNCTION tds_identity() RETURNS numeric LANGUAGE plpgsql AS
   'BEGIN RETURN lastval(); EXCEPTION WHEN others THEN RETURN NULL; END';");
-        foreach (var r in s.Rows("SELECT lname, name, isbit FROM tds_names"))
-        {
-            Session.Names[(string)r[0]] = (string)r[1];
-            if ((bool)r[2]) Session.Bits[(string)r[0]] = true;
-        }
+        s.LoadNames();
         SyncSequences(s);
     }
 
