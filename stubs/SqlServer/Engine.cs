@@ -24,7 +24,7 @@ sealed class Session : IDisposable
 {
     public static string ConnString;
     public static readonly ConcurrentDictionary<string, string> Names = new(); // column name, lower case -> as declared
-    public static readonly ConcurrentDictionary<string, bool> Bits = new();    // lower-case names of bit columns
+    public static readonly ConcurrentDictionary<(uint, int), bool> Bits = new(); // bit columns: (table oid, attnum)
     static readonly CultureInfo CI = CultureInfo.InvariantCulture;
     static readonly HashSet<string> AutoNames = new() // PostgreSQL's names for unnamed expressions; SQL Server leaves them blank
     { "?column?", "count", "max", "min", "sum", "avg", "to_char", "to_timestamp", "coalesce", "replace", "substring", "case", "getdate", "tds_identity", "len", "upper", "lower", "ltrim", "rtrim", "int4", "numeric", "text", "varchar", "timestamp", "year", "month", "day" };
@@ -42,14 +42,18 @@ sealed class Session : IDisposable
         pg.Dispose();
     }
 
-    // Declared column names and bit columns, also those that another process (load) created.
+    // Declared column names and bit columns (smallint columns commented 'bit'), also those that another process made.
     public void LoadNames()
     {
-        foreach (var r in Rows("SELECT lname, name, isbit FROM tds_names"))
-        {
-            Names[(string)r[0]] = (string)r[1];
-            if ((bool)r[2]) Bits[(string)r[0]] = true;
-        }
+        foreach (var r in Rows("SELECT lname, name FROM tds_names")) Names[(string)r[0]] = (string)r[1];
+        LoadBits();
+    }
+
+    void LoadBits()
+    {
+        var rows = Rows("SELECT objoid, objsubid FROM pg_description WHERE classoid = 'pg_class'::regclass AND objsubid > 0 AND description = 'bit'");
+        Bits.Clear();
+        foreach (var r in rows) Bits[((uint)r[0], (int)r[1])] = true;
     }
 
     public void Exec(string sql) { using var c = new NpgsqlCommand(sql, pg); c.ExecuteNonQuery(); }
@@ -153,13 +157,9 @@ sealed class Session : IDisposable
             case "CREATE" when t.Count > 1 && t[1].Is("TABLE"):
                 Run(rw.CreateTable(t), k, rw, o);
                 if (rw.Declared.Count > 0) Rows("INSERT INTO tds_names VALUES " + string.Join(", ", rw.Declared.Select(d =>
-                    $"({Rewriter.Str(d.Name.ToLowerInvariant())}, {Rewriter.Str(d.Name)}, {(d.Bit ? "true" : "false")})"))
-                    + " ON CONFLICT (lname) DO UPDATE SET name = excluded.name, isbit = tds_names.isbit OR excluded.isbit RETURNING 1");
-                foreach (var (n, bit) in rw.Declared)
-                {
-                    Names[n.ToLowerInvariant()] = n;
-                    if (bit) Bits[n.ToLowerInvariant()] = true;
-                }
+                    $"({Rewriter.Str(d.ToLowerInvariant())}, {Rewriter.Str(d)})")) + " ON CONFLICT (lname) DO UPDATE SET name = excluded.name RETURNING 1");
+                foreach (var n in rw.Declared) Names[n.ToLowerInvariant()] = n;
+                LoadBits();
                 return;
             case "INSERT":
                 Run(rw.Insert(t), k, rw, o);
@@ -353,6 +353,7 @@ sealed class Session : IDisposable
     {
         int n = r.FieldCount;
         var cols = new Col[n];
+        var schema = r.GetColumnSchema();
         for (int i = 0; i < n; i++)
         {
             string pn = r.GetName(i);
@@ -361,7 +362,7 @@ sealed class Session : IDisposable
             c.T = ft == typeof(int) ? 'i' : ft == typeof(long) ? 'I' : ft == typeof(short) ? 's' : ft == typeof(bool) ? 'b'
                 : ft == typeof(decimal) ? 'd' : ft == typeof(double) ? 'f' : ft == typeof(float) ? 'r'
                 : ft == typeof(DateTime) || ft == typeof(DateOnly) ? 't' : ft == typeof(byte[]) ? 'x' : 'n';
-            if (c.T is 's' or 'i' && Bits.ContainsKey(pn.ToLowerInvariant())) c.T = 'b';
+            if (c.T == 's' && Bits.ContainsKey((schema[i].TableOID, schema[i].ColumnAttributeNumber ?? 0))) c.T = 'b';
             var m = Regex.Match(r.GetDataTypeName(i), @"\((\d+)(?:,(\d+))?\)");
             if (c.T == 'd' && m.Success) { c.Prec = byte.Parse(m.Groups[1].Value); c.Scale = m.Groups[2].Success ? byte.Parse(m.Groups[2].Value) : (byte)0; }
         }

@@ -74,7 +74,7 @@ static class Program
 CREATE EXTENSION IF NOT EXISTS citext;
 CREATE SCHEMA IF NOT EXISTS corpfilingdistribution;
 CREATE TABLE IF NOT EXISTS tds_procs (name citext PRIMARY KEY, params text NOT NULL, body text NOT NULL);
-CREATE TABLE IF NOT EXISTS tds_names (lname text PRIMARY KEY, name text NOT NULL, isbit boolean NOT NULL);
+CREATE TABLE IF NOT EXISTS tds_names (lname text PRIMARY KEY, name text NOT NULL);
 DO $$ BEGIN
   IF NOT EXISTS (SELECT 1 FROM pg_cast WHERE castsource = 'int4'::regtype AND casttarget = 'citext'::regtype) THEN
     CREATE CAST (int4 AS citext) WITH INOUT AS IMPLICIT;

@@ -208,7 +208,7 @@ sealed class Rewriter
     public Func<string, string> SysVar;        // "@@NAME" -> SQL text
     public Func<string, string> InsertCols;    // table -> "(c1, c2)" without identity columns, or null
     public Dictionary<string, string> Aliases = new(StringComparer.Ordinal); // lower-case -> alias as written
-    public List<(string Name, bool Bit)> Declared = new(); // columns of a CREATE TABLE
+    public List<string> Declared = new(); // column names of a CREATE TABLE, as written
 
     static readonly HashSet<string> PgReserved = new(StringComparer.OrdinalIgnoreCase)
     {
@@ -434,7 +434,8 @@ sealed class Rewriter
             if (te < b && t[te].Kind == K.LP) te = Lexer.Match(t, te, b) + 1;
             else if (te < b && t[a + 1].Text.Equals("double", StringComparison.OrdinalIgnoreCase)) te++;
             string type = MapType(t, a + 1, te, true);
-            Declared.Add((col, t[a + 1].Text.Equals("bit", StringComparison.OrdinalIgnoreCase)));
+            Declared.Add(col);
+            if (t[a + 1].Text.Equals("bit", StringComparison.OrdinalIgnoreCase)) post.Append($"; COMMENT ON COLUMN {table}.{Name(col)} IS 'bit'");
             outT.Add(t[a]);
             outT.Add(new Tok(K.Lit, type));
             for (int j = te; j < b; j++)

@@ -155,7 +155,7 @@ sealed class TdsConn
                 try
                 {
                     var (n, ps) = rd.Rpc();
-                    name = n;
+                    name = n.Split('.')[^1].Trim('[', ']');
                     if (name.Equals("sp_executesql", StringComparison.OrdinalIgnoreCase))
                     {
                         var vars = ps.Skip(2).ToDictionary(p => p.Name, p => Session.Lit(p.Value), StringComparer.OrdinalIgnoreCase);
