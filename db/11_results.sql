@@ -1,0 +1,220 @@
+-- Financial results (J15-J17): the records, segment records and notes of a result filing, the
+-- lookups dummyFiling maps them through (seeded), and the procedures of the two approval lists.
+-- The filing headers are in 10_filing_headers.sql; each company's entity values are in its own
+-- ZALVITRO_<id> and ZALVITRO_<id>_SEGMENT tables, made by addCompany.
+CREATE TABLE [dbo].[zalvitro_filing_record_master] (
+	[FILING_ID] [decimal] (18, 0) NOT NULL,
+	[RECORD_ID] [decimal] (18, 0) NOT NULL
+) ON [PRIMARY]
+GO
+CREATE TABLE [dbo].[zalvitro_record_master] (
+	[RECORD_ID] [decimal] (18, 0) NOT NULL PRIMARY KEY,
+	[RESULT_TYPE_ID] [decimal] (18, 0) NULL,
+	[PERIOD] [decimal] (18, 0) NULL,
+	[DATE_FROM] [datetime] NULL,
+	[DATE_TO] [datetime] NULL,
+	[CURRENCY_ID] [decimal] (18, 0) NULL,
+	[UNITS_ID] [decimal] (18, 0) NULL,
+	[RESULT_STAT_ID] [decimal] (18, 0) NULL,
+	[COMMENTS] [varchar] (8000) NULL,
+	[RECORD_RANK] [decimal] (18, 0) NULL
+) ON [PRIMARY]
+GO
+CREATE TABLE [dbo].[ZALVITRO_FILING_REC_SEG_MASTER] (
+	[FILING_ID] [decimal] (18, 0) NOT NULL,
+	[RECORD_SEG_ID] [decimal] (18, 0) NOT NULL
+) ON [PRIMARY]
+GO
+CREATE TABLE [dbo].[zalvitro_segment_rec_master] (
+	[RECORD_SEG_ID] [decimal] (18, 0) NOT NULL PRIMARY KEY,
+	[RESULT_TYPE_SEG_ID] [decimal] (18, 0) NULL,
+	[PERIOD_SEG] [decimal] (18, 0) NULL,
+	[DATE_FROM_SEG] [datetime] NULL,
+	[DATE_TO_SEG] [datetime] NULL,
+	[CURRENCY_ID_SEG] [decimal] (18, 0) NULL,
+	[UNITS_ID_SEG] [decimal] (18, 0) NULL,
+	[RESULT_STAT_ID_SEG] [decimal] (18, 0) NULL,
+	[COMMENTS_SEG] [varchar] (8000) NULL,
+	[RECORD_SEG_RANK] [decimal] (18, 0) NULL
+) ON [PRIMARY]
+GO
+CREATE TABLE [dbo].[zalvitro_notes] (
+	[FILING_ID] [decimal] (18, 0) NOT NULL PRIMARY KEY,
+	[NOTES_1] [varchar] (8000) NULL,
+	[NOTES_2] [varchar] (8000) NULL,
+	[NOTES_3] [varchar] (8000) NULL,
+	[NOTES_4] [varchar] (8000) NULL,
+	[NOTES_5] [varchar] (8000) NULL
+) ON [PRIMARY]
+GO
+CREATE TABLE [dbo].[zalvitro_segment_notes] (
+	[FILING_ID] [decimal] (18, 0) NOT NULL PRIMARY KEY,
+	[NOTES_1] [varchar] (8000) NULL,
+	[NOTES_2] [varchar] (8000) NULL,
+	[NOTES_3] [varchar] (8000) NULL,
+	[NOTES_4] [varchar] (8000) NULL,
+	[NOTES_5] [varchar] (8000) NULL
+) ON [PRIMARY]
+GO
+CREATE TABLE [dbo].[zalvitro_segment_master] (
+	[SEGMENT_ENTITY_ID] [decimal] (18, 0) NOT NULL PRIMARY KEY,
+	[SEGMENT_ENTITY_DESC] [varchar] (500) NULL,
+	[COMMENTS] [varchar] (4000) NULL,
+	[SEGMENT_ENTITY_RANK] [decimal] (18, 0) NOT NULL DEFAULT 0
+) ON [PRIMARY]
+GO
+CREATE TABLE [dbo].[zalvitro_main_segment_master] (
+	[SEGMENT_ID] [decimal] (18, 0) NOT NULL PRIMARY KEY,
+	[Segment_Name] [varchar] (500) NOT NULL,
+	[isOther] [bit] NOT NULL DEFAULT 0
+) ON [PRIMARY]
+GO
+CREATE TABLE [dbo].[ZALVITRO_RESULT_TYPE_MASTER] (
+	[RESULT_TYPE_ID] [decimal] (18, 0) NOT NULL PRIMARY KEY,
+	[RESULT_TYPE_DESC] [varchar] (100) NOT NULL
+) ON [PRIMARY]
+GO
+CREATE TABLE [dbo].[ZALVITRO_RESULT_STAT_MASTER] (
+	[RESULT_STAT_ID] [decimal] (18, 0) NOT NULL PRIMARY KEY,
+	[RESULT_STAT_DESC] [varchar] (100) NOT NULL
+) ON [PRIMARY]
+GO
+CREATE TABLE [dbo].[ZALVITRO_UNITS_MASTER] (
+	[UNITS_ID] [decimal] (18, 0) NOT NULL PRIMARY KEY,
+	[UNITS_DESC] [varchar] (100) NOT NULL
+) ON [PRIMARY]
+GO
+CREATE TABLE [dbo].[ZALVITRO_CURRENCY_MASTER] (
+	[CURRENCY_ID] [decimal] (18, 0) NOT NULL PRIMARY KEY,
+	[CURRENCY_DESC] [varchar] (100) NOT NULL
+) ON [PRIMARY]
+GO
+CREATE TABLE [dbo].[zalvitro_filing_type_master] (
+	[FilingTypeId] [decimal] (18, 0) NOT NULL PRIMARY KEY,
+	[FilingTypeDesc] [varchar] (200) NOT NULL
+) ON [PRIMARY]
+GO
+INSERT INTO ZALVITRO_RESULT_TYPE_MASTER (RESULT_TYPE_ID, RESULT_TYPE_DESC) VALUES (1, 'Standalone'), (2, 'Consolidated')
+GO
+INSERT INTO ZALVITRO_RESULT_STAT_MASTER (RESULT_STAT_ID, RESULT_STAT_DESC) VALUES (1, 'Audited'), (2, 'Unaudited')
+GO
+INSERT INTO ZALVITRO_UNITS_MASTER (UNITS_ID, UNITS_DESC) VALUES (1, 'Rs. Lakhs'), (2, 'Rs. Crores'), (3, 'Rs. Millions'), (4, 'Rs. Thousands')
+GO
+INSERT INTO ZALVITRO_CURRENCY_MASTER (CURRENCY_ID, CURRENCY_DESC) VALUES (1, 'INR'), (2, 'USD')
+GO
+INSERT INTO zalvitro_filing_type_master (FilingTypeId, FilingTypeDesc) VALUES (0, 'Original'), (1, 'Revised'), (2, 'Delayed')
+GO
+INSERT INTO zalvitro_main_segment_master (SEGMENT_ID, Segment_Name, isOther) VALUES (1, 'Manufacturing', 0), (2, 'Services', 0), (3, 'Others', 1)
+GO
+INSERT INTO zalvitro_segment_master (SEGMENT_ENTITY_ID, SEGMENT_ENTITY_DESC, COMMENTS, SEGMENT_ENTITY_RANK) VALUES
+(1, 'Segment Revenue', NULL, 1), (2, 'Segment Results', NULL, 2), (3, 'Capital Employed', NULL, 3)
+GO
+-- Quarter codes of the financial years April 2024 to March 2028.
+INSERT INTO ZALVITRO_QTR_CODES (QtrCode, Date_bgn, Date_end) VALUES
+(101, '2024-04-01', '2024-06-30'), (102, '2024-07-01', '2024-09-30'), (103, '2024-10-01', '2024-12-31'), (104, '2025-01-01', '2025-03-31'),
+(105, '2025-04-01', '2025-06-30'), (106, '2025-07-01', '2025-09-30'), (107, '2025-10-01', '2025-12-31'), (108, '2026-01-01', '2026-03-31'),
+(109, '2026-04-01', '2026-06-30'), (110, '2026-07-01', '2026-09-30'), (111, '2026-10-01', '2026-12-31'), (112, '2027-01-01', '2027-03-31'),
+(113, '2027-04-01', '2027-06-30'), (114, '2027-07-01', '2027-09-30'), (115, '2027-10-01', '2027-12-31'), (116, '2028-01-01', '2028-03-31')
+GO
+-- The approval lists: filings neither approved nor rejected, with the id their review page
+-- reads and the company. The *_Test_sp twins serve approveFilings/ApproveListTest.aspx.
+CREATE PROCEDURE ApproveList_ShowCompanyFiling_sp
+AS
+SELECT f.FILING_ID, c.SCRIP_ID, c.SCRIP_NAME, f.DATE_OF_FILING, f.FILING_FOR
+FROM ZALVITRO_FILING_MASTER f, ZALVITRO_USER_MASTER u, ZALVITRO_COMPANY_MASTER c
+WHERE f.USER_ID = u.USER_ID AND u.SCRIP_ID = c.SCRIP_ID AND f.Approved_By_ZALVITRO = 0 AND f.REJECTED_BY_ZALVITRO = 0
+ORDER BY f.FILING_ID
+GO
+CREATE PROCEDURE ApproveListTest_ShowCompanyFiling_sp
+AS
+SELECT f.FILING_ID, c.SCRIP_ID, c.SCRIP_NAME, f.DATE_OF_FILING, f.FILING_FOR
+FROM ZALVITRO_FILING_MASTER f, ZALVITRO_USER_MASTER u, ZALVITRO_COMPANY_MASTER c
+WHERE f.USER_ID = u.USER_ID AND u.SCRIP_ID = c.SCRIP_ID AND f.Approved_By_ZALVITRO = 0 AND f.REJECTED_BY_ZALVITRO = 0
+ORDER BY f.FILING_ID
+GO
+CREATE PROCEDURE ViewAnnouncementApproveList_sp
+AS
+SELECT a.Announcement_ID, c.SCRIP_ID, c.SCRIP_NAME, t.Description, a.Date_Of_Announcements
+FROM ZALVITRO_CORP_ANNOUNCEMENTS a, ZALVITRO_USER_MASTER u, ZALVITRO_COMPANY_MASTER c, ZALVITRO_ANNOUNCEMENT_TYPE_MASTER t
+WHERE a.USER_ID = u.USER_ID AND u.SCRIP_ID = c.SCRIP_ID AND a.Announcement_Type_ID = t.Announcement_Type_ID
+	AND a.Approved_By_ZALVITRO = 0 AND a.REJECTED_BY_ZALVITRO = 0
+ORDER BY a.Announcement_ID
+GO
+CREATE PROCEDURE ViewAnnouncementApproveList_Test_sp
+AS
+SELECT a.Announcement_ID, c.SCRIP_ID, c.SCRIP_NAME, t.Description, a.Date_Of_Announcements
+FROM ZALVITRO_CORP_ANNOUNCEMENTS a, ZALVITRO_USER_MASTER u, ZALVITRO_COMPANY_MASTER c, ZALVITRO_ANNOUNCEMENT_TYPE_MASTER t
+WHERE a.USER_ID = u.USER_ID AND u.SCRIP_ID = c.SCRIP_ID AND a.Announcement_Type_ID = t.Announcement_Type_ID
+	AND a.Approved_By_ZALVITRO = 0 AND a.REJECTED_BY_ZALVITRO = 0
+ORDER BY a.Announcement_ID
+GO
+CREATE PROCEDURE ViewCompanyFactsheetApproveList_sp
+AS
+SELECT f.FILING_ID, c.SCRIP_ID, c.SCRIP_NAME, f.Date_Added
+FROM ZALVITRO_COMPANY_FACTSHEET_TEST f, ZALVITRO_COMPANY_MASTER c
+WHERE f.SCRIP_ID = c.SCRIP_ID AND f.Approved_By_ZALVITRO = 0 AND f.REJECTED_BY_ZALVITRO = 0
+ORDER BY f.FILING_ID
+GO
+CREATE PROCEDURE ViewCompanyFactsheetApproveList_Test_sp
+AS
+SELECT f.FILING_ID, c.SCRIP_ID, c.SCRIP_NAME, f.Date_Added
+FROM ZALVITRO_COMPANY_FACTSHEET_TEST f, ZALVITRO_COMPANY_MASTER c
+WHERE f.SCRIP_ID = c.SCRIP_ID AND f.Approved_By_ZALVITRO = 0 AND f.REJECTED_BY_ZALVITRO = 0
+ORDER BY f.FILING_ID
+GO
+CREATE PROCEDURE ViewComplianceReportApproveList_sp
+AS
+SELECT q.COMPLIANCE_ID, c.SCRIP_ID, c.SCRIP_NAME, q.quarter_filing_for, q.Date_Stamp
+FROM ZALVITRO_QTRLY_COMPLIANCE_MASTER q, ZALVITRO_USER_MASTER u, ZALVITRO_COMPANY_MASTER c
+WHERE q.USER_ID = u.USER_ID AND u.SCRIP_ID = c.SCRIP_ID AND q.Approved_By_ZALVITRO = 0 AND q.REJECTED_BY_ZALVITRO = 0
+ORDER BY q.COMPLIANCE_ID
+GO
+CREATE PROCEDURE ViewComplianceReportApproveList_Test_sp
+AS
+SELECT q.COMPLIANCE_ID, c.SCRIP_ID, c.SCRIP_NAME, q.quarter_filing_for, q.Date_Stamp
+FROM ZALVITRO_QTRLY_COMPLIANCE_MASTER q, ZALVITRO_USER_MASTER u, ZALVITRO_COMPANY_MASTER c
+WHERE q.USER_ID = u.USER_ID AND u.SCRIP_ID = c.SCRIP_ID AND q.Approved_By_ZALVITRO = 0 AND q.REJECTED_BY_ZALVITRO = 0
+ORDER BY q.COMPLIANCE_ID
+GO
+CREATE PROCEDURE ViewShareholdingPatternApproveList_sp
+AS
+SELECT s.FILLING_ID, c.SCRIP_ID, c.SCRIP_NAME, s.Quarter_Ended
+FROM ZALVITRO_SHAREHOLDING_MASTER s, ZALVITRO_USER_MASTER u, ZALVITRO_COMPANY_MASTER c
+WHERE s.USER_ID = u.USER_ID AND u.SCRIP_ID = c.SCRIP_ID AND s.Approved_By_ZALVITRO = 0 AND s.REJECTED_BY_ZALVITRO = 0
+ORDER BY s.FILLING_ID
+GO
+CREATE PROCEDURE ViewShareholdingPatternApproveList_Test_sp
+AS
+SELECT s.FILLING_ID, c.SCRIP_ID, c.SCRIP_NAME, s.Quarter_Ended
+FROM ZALVITRO_SHAREHOLDING_MASTER s, ZALVITRO_USER_MASTER u, ZALVITRO_COMPANY_MASTER c
+WHERE s.USER_ID = u.USER_ID AND u.SCRIP_ID = c.SCRIP_ID AND s.Approved_By_ZALVITRO = 0 AND s.REJECTED_BY_ZALVITRO = 0
+ORDER BY s.FILLING_ID
+GO
+CREATE PROCEDURE ViewSAST_sp
+AS
+SELECT s.FILING_ID, c.SCRIP_ID, c.SCRIP_NAME, s.Uploaded_Date
+FROM SAST_FILING_MASTER s, ZALVITRO_COMPANY_MASTER c
+WHERE s.SCRIP_ID = c.SCRIP_ID AND s.Approved_By_ZALVITRO = 0 AND s.REJECTED_BY_ZALVITRO = 0
+ORDER BY s.FILING_ID
+GO
+CREATE PROCEDURE ViewSAST_Test_sp
+AS
+SELECT s.FILING_ID, c.SCRIP_ID, c.SCRIP_NAME, s.Uploaded_Date
+FROM SAST_FILING_MASTER s, ZALVITRO_COMPANY_MASTER c
+WHERE s.SCRIP_ID = c.SCRIP_ID AND s.Approved_By_ZALVITRO = 0 AND s.REJECTED_BY_ZALVITRO = 0
+ORDER BY s.FILING_ID
+GO
+CREATE PROCEDURE ViewInsiderTrading_sp
+AS
+SELECT i.FILING_ID, c.SCRIP_ID, c.SCRIP_NAME, i.Uploaded_Date
+FROM ITF_FILING_MASTER i, ZALVITRO_COMPANY_MASTER c
+WHERE i.SCRIP_ID = c.SCRIP_ID AND i.Approved_By_ZALVITRO = 0 AND i.REJECTED_BY_ZALVITRO = 0
+ORDER BY i.FILING_ID
+GO
+CREATE PROCEDURE ViewInsiderTrading_Test_sp
+AS
+SELECT i.FILING_ID, c.SCRIP_ID, c.SCRIP_NAME, i.Uploaded_Date
+FROM ITF_FILING_MASTER i, ZALVITRO_COMPANY_MASTER c
+WHERE i.SCRIP_ID = c.SCRIP_ID AND i.Approved_By_ZALVITRO = 0 AND i.REJECTED_BY_ZALVITRO = 0
+ORDER BY i.FILING_ID
+GO
