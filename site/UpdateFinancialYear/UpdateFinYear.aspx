@@ -28,12 +28,14 @@ function popUpCalendar(ctl, field, format, postback) {
 <p>No financial year has been saved for this company.</p>
 </asp:Panel>
 <asp:Panel id="finPanel_pnl" runat="server" Visible="False">
+<p>The financial years last saved for this company:</p>
+</asp:Panel>
+<asp:Panel id="currentFinYear_pnl" runat="server">
 <table>
 <tr><td>Previous Financial Year</td><td><asp:Label id="preFinYear_lbl" runat="server" /></td></tr>
 <tr><td>Current Financial Year</td><td><asp:Label id="currFinYear_lbl" runat="server" /></td></tr>
 </table>
 </asp:Panel>
-<asp:Panel id="currentFinYear_pnl" runat="server" />
 <asp:Panel id="input_pnl" runat="server">
 <table>
 <tr><td colspan="2"><asp:Label id="Label5" runat="server" Text="Previous Financial Year" /></td></tr>

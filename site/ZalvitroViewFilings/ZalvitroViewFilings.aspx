@@ -30,25 +30,25 @@ function ValidateForm3() {
 </table>
 <h3>Financial Results</h3>
 <asp:Label id="lbldisplay4" runat="server" ForeColor="Red" />
-<asp:DataGrid id="dgFilings" runat="server" AllowPaging="True" PageSize="5" />
+<asp:DataGrid id="dgFilings" runat="server" AllowPaging="True" PageSize="5" PagerStyle-Mode="NumericPages" />
 <h3>Corporate Announcements</h3>
 <asp:Label id="lbldisplay7" runat="server" ForeColor="Red" />
-<asp:DataGrid id="dgannouncement" runat="server" AllowPaging="True" PageSize="5" />
+<asp:DataGrid id="dgannouncement" runat="server" AllowPaging="True" PageSize="5" PagerStyle-Mode="NumericPages" />
 <h3>Corporate Governance Reports</h3>
 <asp:Label id="Label4" runat="server" ForeColor="Red" />
-<asp:DataGrid id="dgcompliance" runat="server" AllowPaging="True" PageSize="5" />
+<asp:DataGrid id="dgcompliance" runat="server" AllowPaging="True" PageSize="5" PagerStyle-Mode="NumericPages" />
 <h3>Company Factsheets</h3>
 <asp:Label id="Label1" runat="server" ForeColor="Red" />
-<asp:DataGrid id="dgfactsheet" runat="server" AllowPaging="True" PageSize="5" />
+<asp:DataGrid id="dgfactsheet" runat="server" AllowPaging="True" PageSize="5" PagerStyle-Mode="NumericPages" />
 <h3>Shareholding Patterns</h3>
 <asp:Label id="Label3" runat="server" ForeColor="Red" />
-<asp:DataGrid id="dgshareholding" runat="server" AllowPaging="True" PageSize="5" />
+<asp:DataGrid id="dgshareholding" runat="server" AllowPaging="True" PageSize="5" PagerStyle-Mode="NumericPages" />
 <h3>SAST</h3>
 <asp:Label id="Label2" runat="server" ForeColor="Red" />
-<asp:DataGrid id="dgsast" runat="server" AllowPaging="True" PageSize="5" />
+<asp:DataGrid id="dgsast" runat="server" AllowPaging="True" PageSize="5" PagerStyle-Mode="NumericPages" />
 <h3>Insider Trading</h3>
 <asp:Label id="Label5" runat="server" ForeColor="Red" />
-<asp:DataGrid id="dginsidertrading" runat="server" AllowPaging="True" PageSize="5" />
+<asp:DataGrid id="dginsidertrading" runat="server" AllowPaging="True" PageSize="5" PagerStyle-Mode="NumericPages" />
 </form>
 </body>
 </html>

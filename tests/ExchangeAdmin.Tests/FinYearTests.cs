@@ -34,7 +34,7 @@ public class FinYearTests
 		Assert.Equal("", Value(b, "preFinStartDt_txt") ?? "");
 		b.Click("submit_btn", ("preFinStartDt_txt", "01/04/2023"), ("preFinEndDt_txt", "31/03/2024"),
 			("currFinStartDt_txt", "01/04/2024"), ("currFinEndDt_txt", "31/03/2025"));
-		Assert.Equal("Company's Previous And Current Financial Year Added Successfully", b.Alerts);
+		Assert.Equal("Company's Previous And Current Financial Year Added Successfully", System.Text.RegularExpressions.Regex.Unescape(b.Alerts));
 		Assert.Equal("01/04/2023 To 31/03/2024", b.Text("preFinYear_lbl"));
 		Assert.Equal("01/04/2024 To 31/03/2025", b.Text("currFinYear_lbl"));
 		Assert.Null(b.Document.GetElementById("input_pnl"));

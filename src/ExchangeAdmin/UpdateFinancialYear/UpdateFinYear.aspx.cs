@@ -470,7 +470,7 @@ namespace ExchangeAdmin.UpdateFinancialYear
                         // One timestamp string is used for both inserts, so the pair shares
                         // rst_created_dt. currentStatus and getData depend on that to find the
                         // latest save.
-                        String InsCreateDT=System.DateTime.Now.ToString();
+                        String InsCreateDT=System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                         String FY1=df.getDateFormat(currFinStartDt_txt.Text);
                         String FY2=df.getDateFormat(currFinEndDt_txt.Text);
                         String Pre1FY=df.getDateFormat(preFinStartDt_txt.Text);
