@@ -24,7 +24,7 @@ sealed class Session : IDisposable
 {
     public static string ConnString;
     public static readonly ConcurrentDictionary<string, string> Names = new(); // column name, lower case -> as declared
-    public static readonly ConcurrentDictionary<(uint, int), bool> Bits = new(); // bit columns: (table oid, attnum)
+    static volatile HashSet<(uint, int)> bits = new(); // bit columns: (table oid, attnum); replaced whole, never changed
     static readonly CultureInfo CI = CultureInfo.InvariantCulture;
     static readonly HashSet<string> AutoNames = new() // PostgreSQL's names for unnamed expressions; SQL Server leaves them blank
     { "?column?", "count", "max", "min", "sum", "avg", "to_char", "to_timestamp", "coalesce", "replace", "substring", "case", "getdate", "tds_identity", "len", "upper", "lower", "ltrim", "rtrim", "int4", "numeric", "text", "varchar", "timestamp", "year", "month", "day" };
@@ -52,8 +52,7 @@ sealed class Session : IDisposable
     void LoadBits()
     {
         var rows = Rows("SELECT objoid, objsubid FROM pg_description WHERE classoid = 'pg_class'::regclass AND objsubid > 0 AND description = 'bit'");
-        Bits.Clear();
-        foreach (var r in rows) Bits[((uint)r[0], (int)r[1])] = true;
+        bits = rows.Select(r => ((uint)r[0], (int)r[1])).ToHashSet();
     }
 
     public void Exec(string sql) { using var c = new NpgsqlCommand(sql, pg); c.ExecuteNonQuery(); }
@@ -362,7 +361,7 @@ sealed class Session : IDisposable
             c.T = ft == typeof(int) ? 'i' : ft == typeof(long) ? 'I' : ft == typeof(short) ? 's' : ft == typeof(bool) ? 'b'
                 : ft == typeof(decimal) ? 'd' : ft == typeof(double) ? 'f' : ft == typeof(float) ? 'r'
                 : ft == typeof(DateTime) || ft == typeof(DateOnly) ? 't' : ft == typeof(byte[]) ? 'x' : 'n';
-            if (c.T == 's' && Bits.ContainsKey((schema[i].TableOID, schema[i].ColumnAttributeNumber ?? 0))) c.T = 'b';
+            if (c.T == 's' && bits.Contains((schema[i].TableOID, schema[i].ColumnAttributeNumber ?? 0))) c.T = 'b';
             var m = Regex.Match(r.GetDataTypeName(i), @"\((\d+)(?:,(\d+))?\)");
             if (c.T == 'd' && m.Success) { c.Prec = byte.Parse(m.Groups[1].Value); c.Scale = m.Groups[2].Success ? byte.Parse(m.Groups[2].Value) : (byte)0; }
         }

@@ -127,6 +127,20 @@ sealed class TdsConn
 
     void Request(byte type, byte status, byte[] d)
     {
+        Buf b;
+        try { b = Handle(type, status, d); }
+        catch (Exception e) when (e is not IOException)
+        {
+            Console.Error.WriteLine("request failed: " + e);
+            b = new Buf();
+            Error(b, e);
+            Done(b, 0xFD, 2, 0, 0);
+        }
+        Send(b);
+    }
+
+    Buf Handle(byte type, byte status, byte[] d)
+    {
         var b = new Buf();
         if ((status & 0x08) != 0) // pooled connection reused: reset
         {
@@ -187,7 +201,7 @@ sealed class TdsConn
             }
             catch (Exception e) { Error(b, e); Done(b, 0xFD, 2, 0, 0); }
         }
-        Send(b);
+        return b;
     }
 
     // Each result set or count, closed by a DONE-type token; more: something follows the last one.
