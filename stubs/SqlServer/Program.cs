@@ -5,27 +5,32 @@
 //         SqlServer load a.sql [b.sql]   run T-SQL script files (batches split on lines that are just GO)
 //
 // What db/ scripts, procedure bodies and the site's batches may use
-// - Statements: SELECT, INSERT, UPDATE, DELETE, CREATE TABLE, CREATE INDEX, DROP TABLE, TRUNCATE TABLE,
-//   several in one batch with or without semicolons.
+// - Statements: SELECT, INSERT, UPDATE, DELETE, CREATE TABLE, CREATE INDEX, DROP TABLE [IF EXISTS], TRUNCATE TABLE,
+//   several in one batch with or without semicolons. A batch that starts with a procedure's name calls it
+//   (that is what new SqlDataAdapter("Proc", conn) sends). INSERT INTO t VALUES (...) skips identity columns.
 // - CREATE TABLE: [dbo].[x] names; types int, bigint, smallint, tinyint, bit, decimal/numeric(p,s), float, real,
 //   money, datetime, smalldatetime, date, char/varchar/nchar/nvarchar(n|max), text, ntext; IDENTITY(seed, step);
 //   NULL/NOT NULL, DEFAULT, COLLATE (ignored), PRIMARY KEY / CONSTRAINT ... PRIMARY KEY [CLUSTERED] (...) with or
-//   without a comma before it, ON [PRIMARY], TEXTIMAGE_ON, WITH (...). String columns compare case-insensitively.
+//   without a comma before it, ON [PRIMARY], TEXTIMAGE_ON, WITH (...). Storage: string types -> citext (compare
+//   case-insensitively, no length limit), bit -> smallint (0/1; read back as bit), money -> numeric(19,4),
+//   datetime -> timestamp(3). Explicit ids may be inserted into identity columns (sequences catch up after load).
 //   A re-run fails on an existing table (load into a fresh database).
 // - CREATE PROCEDURE / CREATE PROC / ALTER PROCEDURE name [(] @p type [= default] [OUTPUT], ... [)] AS body
 //   (must be alone in its batch; a new CREATE replaces the old one). DROP PROCEDURE name.
-//   A missing argument takes its default, else NULL. OUTPUT parameters are not returned.
+//   A missing argument takes its default, else NULL. OUTPUT parameters are not returned; RETURN n is.
+//   Each statement's result set or row count reaches the caller in order (SET NOCOUNT ON changes nothing).
 // - In a body or batch: the statements above; DECLARE @v type [= expr], ...; SET @v = expr;
 //   SELECT @v = expr [, @w = expr] [FROM ...] (last row wins); IF cond stmt [ELSE stmt] where cond may use
 //   EXISTS (...), NOT, AND/OR and comparisons; BEGIN ... END blocks; RETURN [n]; EXEC[UTE] proc [@p =] value, ...;
-//   SET NOCOUNT/ANSI_NULLS/QUOTED_IDENTIFIER/IDENTITY_INSERT, PRINT, USE, BEGIN TRAN, COMMIT, ROLLBACK do nothing
-//   (the client's own transactions do work). Not supported: WHILE, cursors, TRY/CATCH, temp tables (#t),
-//   table variables, dynamic EXEC('...'), SELECT ... INTO, RAISERROR.
+//   SET NOCOUNT/ANSI_NULLS/QUOTED_IDENTIFIER/IDENTITY_INSERT/DATEFORMAT, PRINT, USE, BEGIN TRAN, COMMIT and ROLLBACK
+//   do nothing (the client's own SqlTransaction does work). Not supported: WHILE, cursors, TRY/CATCH, temp tables
+//   (#t), table variables, dynamic EXEC('...'), SELECT ... INTO, SELECT alias = expr, UPDATE/DELETE ... FROM join,
+//   RAISERROR, DATEADD/DATEDIFF/DATEPART, CHARINDEX.
 // - Expressions: GETDATE(), ISNULL, LEN, SUBSTRING, REPLACE, UPPER, LOWER, LTRIM, RTRIM, YEAR, MONTH, DAY,
-//   CAST(x AS type), CONVERT(type, x [, 0|100-108|110-112|120|121]), COUNT (returned as int), TOP n,
+//   CAST(x AS type), CONVERT(type, x [, 0|100-108|110-112|120|121]), COUNT (returned as int), TOP n, LIKE,
 //   + on strings, 'quoted' and [bracketed] aliases, db..table (schema db), @@IDENTITY, SCOPE_IDENTITY(),
-//   @@ROWCOUNT; dates as 'dd/MM/yyyy', 'dd-Mon-yyyy' or 'yyyy-MM-dd' strings; comparing a string column
-//   with a number or a date works. Anything else passes to PostgreSQL as written.
+//   @@ROWCOUNT; dates as 'dd/MM/yyyy', 'dd-Mon-yyyy' or 'yyyy-MM-dd' strings; a string column compared with a
+//   number or a datetime. Anything else passes to PostgreSQL as written.
 using System.Text;
 using System.Text.Json;
 using Npgsql;
@@ -43,6 +48,7 @@ static class Program
         var st = JsonSerializer.Deserialize<Settings>(File.ReadAllText(path), new JsonSerializerOptions { PropertyNameCaseInsensitive = true });
         var cs = new NpgsqlConnectionStringBuilder(st.Postgres) { Options = "-c DateStyle=ISO,DMY", IncludeErrorDetail = true };
         Session.ConnString = cs.ToString();
+        Rewriter.Db = cs.Database;
         if (args.Length > 0 && args[0] != "load")
         {
             Console.Error.WriteLine("usage: SqlServer [load file.sql ...]");

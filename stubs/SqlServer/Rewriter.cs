@@ -209,6 +209,7 @@ sealed class Rewriter
     public Func<string, string> InsertCols;    // table -> "(c1, c2)" without identity columns, or null
     public Dictionary<string, string> Aliases = new(StringComparer.Ordinal); // lower-case -> alias as written
     public List<string> Declared = new(); // column names of a CREATE TABLE, as written
+    public static string Db = "exchangeadmin"; // db.table and db..table on this database drop the db
 
     static readonly HashSet<string> PgReserved = new(StringComparer.OrdinalIgnoreCase)
     {
@@ -313,7 +314,7 @@ sealed class Rewriter
                     if (prev != null && prev.Is("AS")) Aliases[o.Trim('"')] = k.Text;
                     break;
                 case K.Id:
-                    if (u is "DBO" or "EXCHANGEADMIN" && next?.Kind == K.Dot) { i++; if (i + 1 < b && t[i + 1].Kind == K.Dot) i++; continue; }
+                    if ((u == "DBO" || k.Text.Equals(Db, StringComparison.OrdinalIgnoreCase)) && next?.Kind == K.Dot) { i++; if (i + 1 < b && t[i + 1].Kind == K.Dot) i++; continue; }
                     if (u is "CLUSTERED" or "NONCLUSTERED") continue;
                     if (u == "TEXTIMAGE_ON" || (u == "ON" && next?.Kind == K.QId && next.Text.Equals("PRIMARY", StringComparison.OrdinalIgnoreCase))) { i++; continue; }
                     if (u == "WITH" && next?.Kind == K.LP) { i = Lexer.Match(t, i + 1, b); continue; }
