@@ -109,7 +109,7 @@ namespace EvroTra.ViewApprovedFiles
 					myReader=myComm.ExecuteReader();
 					while(myReader.Read())
 					{
-						lbluploaded.Text = myReader["Date_Added"].ToString().Substring(0,9) ; 						
+						lbluploaded.Text = myReader["Date_Added"].ToString().Substring(0,10) ; 						
 					}
 					myReader.Close();
 				}

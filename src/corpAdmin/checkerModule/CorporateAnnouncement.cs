@@ -758,9 +758,9 @@ namespace corpAdmin.checkerModule
 
 			createXMLFile(strXmlData);
 
-			string fileName="c:\\\\XMLFiles\\" + strFileName;
+			string fileName="c:\\XMLFiles\\" + strFileName;
 
-			string path2="c:\\\\XMLFiles\\ApprovedFiles\\" + strFileName;
+			string path2="c:\\XMLFiles\\ApprovedFiles\\" + strFileName;
 
 			moveXML(fileName,path2);
 
