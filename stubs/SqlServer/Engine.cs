@@ -9,7 +9,7 @@ namespace SqlServerStandIn;
 
 // A result column: T is i int, I bigint, s smallint, b bit, d decimal(Prec,Scale), f float, r real,
 // t datetime, n nvarchar(4000), N nvarchar(max), x varbinary(max).
-sealed class Col { public string Name; public char T; public byte Prec, Scale; }
+sealed class Col { public string Name; public char T; public byte Prec, Scale; public uint Table; public int Att; public bool Aliased; }
 
 // One statement's outcome: a result set (Cols != null) or a row count (Count >= 0, Cmd = TDS command).
 sealed class Result { public List<Col> Cols; public List<object[]> Rows; public long Count = -1; public ushort Cmd; }
@@ -23,8 +23,8 @@ sealed class Frame
 sealed class Session : IDisposable
 {
     public static string ConnString;
-    public static readonly ConcurrentDictionary<string, string> Names = new(); // column name, lower case -> as declared
-    static volatile HashSet<(uint, int)> bits = new(); // bit columns: (table oid, attnum); replaced whole, never changed
+    // Table oid -> attnum -> the column's comment, which CREATE TABLE sets to its declared name (+ ":bit" for bit).
+    static readonly ConcurrentDictionary<uint, Dictionary<int, string>> Tables = new();
     static readonly CultureInfo CI = CultureInfo.InvariantCulture;
     static readonly HashSet<string> AutoNames = new() // PostgreSQL's names for unnamed expressions; SQL Server leaves them blank
     { "?column?", "count", "max", "min", "sum", "avg", "to_char", "to_timestamp", "coalesce", "replace", "substring", "case", "getdate", "tds_identity", "len", "upper", "lower", "ltrim", "rtrim", "int4", "numeric", "text", "varchar", "timestamp", "year", "month", "day" };
@@ -42,19 +42,7 @@ sealed class Session : IDisposable
         pg.Dispose();
     }
 
-    // Declared column names and bit columns (smallint columns commented 'bit'), also those that another process made.
-    public void LoadNames()
-    {
-        foreach (var r in Rows("SELECT lname, name FROM tds_names")) Names[(string)r[0]] = (string)r[1];
-        LoadBits();
-    }
-
-    void LoadBits()
-    {
-        var rows = Rows("SELECT objoid, objsubid FROM pg_description WHERE classoid = 'pg_class'::regclass AND objsubid > 0 AND description = 'bit'");
-        bits = rows.Select(r => ((uint)r[0], (int)r[1])).ToHashSet();
-    }
-
+    public void ReloadTypes() => pg.ReloadTypes();
     public void Exec(string sql) { using var c = new NpgsqlCommand(sql, pg); c.ExecuteNonQuery(); }
     public void Begin() { if (!InTx) Exec("BEGIN"); InTx = true; }
     public void Commit() { try { if (InTx) Exec("COMMIT"); } finally { InTx = false; } }
@@ -155,10 +143,6 @@ sealed class Session : IDisposable
                 return;
             case "CREATE" when t.Count > 1 && t[1].Is("TABLE"):
                 Run(rw.CreateTable(t), k, rw, o);
-                if (rw.Declared.Count > 0) Rows("INSERT INTO tds_names VALUES " + string.Join(", ", rw.Declared.Select(d =>
-                    $"({Rewriter.Str(d.ToLowerInvariant())}, {Rewriter.Str(d)})")) + " ON CONFLICT (lname) DO UPDATE SET name = excluded.name RETURNING 1");
-                foreach (var n in rw.Declared) Names[n.ToLowerInvariant()] = n;
-                LoadBits();
                 return;
             case "INSERT":
                 Run(rw.Insert(t), k, rw, o);
@@ -322,7 +306,14 @@ sealed class Session : IDisposable
         return rows;
     });
 
-    void Run(string sql, string kind, Rewriter rw, List<Result> o) => Guard(() =>
+    void Run(string sql, string kind, Rewriter rw, List<Result> o)
+    {
+        int first = o.Count;
+        Guard(() => Read(sql, kind, rw, o));
+        Describe(o.GetRange(first, o.Count - first));
+    }
+
+    int Read(string sql, string kind, Rewriter rw, List<Result> o)
     {
         using var c = new NpgsqlCommand(sql, pg);
         using var r = c.ExecuteReader();
@@ -346,7 +337,33 @@ sealed class Session : IDisposable
             o.Add(res);
         }
         return 0;
-    });
+    }
+
+    // Columns read straight from a table get its declared name (unless aliased) and bit type.
+    void Describe(List<Result> rs)
+    {
+        var cols = rs.Where(r => r.Cols != null).SelectMany(r => r.Cols).Where(c => c.Table != 0).ToList();
+        var missing = cols.Select(c => c.Table).Where(t => !Tables.ContainsKey(t)).Distinct().ToList();
+        if (missing.Count > 0)
+        {
+            var m = missing.ToDictionary(t => t, _ => new Dictionary<int, string>());
+            foreach (var r in Rows("SELECT objoid, objsubid, description FROM pg_description WHERE classoid = 'pg_class'::regclass "
+                + $"AND objsubid > 0 AND objoid IN ({string.Join(", ", missing)})"))
+                m[(uint)r[0]][(int)r[1]] = (string)r[2];
+            foreach (var kv in m) Tables[kv.Key] = kv.Value;
+        }
+        foreach (var r in rs.Where(r => r.Cols != null))
+            for (int i = 0; i < r.Cols.Count; i++)
+            {
+                var c = r.Cols[i];
+                if (c.Table == 0 || !Tables[c.Table].TryGetValue(c.Att, out var d)) continue;
+                bool bit = d.EndsWith(":bit");
+                if (!c.Aliased) c.Name = bit ? d[..^4] : d;
+                if (!bit || c.T != 's') continue;
+                c.T = 'b';
+                foreach (var row in r.Rows) if (row[i] != null) row[i] = Convert.ToInt32(row[i]) != 0;
+            }
+    }
 
     static Result ReadSet(NpgsqlDataReader r, Dictionary<string, string> aliases)
     {
@@ -356,12 +373,13 @@ sealed class Session : IDisposable
         for (int i = 0; i < n; i++)
         {
             string pn = r.GetName(i);
-            var c = cols[i] = new Col { Name = aliases.TryGetValue(pn, out var a) ? a : Names.TryGetValue(pn, out var dn) ? dn : AutoNames.Contains(pn) ? "" : pn };
+            var c = cols[i] = new Col { Name = aliases.TryGetValue(pn, out var a) ? a : AutoNames.Contains(pn) ? "" : pn, Aliased = a != null };
+            c.Table = schema[i].TableOID;
+            c.Att = schema[i].ColumnAttributeNumber ?? 0;
             var ft = r.GetFieldType(i);
             c.T = ft == typeof(int) ? 'i' : ft == typeof(long) ? 'I' : ft == typeof(short) ? 's' : ft == typeof(bool) ? 'b'
                 : ft == typeof(decimal) ? 'd' : ft == typeof(double) ? 'f' : ft == typeof(float) ? 'r'
                 : ft == typeof(DateTime) || ft == typeof(DateOnly) ? 't' : ft == typeof(byte[]) ? 'x' : 'n';
-            if (c.T == 's' && bits.Contains((schema[i].TableOID, schema[i].ColumnAttributeNumber ?? 0))) c.T = 'b';
             var m = Regex.Match(r.GetDataTypeName(i), @"\((\d+)(?:,(\d+))?\)");
             if (c.T == 'd' && m.Success) { c.Prec = byte.Parse(m.Groups[1].Value); c.Scale = m.Groups[2].Success ? byte.Parse(m.Groups[2].Value) : (byte)0; }
         }
@@ -375,7 +393,6 @@ sealed class Session : IDisposable
                 object x = r.GetValue(i);
                 v[i] = cols[i].T switch
                 {
-                    'b' => Convert.ToInt32(x) != 0,
                     't' => x is DateOnly d ? d.ToDateTime(TimeOnly.MinValue) : x,
                     'n' => x as string ?? Convert.ToString(x, CI),
                     _ => x

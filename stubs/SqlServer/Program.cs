@@ -80,7 +80,6 @@ static class Program
 CREATE EXTENSION IF NOT EXISTS citext;
 CREATE SCHEMA IF NOT EXISTS corpfilingdistribution;
 CREATE TABLE IF NOT EXISTS tds_procs (name citext PRIMARY KEY, params text NOT NULL, body text NOT NULL);
-CREATE TABLE IF NOT EXISTS tds_names (lname text PRIMARY KEY, name text NOT NULL);
 DO $$ BEGIN
   IF NOT EXISTS (SELECT 1 FROM pg_cast WHERE castsource = 'int4'::regtype AND casttarget = 'citext'::regtype) THEN
     CREATE CAST (int4 AS citext) WITH INOUT AS IMPLICIT;
@@ -99,7 +98,7 @@ CREATE OR REPLACE FUNCTION month(timestamp) RETURNS int LANGUAGE sql IMMUTABLE A
 CREATE OR REPLACE FUNCTION day(timestamp) RETURNS int LANGUAGE sql IMMUTABLE AS 'SELECT extract(day FROM $1)::int';
 CREATE OR REPLACE FUNCTION tds_identity() RETURNS numeric LANGUAGE plpgsql AS
   'BEGIN RETURN lastval(); EXCEPTION WHEN others THEN RETURN NULL; END';");
-        s.LoadNames();
+        s.ReloadTypes(); // citext may be new: connections opened before it must learn its type
         SyncSequences(s);
     }
 

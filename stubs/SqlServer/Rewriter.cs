@@ -208,7 +208,6 @@ sealed class Rewriter
     public Func<string, string> SysVar;        // "@@NAME" -> SQL text
     public Func<string, string> InsertCols;    // table -> "(c1, c2)" without identity columns, or null
     public Dictionary<string, string> Aliases = new(StringComparer.Ordinal); // lower-case -> alias as written
-    public List<string> Declared = new(); // column names of a CREATE TABLE, as written
     public static string Db = "exchangeadmin"; // db.table and db..table on this database drop the db
 
     static readonly HashSet<string> PgReserved = new(StringComparer.OrdinalIgnoreCase)
@@ -435,8 +434,8 @@ sealed class Rewriter
             if (te < b && t[te].Kind == K.LP) te = Lexer.Match(t, te, b) + 1;
             else if (te < b && t[a + 1].Text.Equals("double", StringComparison.OrdinalIgnoreCase)) te++;
             string type = MapType(t, a + 1, te, true);
-            Declared.Add(col);
-            if (t[a + 1].Text.Equals("bit", StringComparison.OrdinalIgnoreCase)) post.Append($"; COMMENT ON COLUMN {table}.{Name(col)} IS 'bit'");
+            bool bit = t[a + 1].Text.Equals("bit", StringComparison.OrdinalIgnoreCase);
+            post.Append($"; COMMENT ON COLUMN {table}.{Name(col)} IS {Str(col + (bit ? ":bit" : ""))}");
             outT.Add(t[a]);
             outT.Add(new Tok(K.Lit, type));
             for (int j = te; j < b; j++)

@@ -104,7 +104,7 @@ sealed class TdsConn
         packetSize = ps is >= 512 and <= 32767 ? ps : 4096;
         string db = Encoding.Unicode.GetString(d, BitConverter.ToUInt16(d, 68), BitConverter.ToUInt16(d, 70) * 2);
         var b = new Buf();
-        try { ses = new Session(); ses.LoadNames(); }
+        try { ses = new Session(); }
         catch (Exception e)
         {
             Error(b, e, 18456);
