@@ -833,8 +833,8 @@ namespace EvroTra.ApproveList
 			
 			//CreateXML Of Approved Filing
 			CreateXML();
-			string strPath="c:\\\\XMLFiles\\"+strFileName;
-			string strPath1="c:\\\\XMLFiles\\ApprovedFiles\\"+strFileName;
+			string strPath="c:\\XMLFiles\\"+strFileName;
+			string strPath1="c:\\XMLFiles\\ApprovedFiles\\"+strFileName;
 			// This moves the file from the XML folder into ApprovedFiles.
 			moveXML(strPath,strPath1);
 
