@@ -225,7 +225,7 @@ namespace EvroTra.approveFilings
 				DataColumn dtColumn5 = new DataColumn(shareholdingDetails.headlineDetails[0].categoryDetails[0].recordDetails[5].recordName);
 				dtTable.Columns.Add(dtColumn5);
 
-				DataColumn dtColumn6 = new DataColumn("Total Shareholding as a Percentage of total number of shares    ");
+				DataColumn dtColumn6 = new DataColumn("Total Shareholding as a Percentage of total number of shares");
 				dtTable.Columns.Add(dtColumn6);
 
 				// This second header row puts the names of records 6 and 7 over the last two
@@ -516,7 +516,7 @@ namespace EvroTra.approveFilings
 				DataColumn dtColumn65 = new DataColumn(shareholdingDetails.headlineDetails[0].categoryDetails[0].recordDetails[5].recordName);
 				dtTable6.Columns.Add(dtColumn65);
 
-				DataColumn dtColumn66 = new DataColumn("Total Shareholding as a Percentage of total number of shares    ");
+				DataColumn dtColumn66 = new DataColumn("Total Shareholding as a Percentage of total number of shares");
 				dtTable6.Columns.Add(dtColumn66);
 
 				DataRow drNew1 = dtTable6.NewRow();
@@ -567,7 +567,7 @@ namespace EvroTra.approveFilings
 				DataColumn dtColumn75 = new DataColumn(shareholdingDetails.headlineDetails[0].categoryDetails[0].recordDetails[5].recordName);
 				dtTable7.Columns.Add(dtColumn75);
 
-				DataColumn dtColumn76 = new DataColumn("Total Shareholding as a Percentage of total number of shares    ");
+				DataColumn dtColumn76 = new DataColumn("Total Shareholding as a Percentage of total number of shares");
 				dtTable7.Columns.Add(dtColumn76);
 
 				DataRow drNew2 = dtTable7.NewRow();
@@ -617,7 +617,7 @@ namespace EvroTra.approveFilings
 				DataColumn dtColumn85 = new DataColumn(shareholdingDetails.headlineDetails[0].categoryDetails[0].recordDetails[5].recordName);
 				dtTable8.Columns.Add(dtColumn85);
 
-				DataColumn dtColumn86 = new DataColumn("Total Shareholding as a Percentage of total number of shares    ");
+				DataColumn dtColumn86 = new DataColumn("Total Shareholding as a Percentage of total number of shares");
 				dtTable8.Columns.Add(dtColumn86);
 
 				DataRow drNew3 = dtTable8.NewRow();
