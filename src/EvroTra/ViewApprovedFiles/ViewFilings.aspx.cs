@@ -82,13 +82,13 @@ namespace EvroTra.ViewApprovedFiles
 				long rrows=filingDet.recDet[0].entyDet.Length;
 				long srows = filingDet.segDet[0].entyDet.Length;
 				
-				// This makes tot+1 columns: a label column with a blank name, then one per record.
-				// For example, tot=3 gives " ", "Period 1", "Period 2" and "Period 3".
+				// This makes tot+1 columns: a label column headed blank, then one per record.
+				// For example, tot=3 gives "&nbsp;", "Period 1", "Period 2" and "Period 3".
 				for(int i=0;i<=tot;i++)
 				{	
 					if(i==0)
 					{
-						System.Data.DataColumn dc1=new System.Data.DataColumn(" ");
+						System.Data.DataColumn dc1=new System.Data.DataColumn("&nbsp;");
 						this.dtTable.Columns.Add(dc1);
 					}
 					else
