@@ -2,7 +2,7 @@
 -- Results 900300 (to view), 900301 (to approve), 900302 (to reject): two standalone records each
 -- (the quarter Jul-Sep 2026 and the half year Apr-Sep 2026) and one segment record; 900303-900307
 -- pending headers that fill the list past a page; 900310 approved, 900311 rejected.
--- Every other kind: 9003x0 pending, 9003x1 approved, 9003x2 rejected.
+-- Every other kind: 9003x0 pending (with what its review page reads), 9003x1 approved, 9003x2 rejected.
 DELETE FROM ZALVITRO_REFILING_MASTER WHERE FILING_ID BETWEEN 900300 AND 900399
 GO
 DELETE FROM zalvitro_notes WHERE FILING_ID BETWEEN 900300 AND 900399
@@ -22,6 +22,8 @@ GO
 DELETE FROM ZALVITRO_FILING_MASTER WHERE FILING_ID BETWEEN 900300 AND 900399
 GO
 DELETE FROM ZALVITRO_CORP_ANNOUNCEMENTS WHERE Announcement_ID BETWEEN 900300 AND 900399
+GO
+DELETE FROM ZALVITRO_CF_ITEM_VALUES WHERE FILING_ID BETWEEN 900300 AND 900399
 GO
 DELETE FROM ZALVITRO_COMPANY_FACTSHEET_TEST WHERE FILING_ID BETWEEN 900300 AND 900399
 GO
@@ -139,4 +141,20 @@ INSERT INTO ITF_FILING_MASTER (FILING_ID, FORM_ID, USER_ID, SCRIP_ID, Uploaded_D
 GO
 INSERT INTO SAST_FILING_MASTER (FILING_ID, USER_ID, SCRIP_ID, Uploaded_Date, Approved_By_ZALVITRO, REJECTED_BY_ZALVITRO) VALUES
 (900370, 900300, 987678, '2026-11-05', 0, 0), (900371, 900300, 987678, '2026-10-05', 1, 0), (900372, 900300, 987678, '2026-10-06', 0, 1)
+GO
+-- What the review pages of the pending ones read: the agenda, the factsheet items, the compliance answers.
+DROP TABLE IF EXISTS ZALVITRO_987678_CA
+GO
+CREATE TABLE [dbo].[ZALVITRO_987678_CA] ([Announcement_ID] [numeric](18, 0) NOT NULL ,[Agenda_ID] [numeric](18, 0) NOT NULL ,[Agenda_Rank] [numeric](18, 0) NULL ,[Agenda_Description] [text]  COLLATE SQL_Latin1_General_CP1_CI_AS NULL ,[Agenda_Headline] [varchar] (1000) COLLATE SQL_Latin1_General_CP1_CI_AS NULL  PRIMARY KEY (Announcement_ID , Agenda_ID) ) ON [PRIMARY]
+GO
+INSERT INTO ZALVITRO_987678_CA (Announcement_ID, Agenda_ID, Agenda_Rank, Agenda_Description, Agenda_Headline) VALUES (900320, 1, 1, 'Results of the quarter', 'Financial Results')
+GO
+INSERT INTO ZALVITRO_CF_ITEM_VALUES (FILING_ID, ITEM_ID, ITEM_VALUE) SELECT 900330, ITEM_ID, ITEM_NAME FROM ZALVITRO_CF_ITEMS_MASTER ORDER BY ITEM_ID
+GO
+DROP TABLE IF EXISTS ZALVITRO_987678_QTRLY_COMPL
+GO
+CREATE TABLE [dbo].[ZALVITRO_987678_QTRLY_COMPL] ( [compl_id] [numeric](18, 0) NOT NULL ,  [item_id] [numeric](18, 0) NOT NULL ,  [compl_yes_no] [varchar] (10) NULL ,  [remarks] [varchar] (4000) COLLATE SQL_Latin1_General_CP1_CI_AS NULL  PRIMARY KEY (compl_id , item_id)   ) ON [PRIMARY]
+GO
+INSERT INTO ZALVITRO_987678_QTRLY_COMPL (compl_id, item_id, compl_yes_no, remarks)
+SELECT 900340, ITEM_ID, 'True', '' FROM ZALVITRO_QTRLY_COMPL_ITEMS_MASTER WHERE IS_ACTIVE = 1 ORDER BY ITEM_ID
 GO

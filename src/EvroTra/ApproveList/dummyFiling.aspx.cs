@@ -140,13 +140,14 @@ namespace EvroTra.ApproveList
 					long entAr = ret_val.recDet[0].entyDet.Length;
 					long entsegAr = ret_val.segDet[0].entyDet.Length;
 					
-					// The table gets recAr + 1 columns: a label column named " ", then "Period 1"
-					// to "Period n". Three records give " ", Period 1, Period 2, Period 3.
+					// The table gets recAr + 1 columns: a label column named "&nbsp;" (a blank
+					// header; Mono's data binding refuses a blank column name), then "Period 1"
+					// to "Period n". Three records give &nbsp;, Period 1, Period 2, Period 3.
 					for(int i=0;i<=recAr;i++)
 					{
 						if(i==0)
 						{
-							System.Data.DataColumn dtcol = new System.Data.DataColumn(" ");
+							System.Data.DataColumn dtcol = new System.Data.DataColumn("&nbsp;");
 							dtTable.Columns.Add(dtcol);
 						}
 						else
