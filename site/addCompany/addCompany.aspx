@@ -5,8 +5,8 @@
 <title>Exchange Administration - Add Company</title>
 <script type="text/javascript">
 function ValidateFormField() {
-	if (document.getElementById("txtCompanyName").value.replace(/\s/g, "") == "") { alert("Please enter the company name."); return false; }
-	if (document.getElementById("txtCompanyCode").value.replace(/\s/g, "") == "" && document.getElementById("txtNseCode").value.replace(/\s/g, "") == "") { alert("Please enter the scrip code or the NSE symbol."); return false; }
+	if (document.getElementById("txtCompanyName").value.replace(/\s/g, "") == "") { alert('Please enter the company name.'); return false; }
+	if (document.getElementById("txtCompanyCode").value.replace(/\s/g, "") == "" && document.getElementById("txtNseCode").value.replace(/\s/g, "") == "") { alert('Please enter the scrip code or the NSE symbol.'); return false; }
 	return true;
 }
 </script>

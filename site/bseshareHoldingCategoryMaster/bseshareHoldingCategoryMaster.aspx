@@ -5,9 +5,9 @@
 <title>Exchange Administration - Shareholding Categories</title>
 <script type="text/javascript">
 function ValidateFormField() {
-	if (document.getElementById("txtCategory").value.replace(/\s/g, "") == "") { alert("Please enter the category name."); return false; }
-	if (!/^\d+$/.test(document.getElementById("txtHeadline").value)) { alert("Please enter a numeric headline id."); return false; }
-	if (!/^\d+$/.test(document.getElementById("txtRank").value)) { alert("Please enter a numeric rank."); return false; }
+	if (document.getElementById("txtCategory").value.replace(/\s/g, "") == "") { alert('Please enter the category name.'); return false; }
+	if (!/^\d+$/.test(document.getElementById("txtHeadline").value)) { alert('Please enter a numeric headline id.'); return false; }
+	if (!/^\d+$/.test(document.getElementById("txtRank").value)) { alert('Please enter a numeric rank.'); return false; }
 	return true;
 }
 </script>

@@ -5,7 +5,7 @@
 <title>Exchange Administration - Sectors</title>
 <script type="text/javascript">
 function ValidateForm() {
-	if (document.getElementById("txt_SectorName").value.replace(/\s/g, "") == "") { alert("Please enter the sector name."); return false; }
+	if (document.getElementById("txt_SectorName").value.replace(/\s/g, "") == "") { alert('Please enter the sector name.'); return false; }
 	return true;
 }
 </script>

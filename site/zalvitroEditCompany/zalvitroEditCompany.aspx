@@ -6,16 +6,16 @@
 <script type="text/javascript">
 function checkNum() {
 	var code = document.getElementById("txtCompanyCode").value;
-	if (code.replace(/\s/g, "") == "") { alert("Please enter the scrip code."); return false; }
-	if (!/^\d+$/.test(code)) { alert("The scrip code must be numeric."); return false; }
+	if (code.replace(/\s/g, "") == "") { alert('Please enter the scrip code.'); return false; }
+	if (!/^\d+$/.test(code)) { alert('The scrip code must be numeric.'); return false; }
 	return true;
 }
 function checkscripcode() {
-	if (document.getElementById("txtNseCode").value.replace(/\s/g, "") == "") { alert("Please enter the NSE symbol."); return false; }
+	if (document.getElementById("txtNseCode").value.replace(/\s/g, "") == "") { alert('Please enter the NSE symbol.'); return false; }
 	return true;
 }
 function CharCheck() {
-	if (document.getElementById("txtCompanyCode").value.replace(/\s/g, "") == "" && document.getElementById("txtNseCode").value.replace(/\s/g, "") == "") { alert("Please enter Either ZALVITRO SCRIP CODE or NSE SYMBOL"); return false; }
+	if (document.getElementById("txtCompanyCode").value.replace(/\s/g, "") == "" && document.getElementById("txtNseCode").value.replace(/\s/g, "") == "") { alert('Please enter Either ZALVITRO SCRIP CODE or NSE SYMBOL'); return false; }
 	return true;
 }
 </script>

@@ -5,8 +5,8 @@
 <title>Exchange Administration - Entities</title>
 <script type="text/javascript">
 function ValidateFormField() {
-	if (document.getElementById("txtName").value.replace(/\s/g, "") == "") { alert("Please enter the entity name."); return false; }
-	if (!/^\d+$/.test(document.getElementById("txtRank").value)) { alert("Please enter a numeric rank."); return false; }
+	if (document.getElementById("txtName").value.replace(/\s/g, "") == "") { alert('Please enter the entity name.'); return false; }
+	if (!/^\d+$/.test(document.getElementById("txtRank").value)) { alert('Please enter a numeric rank.'); return false; }
 	return true;
 }
 </script>

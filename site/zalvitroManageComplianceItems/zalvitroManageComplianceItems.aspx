@@ -5,8 +5,8 @@
 <title>Exchange Administration - Compliance Items</title>
 <script type="text/javascript">
 function ValidateFormField() {
-	if (document.getElementById("txtItem").value.replace(/\s/g, "") == "") { alert("Please enter the item name."); return false; }
-	if (!/^\d+$/.test(document.getElementById("txtRank").value)) { alert("Please enter a numeric rank."); return false; }
+	if (document.getElementById("txtItem").value.replace(/\s/g, "") == "") { alert('Please enter the item name.'); return false; }
+	if (!/^\d+$/.test(document.getElementById("txtRank").value)) { alert('Please enter a numeric rank.'); return false; }
 	return true;
 }
 </script>

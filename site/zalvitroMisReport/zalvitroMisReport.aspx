@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="EvroTra.zalvitroMisReport.zalvitroMisReports" %>
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="EvroTra.zalvitroMisReport.zalvitroMisReports" EnableEventValidation="false" %>
 <!DOCTYPE html>
 <html>
 <head><title>Exchange Administration - MIS Report</title></head>

@@ -183,6 +183,7 @@ public class MastersTests
 		Assert.Equal("The Sector Name entered already exist, Please enter other.", b.Click("btnAddNew", ("txt_SectorName", "Banking and Finance")).Alerts);
 		Assert.Equal(count + 1, Count("SELECT count(*) FROM ZALVITRO_COMPANY_CATEGORY"));
 
+		b = Open("zalvitroAddCompany/editsector.aspx");
 		ClickInRow(b, "dgSectorGrid", "T5 Sector Edit", "Edit");
 		Assert.Equal(("900201", "T5 Sector Edit", "Save"), (Value(b, "txt_Srno"), Value(b, "txt_SectorName"), Value(b, "btnAddNew")));
 		Assert.Equal("Record Updated Successfully", b.Click("btnAddNew", ("txt_SectorName", "T5 Sector Renamed")).Alerts);

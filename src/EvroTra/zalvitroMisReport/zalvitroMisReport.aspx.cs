@@ -178,6 +178,9 @@ namespace EvroTra.zalvitroMisReport
 			FillCompany();
 		}
 		
+		// The export renders the grid (with its pager links) outside the form.
+		public override void VerifyRenderingInServerForm(Control control) { }
+
 		private void btnExport_Click(object sender, System.EventArgs e)
 		{
 			#region User Activity Log
