@@ -64,6 +64,13 @@ public class MastersTests
 		}
 	}
 
+	/// <summary>Pages the grid forward until the row with the text shows.</summary>
+	static void GoToRow(Browser b, string grid, string cellText)
+	{
+		for (int page = 2; FindRow(b, grid, cellText) == null; page++)
+			Assert.True(GoToPage(b, grid, page), $"no row '{cellText}' in {grid}");
+	}
+
 	static string[] CompanyTables(long id) => new[]
 	{
 		$"ZALVITRO_{id}", $"ZALVITRO_{id}_CA", $"ZALVITRO_{id}_CA_V", $"ZALVITRO_{id}_SEGMENT", $"ZALVITRO_{id}_QTRLY_COMPL",
@@ -245,13 +252,6 @@ public class MastersTests
 		ClickInRow(b, "dgCompliance", "T5 Item Delete", "Delete");
 		Assert.Equal(0, Count("SELECT count(*) FROM ZALVITRO_QTRLY_COMPL_ITEMS_MASTER WHERE ITEM_ID = 900202"));
 		Assert.Null(FindRow(b, "dgCompliance", "T5 Item Delete"));
-	}
-
-	/// <summary>Pages the grid forward until the row with the text shows.</summary>
-	static void GoToRow(Browser b, string grid, string cellText)
-	{
-		for (int page = 2; FindRow(b, grid, cellText) == null; page++)
-			Assert.True(GoToPage(b, grid, page), $"no row '{cellText}' in {grid}");
 	}
 
 	[Fact]
