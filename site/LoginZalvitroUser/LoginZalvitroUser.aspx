@@ -5,8 +5,8 @@
 <title>Exchange Administration - Company user login</title>
 <script type="text/javascript">
 function Validation() {
-	if (document.getElementById("txtUserName").value.replace(/\s/g, "") == "") { alert("Please enter the user name."); return false; }
-	if (document.getElementById("txtPassword").value == "") { alert("Please enter the password."); return false; }
+	if (document.getElementById("txtUserName").value.replace(/\s/g, "") == "") { alert('Please enter the user name.'); return false; }
+	if (document.getElementById("txtPassword").value == "") { alert('Please enter the password.'); return false; }
 	return true;
 }
 </script>

@@ -5,9 +5,9 @@
 <title>Exchange Administration - Change password</title>
 <script type="text/javascript">
 function chklength() {
-	if (document.getElementById("txtOldPassword").value.length == 0) { alert("Please enter the old password."); return false; }
-	if (document.getElementById("txtNewPassword").value.length == 0) { alert("Please enter the new password."); return false; }
-	if (document.getElementById("txtNewPasswordRetype").value != document.getElementById("txtNewPassword").value) { alert("The new passwords do not match."); return false; }
+	if (document.getElementById("txtOldPassword").value.length == 0) { alert('Please enter the old password.'); return false; }
+	if (document.getElementById("txtNewPassword").value.length == 0) { alert('Please enter the new password.'); return false; }
+	if (document.getElementById("txtNewPasswordRetype").value != document.getElementById("txtNewPassword").value) { alert('The new passwords do not match.'); return false; }
 	return true;
 }
 </script>

@@ -5,11 +5,11 @@
 <title>Exchange Administration - Unlock company users</title>
 <script type="text/javascript">
 function checknumeric() {
-	if (document.getElementById("txtScripCode").value.replace(/\s/g, "") == "") { alert("Please enter the scrip code or NSE symbol."); return false; }
+	if (document.getElementById("txtScripCode").value.replace(/\s/g, "") == "") { alert('Please enter the scrip code or NSE symbol.'); return false; }
 	return true;
 }
 function check() {
-	if (document.getElementById("userNameDblist").value == "0" || document.getElementById("userNameDblist").value == "") { alert("Please select user."); return false; }
+	if (document.getElementById("userNameDblist").value == "0" || document.getElementById("userNameDblist").value == "") { alert('Please select user.'); return false; }
 	return true;
 }
 </script>

@@ -168,9 +168,9 @@ public class AccountTests
 
 		// By scrip code and by NSE symbol: the locked users only, not the company's open one.
 		b.Click("submitButton", ("txtScripCode", "900101"));
-		Assert.Equal(new[] { "SelectUser", "acct_locked1", "acct_locked2" }, Users().OrderBy(u => u));
+		Assert.Equal(new[] { "SelectUser", "acct_locked1", "acct_locked2" }, Users().Order(StringComparer.Ordinal));
 		b.Click("submitButton", ("txtScripCode", "ACCTLOCK"));
-		Assert.Equal(new[] { "SelectUser", "acct_locked1", "acct_locked2" }, Users().OrderBy(u => u));
+		Assert.Equal(new[] { "SelectUser", "acct_locked1", "acct_locked2" }, Users().Order(StringComparer.Ordinal));
 
 		b.PostBack("userNameDblist", "", ("userNameDblist", "900121"));
 		Assert.Equal("Lena Locked", b.Text("UserNamelbl"));
