@@ -53,25 +53,31 @@ if [ ! -f "$PGDIR/data/PG_VERSION" ]; then
 fi
 runuser -u postgres -- "$PG/pg_ctl" -D "$PGDIR/data" -l "$PGDIR/postgres.log" -w stop -m fast >/dev/null 2>&1 || true
 runuser -u postgres -- "$PG/pg_ctl" -D "$PGDIR/data" -l "$PGDIR/postgres.log" -w \
-	-o "-p 5433 -k $PGDIR -c listen_addresses=127.0.0.1" start >/dev/null 9>&-
+	-o "-p 5433 -k $PGDIR -c listen_addresses=127.0.0.1" start </dev/null >/dev/null 2>&1 9>&-
 if [ "$FRESH" = "1" ]; then
 	runuser -u postgres -- "$PG/psql" -h 127.0.0.1 -p 5433 -U postgres -q -c "DROP DATABASE IF EXISTS exchangeadmin" postgres
 fi
 
 # 5. The SQL Server stand-in, then db/ loaded through it
-(cd "$VAR/standin" && nohup dotnet SqlServer.dll >"$VAR/log/standin.log" 2>&1 9>&- & echo $! >"$VAR/standin.pid")
+cd "$VAR/standin"
+nohup dotnet SqlServer.dll </dev/null >"$VAR/log/standin.log" 2>&1 9>&- &
+echo $! >"$VAR/standin.pid"
+cd "$ROOT"
 wait_port 1433
 if [ "$FRESH" = "1" ]; then
-	(cd "$VAR/standin" && dotnet SqlServer.dll load "$ROOT"/db/*.sql)
+	(cd "$VAR/standin" && dotnet SqlServer.dll load "$ROOT"/db/*.sql </dev/null)
 fi
 
 # 6. The SMTP sink: every mail the site sends is printed to var/log/mail.log
-nohup python3 -u -m smtpd -n -c DebuggingServer 127.0.0.1:25 >>"$VAR/log/mail.log" 2>&1 9>&- &
+nohup python3 -u -m smtpd -n -c DebuggingServer 127.0.0.1:25 </dev/null >>"$VAR/log/mail.log" 2>&1 9>&- &
 echo $! >"$VAR/smtp.pid"
 
 # 7. The site: fastcgi-mono-server4 (working directory var/, where written files land) and nginx
-(cd "$VAR" && nohup fastcgi-mono-server4 --applications=/ExchangeAdmin:"$ROOT/site" \
-	--socket=tcp:127.0.0.1:9000 >"$VAR/log/fastcgi.log" 2>&1 9>&- & echo $! >"$VAR/fastcgi.pid")
+cd "$VAR"
+nohup fastcgi-mono-server4 --applications=/ExchangeAdmin:"$ROOT/site" \
+	--socket=tcp:127.0.0.1:9000 </dev/null >"$VAR/log/fastcgi.log" 2>&1 9>&- &
+echo $! >"$VAR/fastcgi.pid"
+cd "$ROOT"
 mkdir -p "$VAR/nginx"
 cat >"$VAR/nginx/nginx.conf" <<CONF
 user root;
@@ -98,7 +104,7 @@ http {
 	}
 }
 CONF
-nginx -c "$VAR/nginx/nginx.conf" -p "$VAR/nginx" 9>&-
+nginx -c "$VAR/nginx/nginx.conf" -p "$VAR/nginx" </dev/null >/dev/null 2>&1 9>&-
 wait_port 9000
 wait_port 8080
 URL=http://127.0.0.1:8080/ExchangeAdmin/exchangeLogin/login.aspx
