@@ -12,11 +12,6 @@ public class AccountTests
 
 	static string Cookie(Browser b) => b.Cookies.GetCookies(new Uri(Site.Base))["testvalue"]?.Value;
 
-	static int Count(string sql, params object[] args) => Convert.ToInt32(Site.Scalar(sql, args));
-
-	static int Audits(string adminId, int activity) =>
-		Count("SELECT count(*) FROM ZALVITRO_ADMIN_AUDIT_LOGS WHERE ADMIN_ID = @a AND ACTIVITY_ID = @v", "@a", adminId, "@v", activity);
-
 	static Browser UserLogin(Browser b, string login, string password)
 	{
 		b.Get(Site.Base + "LoginZalvitroUser/LoginZalvitroUser.aspx");
@@ -38,11 +33,11 @@ public class AccountTests
 	[Fact]
 	public void AdminLoginOpensTheSessionAndLogsIt()
 	{
-		int audits = Audits("900101", 11);
+		int audits = Site.Audits(11, "900101");
 		var b = new Browser().LoginAdmin("acct_admin", Password);
 		Assert.Equal(Site.Base + "home/index.aspx?keyvalue=login", b.Url.ToString());
 		Assert.NotNull(Cookie(b));
-		Assert.Equal(audits + 1, Audits("900101", 11));
+		Assert.Equal(audits + 1, Site.Audits(11, "900101"));
 		// The session and the token cookie let a gated page open.
 		b.Get(Site.Base + "underConstruction/underConstruction.aspx");
 		Assert.EndsWith("underConstruction/underConstruction.aspx", b.Url.ToString());
@@ -57,7 +52,7 @@ public class AccountTests
 		// An unknown id has its own message and does not count.
 		Assert.Equal("You entered wrong login id or password", b.LoginAdmin("acct_nobody", "wrong").Text("lblMessage"));
 		Assert.Equal("You entered wrong password", b.LoginAdmin("acct_lock", "wrong").Text("lblMessage"));
-		Assert.Equal(0, Count("SELECT count(*) FROM ZALVITRO_ADMIN_LOGIN_MASTER WHERE ADMIN_ID = 900102 AND ISLOCKED = 1"));
+		Assert.Equal(0, Site.Count("SELECT count(*) FROM ZALVITRO_ADMIN_LOGIN_MASTER WHERE ADMIN_ID = 900102 AND ISLOCKED = 1"));
 		Assert.Equal("Your Account has been locked please contact to your system admin", b.LoginAdmin("acct_lock", "wrong").Text("lblMessage"));
 		var row = Site.Query("SELECT WRONG_PASSWORD_ATTEMPTS, ISLOCKED FROM ZALVITRO_ADMIN_LOGIN_MASTER WHERE ADMIN_ID = 900102").Rows[0];
 		Assert.Equal(3, row[0]);
@@ -85,11 +80,11 @@ public class AccountTests
 	[Fact]
 	public void LogoutEndsTheSession()
 	{
-		int audits = Audits("900101", 47);
+		int audits = Site.Audits(47, "900101");
 		var b = new Browser().LoginAdmin("acct_admin", Password);
 		b.Get(Site.Base + "zalvitroLogin/logout.aspx");
 		Assert.EndsWith("exchangeLogin/login.aspx", b.Url.ToString());
-		Assert.Equal(audits + 1, Audits("900101", 47));
+		Assert.Equal(audits + 1, Site.Audits(47, "900101"));
 		// The browser still sends the last token cookie; without the session it leads to login.
 		Assert.NotNull(Cookie(b));
 		b.Get(Site.Base + "underConstruction/underConstruction.aspx");

@@ -15,14 +15,11 @@ public class AnnouncementTests
 
 	static Browser Login() => new Browser().LoginAdmin("ann_admin", "ann-pass1");
 
-	static int Audits(int activity) => Convert.ToInt32(Site.Scalar(
-		"SELECT count(*) FROM ZALVITRO_ADMIN_AUDIT_LOGS WHERE ADMIN_ID = '900600' AND ACTIVITY_ID = @v", "@v", activity));
 
 	static System.Data.DataRow Announcement(int id) =>
 		Site.Query("SELECT * FROM ZALVITRO_CORP_ANNOUNCEMENTS WHERE Announcement_ID = @id", "@id", id).Rows[0];
 
-	static string[] Cells(Browser b, string grid) =>
-		b.Document.QuerySelectorAll($"#{grid} tr").Skip(1).Select(r => string.Join("|", r.QuerySelectorAll("td").Select(td => td.TextContent.Trim()))).ToArray();
+	static string[] Cells(Browser b, string grid) => b.GridRows(grid).Skip(1).ToArray();
 
 	/// <summary>The links of a paged grid over all its pages, following its numeric pager.</summary>
 	static List<string> LinksOnAllPages(Browser b, string grid)
@@ -42,7 +39,7 @@ public class AnnouncementTests
 	[Fact]
 	public void BoardMeetingAnnouncementIsShownAndApprovedIntoItsXmlFile()
 	{
-		int audits = Audits(34);
+		int audits = Site.Audits(34, "900600");
 		var b = Login().Get(Site.Base + string.Format(Review, 900601));
 		Assert.Equal("Vantor Metals Ltd", b.Text("lblcompname"));
 		Assert.Equal("Board Meeting", b.Text("lblannouncemettype"));
@@ -59,7 +56,7 @@ public class AnnouncementTests
 		Assert.True((bool)row["Approved_By_ZALVITRO"]);
 		Assert.False((bool)row["REJECTED_BY_ZALVITRO"]);
 		Assert.Equal("Agenda in order", row["ZALVITRO_COMMENTS"]);
-		Assert.Equal(audits + 1, Audits(34));
+		Assert.Equal(audits + 1, Site.Audits(34, "900600"));
 
 		// Company 900600 is not below 500000: Ann_<id>_<ddMMyyHHmm>.xml, moved into ApprovedFiles.
 		string name = (string)row["XML_FILE_NAME"];
@@ -94,7 +91,7 @@ public class AnnouncementTests
 	[Fact]
 	public void RejectionIsRecordedAndMailedToTheAdminAndTheCompanysActiveUsers()
 	{
-		int audits = Audits(35);
+		int audits = Site.Audits(35, "900600");
 		var b = Login().Get(Site.Base + string.Format(Review, 900602));
 		long mark = Site.MailMark();
 		b.Click("cmdReject", ("txtComment", "Meeting date missing"));
@@ -104,7 +101,7 @@ public class AnnouncementTests
 		Assert.True((bool)row["REJECTED_BY_ZALVITRO"]);
 		Assert.Equal("Meeting date missing", row["ZALVITRO_COMMENTS"]);
 		Assert.True(row["XML_FILE_NAME"] is DBNull);
-		Assert.Equal(audits + 1, Audits(35));
+		Assert.Equal(audits + 1, Site.Audits(35, "900600"));
 
 		string mail = Site.MailSince(mark);
 		Assert.Contains("To: <ann_admin@exchange.example>", mail);

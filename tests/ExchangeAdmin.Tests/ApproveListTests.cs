@@ -34,14 +34,7 @@ public class ApproveListTests
 		b.Document.QuerySelectorAll($"#{grid} tr").Skip(1).Select(r => r.QuerySelectorAll("td")).Where(c => c.Length > 1)
 			.Select(c => c[0].TextContent.Trim()).ToList();
 
-	static int Audits(int activity) =>
-		Convert.ToInt32(Site.Scalar("SELECT COUNT(*) FROM ZALVITRO_ADMIN_AUDIT_LOGS WHERE ACTIVITY_ID = @a", "@a", activity));
-
-	static (bool Approved, bool Rejected, string Comments, string File) Header(int id)
-	{
-		var row = Site.Query("SELECT Approved_By_ZALVITRO, REJECTED_BY_ZALVITRO, ZALVITRO_COMMENTS, XML_FILE_NAME FROM ZALVITRO_FILING_MASTER WHERE FILING_ID = @id", "@id", id).Rows[0];
-		return ((bool)row[0], (bool)row[1], row[2] as string, row[3] as string);
-	}
+	static (bool Approved, bool Rejected, string Comments, string File) Header(int id) => Site.Flags("ZALVITRO_FILING_MASTER", "FILING_ID", id);
 
 	/// <summary>
 	/// Both lists: each kind's pending filing in its grid with a link that opens its review page
@@ -148,7 +141,7 @@ public class ApproveListTests
 	[Fact]
 	public void ApprovedResultIsFlaggedAndItsXmlFileHoldsTheFiling()
 	{
-		int audits = Audits(32);
+		int audits = Site.Audits(32);
 		long mark = Site.MailMark();
 		var b = new Browser().LoginAdmin().Get(Site.Base + "ApproveList/dummyFiling.aspx?Filingid=900301");
 		b.Click("cmdApprove", ("txtComment", "Figures verified"));
@@ -158,7 +151,7 @@ public class ApproveListTests
 		var h = Header(900301);
 		Assert.Equal((true, false, "Figures verified"), (h.Approved, h.Rejected, h.Comments));
 		Assert.Matches(@"^Rst_987678_\d{10}\.xml$", h.File);
-		Assert.Equal(audits + 1, Audits(32));
+		Assert.Equal(audits + 1, Site.Audits(32));
 
 		// the file written is the file moved: nothing left behind, and it holds the filing
 		Assert.False(File.Exists(Path.Combine(Site.Var, @"c:\XMLFiles\" + h.File)));
@@ -185,7 +178,7 @@ public class ApproveListTests
 	[Fact]
 	public void RejectedResultLeavesARefilingRowAndMailsTheAdminAndTheCompany()
 	{
-		int audits = Audits(33);
+		int audits = Site.Audits(33);
 		long mark = Site.MailMark();
 		var b = new Browser().LoginAdmin().Get(Site.Base + "ApproveList/dummyFiling.aspx?Filingid=900302");
 		b.Click("cmdReject", ("txtComment", "Segment revenue does not add up"));
@@ -193,7 +186,7 @@ public class ApproveListTests
 		var h = Header(900302);
 		Assert.Equal((false, true, "Segment revenue does not add up", null), (h.Approved, h.Rejected, h.Comments, h.File));
 		Assert.Equal(1, Site.Query("SELECT IS_REFILE FROM ZALVITRO_REFILING_MASTER WHERE FILING_ID = 900302 AND IS_REFILE = 1").Rows.Count);
-		Assert.Equal(audits + 1, Audits(33));
+		Assert.Equal(audits + 1, Site.Audits(33));
 		string mail = Site.MailSince(mark);
 		Assert.Contains("To: <admin@exchange.example>", mail);
 		Assert.Contains("Subject: CorpFiling Admin - Your Result has been rejected.", mail);

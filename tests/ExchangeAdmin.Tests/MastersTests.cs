@@ -17,7 +17,6 @@ public class MastersTests
 
 	static DataRow Row(string sql, params object[] args) => Site.Query(sql, args).Rows.Cast<DataRow>().Single();
 
-	static int Count(string sql, params object[] args) => Convert.ToInt32(Site.Scalar(sql, args));
 
 	/// <summary>The value a field posts: a text box, text area, selected option or checked radio.</summary>
 	static string Value(Browser b, string name) =>
@@ -111,7 +110,7 @@ public class MastersTests
 		Assert.Equal(("900209", "T5NEW", 2, 3m, 3m), ((string)row["ZALVITRO_SCRIP_CODE"], (string)row["NSE_SYMBOL"], (int)row["CompanyCatID"], (decimal)row["INDUSTRY_ID"], (decimal)row["TEMPLATE_ID"]));
 		Assert.Equal(("INE900209A01", "9 New Road", "Nashik", "422001", "http://new.example"), ((string)row["ISIN_NO"], (string)row["REG_ADDR"], (string)row["REG_CITY"], (string)row["REG_PIN"], (string)row["company_url"]));
 		foreach (var table in CompanyTables(id))
-			Assert.Equal(0, Count("SELECT count(*) FROM " + table));
+			Assert.Equal(0, Site.Count("SELECT count(*) FROM " + table));
 		Assert.Equal("", Value(b, "txtCompanyName"));
 		string mail = Site.MailSince(mark);
 		Assert.Contains("To: <admin@exchange.example>", mail);
@@ -133,8 +132,8 @@ public class MastersTests
 		Assert.Equal("This Scrip Code or Symbol Already Exists!!", b.Click("btnSave", CompanyForm("T5 Other Ltd", "900202", "", "1", "1", "400001")).Alerts);
 		Assert.Equal("This Scrip Code or Symbol Already Exists!!", b.Click("btnSave", CompanyForm("T5 Other Ltd", "", "T5DUP", "1", "1", "400001")).Alerts);
 		Assert.Equal("This Scrip Code or Symbol Already Exists!!", b.Click("btnSave", CompanyForm("T5 Other Ltd", "900208", "T5DUP", "1", "1", "400001")).Alerts);
-		Assert.Equal(0, Count("SELECT count(*) FROM ZALVITRO_COMPANY_MASTER WHERE SCRIP_NAME = 'T5 Other Ltd'"));
-		Assert.Equal(1, Count("SELECT count(*) FROM ZALVITRO_COMPANY_MASTER WHERE SCRIP_NAME = 'T5 Dup Ltd'"));
+		Assert.Equal(0, Site.Count("SELECT count(*) FROM ZALVITRO_COMPANY_MASTER WHERE SCRIP_NAME = 'T5 Other Ltd'"));
+		Assert.Equal(1, Site.Count("SELECT count(*) FROM ZALVITRO_COMPANY_MASTER WHERE SCRIP_NAME = 'T5 Dup Ltd'"));
 	}
 
 	[Fact]
@@ -167,7 +166,7 @@ public class MastersTests
 		Assert.Equal("The company details updated successfully", b.Alerts);
 		var row = Row("SELECT * FROM ZALVITRO_COMPANY_MASTER WHERE SCRIP_ID = 900205");
 		Assert.Equal(("T5 Save Ltd", "Nagpur", "440001", "5 Save Road", 5, 2m), ((string)row["SCRIP_NAME"], (string)row["REG_CITY"], (string)row["REG_PIN"], (string)row["REG_ADDR"], (int)row["CompanyCatID"], (decimal)row["INDUSTRY_ID"]));
-		Assert.Equal(1, Count("SELECT count(*) FROM ZALVITRO_COMPANY_MASTER WHERE REG_CITY = 'Nagpur'"));
+		Assert.Equal(1, Site.Count("SELECT count(*) FROM ZALVITRO_COMPANY_MASTER WHERE REG_CITY = 'Nagpur'"));
 		string mail = Site.MailSince(mark);
 		Assert.Contains("Subject: Exchange Admin - Company details update", mail);
 		Assert.Contains("Company Name : T5 Save Ltd", mail);
@@ -183,12 +182,12 @@ public class MastersTests
 		Assert.True(GoToPage(b, "dgSectorGrid", 2));
 		Assert.NotNull(FindRow(b, "dgSectorGrid", "T5 Sector E"));
 
-		int count = Count("SELECT count(*) FROM ZALVITRO_COMPANY_CATEGORY");
+		int count = Site.Count("SELECT count(*) FROM ZALVITRO_COMPANY_CATEGORY");
 		Assert.Equal("Record Added Successfully", b.Click("btnAddNew", ("txt_SectorName", "T5 Sector New")).Alerts);
-		Assert.Equal(count + 1, Count("SELECT CompanyCatID FROM ZALVITRO_COMPANY_CATEGORY WHERE CompanyCatName = 'T5 Sector New'"));
+		Assert.Equal(count + 1, Site.Count("SELECT CompanyCatID FROM ZALVITRO_COMPANY_CATEGORY WHERE CompanyCatName = 'T5 Sector New'"));
 
 		Assert.Equal("The Sector Name entered already exist, Please enter other.", b.Click("btnAddNew", ("txt_SectorName", "Banking and Finance")).Alerts);
-		Assert.Equal(count + 1, Count("SELECT count(*) FROM ZALVITRO_COMPANY_CATEGORY"));
+		Assert.Equal(count + 1, Site.Count("SELECT count(*) FROM ZALVITRO_COMPANY_CATEGORY"));
 
 		b = Open("zalvitroAddCompany/editsector.aspx");
 		ClickInRow(b, "dgSectorGrid", "T5 Sector Edit", "Edit");
@@ -250,7 +249,7 @@ public class MastersTests
 		Assert.Equal("Delete", cell.TextContent.Trim());
 		Assert.Contains("confirm(", cell.GetAttribute("onclick"));
 		ClickInRow(b, "dgCompliance", "T5 Item Delete", "Delete");
-		Assert.Equal(0, Count("SELECT count(*) FROM ZALVITRO_QTRLY_COMPL_ITEMS_MASTER WHERE ITEM_ID = 900202"));
+		Assert.Equal(0, Site.Count("SELECT count(*) FROM ZALVITRO_QTRLY_COMPL_ITEMS_MASTER WHERE ITEM_ID = 900202"));
 		Assert.Null(FindRow(b, "dgCompliance", "T5 Item Delete"));
 	}
 
@@ -282,7 +281,7 @@ public class MastersTests
 		Assert.Contains("confirm(", cell.GetAttribute("onclick"));
 		ClickInRow(b, "dgShareHolding", "A_900202", "Delete");
 		Assert.Equal("Record Deleted Successfully", b.Alerts);
-		Assert.Equal(0, Count("SELECT count(*) FROM SH_MAIN_CATEGORY_MASTER WHERE Category_ID = 'A_900202'"));
+		Assert.Equal(0, Site.Count("SELECT count(*) FROM SH_MAIN_CATEGORY_MASTER WHERE Category_ID = 'A_900202'"));
 	}
 
 	static List<string> Logins(Browser b) => Rows(b, "dgCompany").Select(r => r.Cells.Length > 4 ? r.Cells[4].TextContent.Trim() : "").Where(l => l.StartsWith("t5_mis")).ToList();

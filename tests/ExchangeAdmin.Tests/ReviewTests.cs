@@ -13,12 +13,6 @@ public class ReviewTests
 {
 	const string Company = "Review Harbour & Sons Ltd";
 
-	static (bool Approved, bool Rejected, string Comments, string File) Header(string table, string key, int id)
-	{
-		var row = Site.Query($"SELECT Approved_By_ZALVITRO, REJECTED_BY_ZALVITRO, ZALVITRO_COMMENTS, XML_FILE_NAME FROM {table} WHERE {key} = @id", "@id", id).Rows[0];
-		return ((bool)row[0], (bool)row[1], row[2] as string, row[3] as string);
-	}
-
 	/// <summary>The approved file as the site leaves it: written as c:\XMLFiles\name in var/, then moved to
 	/// c:\XMLFiles\ApprovedFiles\name.</summary>
 	static string ApprovedFile(string name)
@@ -62,7 +56,7 @@ public class ReviewTests
 
 		b.Click("cmdApprove", ("txtComment", "Factsheet complete"));
 		Assert.Contains("Company Factsheet Added.File Created Successfully", b.Alerts);
-		var h = Header("ZALVITRO_COMPANY_FACTSHEET_TEST", "FILING_ID", 900410);
+		var h = Site.Flags("ZALVITRO_COMPANY_FACTSHEET_TEST", "FILING_ID", 900410);
 		Assert.Equal((true, false, "Factsheet complete"), (h.Approved, h.Rejected, h.Comments));
 		Assert.Matches(@"^Cfs_900400_\d{10}\.xml$", h.File);
 		var xml = XDocument.Parse(ApprovedFile(h.File)).Root;
@@ -81,7 +75,7 @@ public class ReviewTests
 		long mark = Site.MailMark();
 		b.Get(Site.Base + "ApproveList/CompanyFactsheet.aspx?Filingid=900411").Click("cmdReject", ("txtComment", "DIN of a director is wrong"));
 		Assert.Contains("Company Factsheet Has Been Rejected", b.Alerts);
-		h = Header("ZALVITRO_COMPANY_FACTSHEET_TEST", "FILING_ID", 900411);
+		h = Site.Flags("ZALVITRO_COMPANY_FACTSHEET_TEST", "FILING_ID", 900411);
 		Assert.Equal((false, true, null), (h.Approved, h.Rejected, h.File));
 		AssertRejectionMails(Site.MailSince(mark), "Following Company Factsheet has been rejected", "CorpFilinf Admin - Rejection of Company Factsheet", "DIN of a director is wrong");
 	}
@@ -102,7 +96,7 @@ public class ReviewTests
 		b.Click("cmdApprove", ("txtComment", "Report in order"));
 		Assert.Contains("Compliance Report Added.File Created Successfully.", b.Alerts);
 		Assert.Equal("", b.Text("lblmsg"));
-		var h = Header("ZALVITRO_QTRLY_COMPLIANCE_MASTER", "COMPLIANCE_ID", 900420);
+		var h = Site.Flags("ZALVITRO_QTRLY_COMPLIANCE_MASTER", "COMPLIANCE_ID", 900420);
 		Assert.Equal((true, false, "Report in order"), (h.Approved, h.Rejected, h.Comments));
 		Assert.Matches(@"^Cmr_900400_\d{10}\.xml$", h.File);
 		string xml = ApprovedFile(h.File);
@@ -117,7 +111,7 @@ public class ReviewTests
 		long mark = Site.MailMark();
 		b.Get(Site.Base + "approveFilings/ComplianceReport.aspx?Compliance_ID=900421").Click("cmdReject", ("txtComment", "Clause 49 IB unexplained"));
 		Assert.Contains("Compliance Report Has Been Rejected", b.Alerts);
-		h = Header("ZALVITRO_QTRLY_COMPLIANCE_MASTER", "COMPLIANCE_ID", 900421);
+		h = Site.Flags("ZALVITRO_QTRLY_COMPLIANCE_MASTER", "COMPLIANCE_ID", 900421);
 		Assert.Equal((false, true, "Clause 49 IB unexplained", null), h);
 		AssertRejectionMails(Site.MailSince(mark), "Following Compliance Report has been rejected", "CorpFiling Admin - Rejection of Compliance Report", "Clause 49 IB unexplained");
 	}
@@ -139,7 +133,7 @@ public class ReviewTests
 
 		b.Click("cmdApprove", ("txtComment", "Disclosure in time"));
 		Assert.Equal("Insider Trading Form A Has Been Approved.File Created Successfully", b.Text("lblmessage"));
-		var h = Header("ITF_FILING_MASTER", "FILING_ID", 900430);
+		var h = Site.Flags("ITF_FILING_MASTER", "FILING_ID", 900430);
 		Assert.Equal((true, false, "Disclosure in time"), (h.Approved, h.Rejected, h.Comments));
 		Assert.Matches(@"^IT_900400_\d{10}\.xml$", h.File);
 		var xml = XDocument.Parse(ApprovedFile(h.File)).Root;
@@ -155,7 +149,7 @@ public class ReviewTests
 		long mark = Site.MailMark();
 		b.Get(Site.Base + "approveFilings/InsiderTrading.aspx?FILING_ID=900431").Click("cmdReject", ("txtComment", "Dates do not match"));
 		Assert.Equal("Insider Trading  Form A Has Been Rejected.", b.Text("lblmessage"));
-		h = Header("ITF_FILING_MASTER", "FILING_ID", 900431);
+		h = Site.Flags("ITF_FILING_MASTER", "FILING_ID", 900431);
 		Assert.Equal((false, true, "Dates do not match", null), h);
 		AssertRejectionMails(Site.MailSince(mark), "Following Insider Trading Form A  has been rejected", "CorpFiling Admin - Rejection of Insider Trading Form A", "Dates do not match");
 	}

@@ -17,9 +17,6 @@ public class ShareholdingTests
 	static System.Data.DataRow Pattern(int id) =>
 		Site.Query("SELECT * FROM ZALVITRO_SHAREHOLDING_MASTER WHERE FILLING_ID = @id", "@id", id).Rows[0];
 
-	static string[] Rows(Browser b, string grid) =>
-		b.Document.QuerySelectorAll($"#{grid} tr").Select(r => string.Join("|", r.QuerySelectorAll("td").Select(td => td.TextContent.Trim()))).ToArray();
-
 	static string Attr(XElement e, string name) => e.Attribute(name)?.Value.Trim();
 
 	[Fact]
@@ -37,7 +34,7 @@ public class ShareholdingTests
 		Assert.Equal("Any Other (specify): Public, Non-institutions", b.Text("lblheadline8"));
 
 		// The statement: titles, the second title row, then the 36 categories; (A), (B), (C) in bold.
-		var statement = Rows(b, "dgShareholding");
+		var statement = b.GridRows("dgShareholding");
 		Assert.Equal(38, statement.Length);
 		Assert.Equal("Category code|Category of shareholder|Number of shareholders|Total number of shares|Number of shares held in dematerialized form|"
 			+ "Percentage of total shareholding|Total Shareholding as a Percentage of total number of shares", statement[0]);
@@ -49,19 +46,19 @@ public class ShareholdingTests
 
 		// The lists number their persons, not the Total; section 2 takes section 1's titles.
 		string persons = "Sr No|Name of the shareholder|Number of shares|Shares as a percentage of total number of shares";
-		Assert.Equal(new[] { persons, "1|Promoter Holdings Ltd|113|114", "2|Ravi Sample|123|124", "|Total|133|134" }, Rows(b, "dgShareholding1"));
-		Assert.Equal(new[] { persons, "1|Alpha Mutual Fund|213|214", "|Total|223|224" }, Rows(b, "dgshareholding2"));
-		Assert.Equal("1|Promoter Holdings Ltd|313|314", Rows(b, "dgshareholding3")[1]);
+		Assert.Equal(new[] { persons, "1|Promoter Holdings Ltd|113|114", "2|Ravi Sample|123|124", "|Total|133|134" }, b.GridRows("dgShareholding1"));
+		Assert.Equal(new[] { persons, "1|Alpha Mutual Fund|213|214", "|Total|223|224" }, b.GridRows("dgshareholding2"));
+		Assert.Equal("1|Promoter Holdings Ltd|313|314", b.GridRows("dgshareholding3")[1]);
 		Assert.Equal(new[] { "Sr No|Type of outstanding DR|Number of outstanding DRs|Number of shares underlying outstanding DRs|Shares underlying outstanding DRs as a percentage of total number of shares",
-			"|Total|413|414|415" }, Rows(b, "dgshareholding4"));
+			"|Total|413|414|415" }, b.GridRows("dgshareholding4"));
 		Assert.Equal("Sr No|Name of the DR holder|Type of outstanding DR|Number of shares underlying outstanding DRs|Shares underlying outstanding DRs as a percentage of total number of shares",
-			Rows(b, "dgshareholding5")[0]);
-		Assert.Equal("|Total|513|514|515", Rows(b, "dgshareholding5")[1]);
+			b.GridRows("dgshareholding5")[0]);
+		Assert.Equal("|Total|513|514|515", b.GridRows("dgshareholding5")[1]);
 		// The Any Other breakdowns under the statement's titles.
-		Assert.Equal(statement[0], Rows(b, "dgshareholding6")[0]);
-		Assert.Equal(new[] { "|Trusts|613|614|615|617|618", "||||||", "|Total|633|634|635|637|638" }, Rows(b, "dgshareholding6").Skip(2));
-		Assert.Equal(new[] { "|Total|713|714|715|717|718" }, Rows(b, "dgshareholding7").Skip(2));
-		Assert.Equal(new[] { "|Clearing Members|813|814|815|817|818", "|Total|823|824|825|827|828" }, Rows(b, "dgshareholding8").Skip(2));
+		Assert.Equal(statement[0], b.GridRows("dgshareholding6")[0]);
+		Assert.Equal(new[] { "|Trusts|613|614|615|617|618", "||||||", "|Total|633|634|635|637|638" }, b.GridRows("dgshareholding6").Skip(2));
+		Assert.Equal(new[] { "|Total|713|714|715|717|718" }, b.GridRows("dgshareholding7").Skip(2));
+		Assert.Equal(new[] { "|Clearing Members|813|814|815|817|818", "|Total|823|824|825|827|828" }, b.GridRows("dgshareholding8").Skip(2));
 
 		long mark = Site.MailMark();
 		b.Click("cmdApprove", ("txtComment", "Figures checked"));

@@ -81,6 +81,20 @@ public sealed class Site
 
 	public static void Execute(string sql, params object[] args) => Query(sql, args);
 
+	public static int Count(string sql, params object[] args) => Convert.ToInt32(Scalar(sql, args));
+
+	/// <summary>Audit rows of an activity, of one administrator or of all.</summary>
+	public static int Audits(int activity, string adminId = null) => adminId == null
+		? Count("SELECT count(*) FROM ZALVITRO_ADMIN_AUDIT_LOGS WHERE ACTIVITY_ID = @v", "@v", activity)
+		: Count("SELECT count(*) FROM ZALVITRO_ADMIN_AUDIT_LOGS WHERE ADMIN_ID = @a AND ACTIVITY_ID = @v", "@a", adminId, "@v", activity);
+
+	/// <summary>A filing's review flags, comment and XML file name.</summary>
+	public static (bool Approved, bool Rejected, string Comments, string File) Flags(string table, string key, int id)
+	{
+		var row = Query($"SELECT Approved_By_ZALVITRO, REJECTED_BY_ZALVITRO, ZALVITRO_COMMENTS, XML_FILE_NAME FROM {table} WHERE {key} = @id", "@id", id).Rows[0];
+		return ((bool)row[0], (bool)row[1], row[2] as string, row[3] as string);
+	}
+
 	/// <summary>The SMTP sink's log (var/log/mail.log) from a given length on.</summary>
 	public static string MailSince(long mark)
 	{
@@ -185,6 +199,10 @@ public sealed class Browser
 	public string Alerts => string.Join("\n", System.Text.RegularExpressions.Regex.Matches(Html, "alert\\(\"(.*?)\"\\);").Select(m => m.Groups[1].Value));
 
 	public string Text(string id) => Document.GetElementById(id)?.TextContent;
+
+	/// <summary>A grid's rows, header included, each as its trimmed cell texts joined by "|".</summary>
+	public string[] GridRows(string grid) =>
+		Document.QuerySelectorAll($"#{grid} tr").Select(r => string.Join("|", r.QuerySelectorAll("td").Select(td => td.TextContent.Trim()))).ToArray();
 
 	/// <summary>Logs in as the seeded administrator and lands on the menu.</summary>
 	public Browser LoginAdmin(string login = Site.AdminLogin, string password = Site.AdminPassword)
