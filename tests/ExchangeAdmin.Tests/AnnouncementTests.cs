@@ -107,6 +107,7 @@ public class AnnouncementTests
 		Assert.Contains("To: <ann_admin@exchange.example>", mail);
 		Assert.Contains("Subject: CorpFiling Admin - Approve Filing.", mail);
 		Assert.Contains("has been rejected  for display", mail);
+		Assert.Contains("Company Name : Vantor Metals Ltd<br>", mail);
 		Assert.Contains("To: <vera@vantor.example>", mail);
 		Assert.Contains("To: <victor@vantor.example>", mail);
 		Assert.DoesNotContain("ina@vantor.example", mail);

@@ -6,7 +6,7 @@ namespace ExchangeAdmin.Tests;
 
 /// <summary>
 /// Filings awaiting approval (J15, J16) and the financial-result review (J17), on the filings of
-/// company 987678 in tests/data/11_results.sql: of each kind 9003x0 pending, 9003x1 approved and
+/// company 900390 (scrip code 987678) in tests/data/11_results.sql: of each kind 9003x0 pending, 9003x1 approved and
 /// 9003x2 rejected; results 900300-900307 pending (900300 to view, 900301 to approve, 900302 to
 /// reject), 900310 approved, 900311 rejected.
 /// </summary>
@@ -21,7 +21,7 @@ public class ApproveListTests
 	static readonly (string Grid, int Pending, string Link, int Approved, string Shows)[] Grids =
 	{
 		("dGridApproveList", 900300, "dummyFiling.aspx?Filingid=900300", 900310, "Zenith Alloys"),
-		("dgcorpannouncement", 900320, "../checkerModule/CorporateAnnouncement.aspx?aid=900320&cName=Zenith+Alloys+%26+Castings+Ltd&cCode=987678", 900321, "Zenith Alloys"),
+		("dgcorpannouncement", 900320, "../checkerModule/CorporateAnnouncement.aspx?aid=900320&cName=Zenith+Alloys+%26+Castings+Ltd&cCode=900390", 900321, "Zenith Alloys"),
 		("dgcompfactsheet", 900330, "CompanyFactsheet.aspx?Filingid=900330", 900331, "Zenith Alloys"),
 		("dgComplReport", 900340, "../approveFilings/ComplianceReport.aspx?Compliance_ID=900340", 900341, "Zenith Alloys"),
 		("dgShareholdingPattern", 900350, "../approveFilings/ShareholdingPattern.aspx?Filling_ID=900350", 900351, "Zenith Alloys"),
@@ -166,7 +166,7 @@ public class ApproveListTests
 		Assert.Equal(new[] { "3|01-Jul-2026|30-Sep-2026|INR|Rs. Lakhs", "6|01-Apr-2026|30-Sep-2026|INR|Rs. Lakhs" },
 			periods.Select(p => string.Join("|", new[] { "resultType", "startDate", "endDate", "currency", "measure" }.Select(e => p.Element(e).Value))));
 		Assert.Empty(xml.Element("Header").Element("PeriodConsolidated").Elements());
-		Assert.Equal(new[] { "Net Sales / Income from Operations|900300|1250.46|2400", "Other Income|900301|35.5|", "Net Profit / (Loss)|900302|210.25|415.75" },
+		Assert.Equal(new[] { "Net Sales / Income from Operations|1|1250.46|2400", "Other Income|2|35.5|", "Net Profit / (Loss)|3|210.25|415.75" },
 			xml.Element("StandaloneResult").Elements("Row").Select(r => string.Join("|", (string)r.Attribute("Label"), ((string)r.Attribute("Entity_id")).Trim(), (string)r.Attribute("Period1"), (string)r.Attribute("Period2"))));
 		Assert.Equal(new[] { "Segment Revenue|980.5", "Segment Results|160.2" },
 			xml.Element("standaloneSegmentResult").Elements("Row").Select(r => (string)r.Attribute("Label") + "|" + (string)r.Attribute("Period1")));

@@ -202,11 +202,11 @@ public class MastersTests
 	{
 		var b = Open("zalvitroEntityMaster/zalvitroEntityMaster.aspx");
 		long next = Convert.ToInt64(Site.Scalar("SELECT max(ENTITY_ID) FROM ZALVITRO_ENTITY_MASTER")) + 1;
-		b.Click("btnAddNew", ("txtName", "T5 Entity New"), ("txtXBRL", "T5NewTag"), ("drpEntityunder", "900202"), ("drpIndustry", "2"),
+		b.Click("btnAddNew", ("txtName", "T5 Entity New"), ("txtXBRL", "T5NewTag"), ("drpEntityunder", "1"), ("drpIndustry", "2"),
 			("txtRank", "12"), ("txtComments", "new one"), ("rSupr", "1"), ("rHead", "0"), ("rbActive", "1"), ("rMandatory", "1"));
 		Assert.Equal("Record Added Successfully", b.Alerts);
 		var row = Row("SELECT * FROM ZALVITRO_ENTITY_MASTER WHERE ENTITY_NAME = 'T5 Entity New'");
-		Assert.Equal((next, "T5NewTag", 900202m, 2m, 12m, "new one"), (Convert.ToInt64(row["ENTITY_ID"]), (string)row["XBRL_TAG"], (decimal)row["ENTITY_UNDER"], (decimal)row["INDUSTRY_ID"], (decimal)row["ENTITY_RANK"], (string)row["COMMENTS"]));
+		Assert.Equal((next, "T5NewTag", 1m, 2m, 12m, "new one"), (Convert.ToInt64(row["ENTITY_ID"]), (string)row["XBRL_TAG"], (decimal)row["ENTITY_UNDER"], (decimal)row["INDUSTRY_ID"], (decimal)row["ENTITY_RANK"], (string)row["COMMENTS"]));
 		Assert.Equal((true, false, true, true), ((bool)row["SUPPRESS"], (bool)row["IS_HEADING"], (bool)row["IS_ACTIVE"], (bool)row["MANDATORY"]));
 
 		// The new entity has the largest id: the list reaches it past its first page.
@@ -216,11 +216,11 @@ public class MastersTests
 		b = Open("zalvitroEntityMaster/zalvitroEntityMaster.aspx");
 		ClickInRow(b, "dgHeadLine", "T5 Entity Edit", "Edit");
 		Assert.Equal(("900201", "T5 Entity Edit", "T5EditTag", "7", "edit me"), (Value(b, "txtHeadLineCode"), Value(b, "txtName"), Value(b, "txtXBRL"), Value(b, "txtRank"), Value(b, "txtComments")));
-		Assert.Equal(("900202", "3", "1", "0", "1", "1"), (Value(b, "drpEntityunder"), Value(b, "drpIndustry"), Value(b, "rSupr"), Value(b, "rHead"), Value(b, "rbActive"), Value(b, "rMandatory")));
+		Assert.Equal(("3", "3", "1", "0", "1", "1"), (Value(b, "drpEntityunder"), Value(b, "drpIndustry"), Value(b, "rSupr"), Value(b, "rHead"), Value(b, "rbActive"), Value(b, "rMandatory")));
 		b.Click("btnAddNew", ("txtName", "T5 Entity Edited"), ("txtRank", "8"), ("rbActive", "0"));
 		Assert.Equal("Record Updated Successfully", b.Alerts);
 		row = Row("SELECT * FROM ZALVITRO_ENTITY_MASTER WHERE ENTITY_ID = 900201");
-		Assert.Equal(("T5 Entity Edited", "T5EditTag", 8m, 900202m, 3m), ((string)row["ENTITY_NAME"], (string)row["XBRL_TAG"], (decimal)row["ENTITY_RANK"], (decimal)row["ENTITY_UNDER"], (decimal)row["INDUSTRY_ID"]));
+		Assert.Equal(("T5 Entity Edited", "T5EditTag", 8m, 3m, 3m), ((string)row["ENTITY_NAME"], (string)row["XBRL_TAG"], (decimal)row["ENTITY_RANK"], (decimal)row["ENTITY_UNDER"], (decimal)row["INDUSTRY_ID"]));
 		Assert.Equal((true, false, false, true), ((bool)row["SUPPRESS"], (bool)row["IS_HEADING"], (bool)row["IS_ACTIVE"], (bool)row["MANDATORY"]));
 		Assert.Equal("Add New", Value(b, "btnAddNew"));
 	}

@@ -6,8 +6,8 @@ namespace ExchangeAdmin.Tests;
 
 /// <summary>
 /// Reviews of a company factsheet (J18), a compliance report (J19) and an insider trading filing
-/// (J21): the pending filings of company 900400 in tests/data/12_reviews.sql, one approved and one
-/// rejected of each kind.
+/// (J21): the pending filings of company 900400 (scrip code 532400) in tests/data/12_reviews.sql,
+/// one approved and one rejected of each kind.
 /// </summary>
 public class ReviewTests
 {
@@ -61,7 +61,7 @@ public class ReviewTests
 		Assert.Matches(@"^Cfs_900400_\d{10}\.xml$", h.File);
 		var xml = XDocument.Parse(ApprovedFile(h.File)).Root;
 		var ids = xml.Element("Identifiers");
-		Assert.Equal(("900400", "REVHARB", Company), (ids.Element("ScripCode").Value, ids.Element("NSESymbol").Value, ids.Element("CompanyName").Value));
+		Assert.Equal(("532400", "REVHARB", Company), (ids.Element("ScripCode").Value, ids.Element("NSESymbol").Value, ids.Element("CompanyName").Value));
 		Assert.Equal("L99999MH2001PLC900400", ids.Element("CompanyIdentificationNumber").Value);
 		var items = xml.Element("Particulars");
 		Assert.Equal("12 Quay Street", items.Element("RegistredAddressOfTheCompany").Element("AddressLine1").Value);
@@ -100,7 +100,7 @@ public class ReviewTests
 		Assert.Equal((true, false, "Report in order"), (h.Approved, h.Rejected, h.Comments));
 		Assert.Matches(@"^Cmr_900400_\d{10}\.xml$", h.File);
 		string xml = ApprovedFile(h.File);
-		Assert.Contains("<ScripCode>900400</ScripCode><NSESymbol>REVHARB</NSESymbol><CompanyName><![CDATA[" + Company + "]]></CompanyName>", xml);
+		Assert.Contains("<ScripCode>532400</ScripCode><NSESymbol>REVHARB</NSESymbol><CompanyName><![CDATA[" + Company + "]]></CompanyName>", xml);
 		Assert.Contains("<QuarterEnd>09/30/2026 00:00:00</QuarterEnd>", xml);
 		Assert.Contains(" <NonExecutiveDirectorsCompensation><Label><![CDATA[Non-executive Directors compensation and disclosures]]></Label>" +
 			"<ClauseOfListingAgreement><![CDATA[49 (IB)]]></ClauseOfListingAgreement><ComplianceStatus><![CDATA[No]]></ComplianceStatus>" +
@@ -137,7 +137,7 @@ public class ReviewTests
 		Assert.Equal((true, false, "Disclosure in time"), (h.Approved, h.Rejected, h.Comments));
 		Assert.Matches(@"^IT_900400_\d{10}\.xml$", h.File);
 		var xml = XDocument.Parse(ApprovedFile(h.File)).Root;
-		Assert.Equal(("900400", "REVHARB", Company, "Form A"), (xml.Element("Identifiers").Element("ScripCode").Value,
+		Assert.Equal(("532400", "REVHARB", Company, "Form A"), (xml.Element("Identifiers").Element("ScripCode").Value,
 			xml.Element("Identifiers").Element("NSESymbol").Value, xml.Element("Identifiers").Element("CompanyName").Value.Trim(),
 			xml.Element("Identifiers").Element("FormName").Value));
 		var particulars = xml.Element("Particulars").Elements("Particular").ToList();

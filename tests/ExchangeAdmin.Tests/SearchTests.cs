@@ -35,6 +35,14 @@ public class SearchTests
 
 	static void Expect(Browser b, string grid, params int[] ids) => Assert.Equal(ids.Select(i => i.ToString()), Ids(b, grid));
 
+	/// <summary>Follows the grid's pager link to its second page.</summary>
+	static void PageTwo(Browser b, string grid)
+	{
+		var page2 = b.Document.QuerySelectorAll("#" + grid + " a").First(a => a.TextContent.Trim() == "2");
+		var call = Regex.Match(page2.GetAttribute("href"), "__doPostBack\\('([^']*)','([^']*)'\\)");
+		b.PostBack(call.Groups[1].Value, call.Groups[2].Value);
+	}
+
 	[Fact]
 	public void FilingsOfADayAreListedAndPaged()
 	{
@@ -48,9 +56,7 @@ public class SearchTests
 		Assert.Contains("Search Alpha Ltd", row.TextContent);
 		Assert.Contains("Rejected", row.TextContent);
 
-		var page2 = b.Document.QuerySelectorAll("#dgFilings a").First(a => a.TextContent.Trim() == "2");
-		var call = Regex.Match(page2.GetAttribute("href"), "__doPostBack\\('([^']*)','([^']*)'\\)");
-		b.PostBack(call.Groups[1].Value, call.Groups[2].Value);
+		PageTwo(b, "dgFilings");
 		Expect(b, "dgFilings", 900706);
 		Expect(b, "dgannouncement", 900711);
 
@@ -142,6 +148,12 @@ public class SearchTests
 		Expect(b, "dgfactsheet", 900731);
 		Expect(b, "dgshareholding", 900741);
 		Expect(b, "dgsast", 900751);
+
+		// The SAST grid pages through the name search's SAST filings.
+		b.Click("btnCompanyName", ("txtCompanyName", "Search Alpha"));
+		Expect(b, "dgsast", 900752, 900753, 900754, 900755, 900756);
+		PageTwo(b, "dgsast");
+		Expect(b, "dgsast", 900757);
 
 		b.Click("btnCompanyName", ("txtCompanyName", "No Such Company"));
 		Assert.Equal("There is no Filing on this Company Name.", b.Text("lbldisplay4"));

@@ -28,7 +28,7 @@ public class ShareholdingTests
 		Assert.Equal("", b.Text("lblmsg"));
 		Assert.Equal("Shareholding Test Industries Ltd", b.Text("lblcompName"));
 		Assert.Equal("900500", b.Text("lblscripCode"));
-		Assert.Equal("31 Dec 2008", b.Text("lblquarterEnded"));
+		Assert.Equal("30 Jun 2026", b.Text("lblquarterEnded"));
 		Assert.Equal("(I)(a)", b.Text("lblheadlinecode"));
 		Assert.Equal("Statement showing details of locked-in shares", b.Text("lblheadline3"));
 		Assert.Equal("Any Other (specify): Public, Non-institutions", b.Text("lblheadline8"));
@@ -76,7 +76,7 @@ public class ShareholdingTests
 		Assert.False(File.Exists(Path.Combine(Site.Var, @"c:\XMLFiles\" + name)));
 		var xml = XDocument.Load(Path.Combine(Site.Var, @"c:\XMLFiles\ApprovedFiles\" + name)).Root;
 		var ids = xml.Element("Identifiers");
-		Assert.Equal(new[] { "590500", "SHTEST", "Shareholding Test Industries Ltd", "01-Oct-2008", "31-Dec-2008", "57.5", "N" },
+		Assert.Equal(new[] { "590500", "SHTEST", "Shareholding Test Industries Ltd", "01-Apr-2026", "30-Jun-2026", "109", "N" },
 			new[] { "ScripCode", "NSESymbol", "CompanyName", "DateBegin", "DateEnd", "QtrCode", "FileStatus" }.Select(e => ids.Element(e).Value.Trim()));
 
 		var statementXml = xml.Element("StatementShareholdingPattern");

@@ -51,11 +51,9 @@ GO
 INSERT INTO ZALVITRO_COMPANY_CATEGORY (CompanyCatID, CompanyCatName) VALUES
 (900201, 'T5 Sector Edit'), (900202, 'T5 Sector B'), (900203, 'T5 Sector C'), (900204, 'T5 Sector D'), (900205, 'T5 Sector E')
 GO
--- Entities: 900201 is edited (J11), 900202 is the parent the new entity is filed under, the rest
--- make a second page.
+-- Entities: 900201 is edited (J11), the rest make a second page; parents are db/'s entities (1-3).
 INSERT INTO ZALVITRO_ENTITY_MASTER (ENTITY_ID, ENTITY_NAME, XBRL_TAG, SUPPRESS, IS_HEADING, COMMENTS, ENTITY_UNDER, IS_ACTIVE, INDUSTRY_ID, ENTITY_RANK, MANDATORY) VALUES
-(900201, 'T5 Entity Edit', 'T5EditTag', 1, 0, 'edit me', 900202, 1, 3, 7, 1),
-(900202, 'T5 Entity Parent', 'T5ParentTag', 0, 1, '', 0, 1, 1, 1, 0),
+(900201, 'T5 Entity Edit', 'T5EditTag', 1, 0, 'edit me', 3, 1, 3, 7, 1),
 (900203, 'T5 Entity 3', 'T5Tag3', 0, 0, '', 0, 1, 1, 3, 0), (900204, 'T5 Entity 4', 'T5Tag4', 0, 0, '', 0, 1, 1, 4, 0),
 (900205, 'T5 Entity 5', 'T5Tag5', 0, 0, '', 0, 1, 1, 5, 0), (900206, 'T5 Entity 6', 'T5Tag6', 0, 0, '', 0, 1, 1, 6, 0),
 (900207, 'T5 Entity 7', 'T5Tag7', 0, 0, '', 0, 1, 1, 7, 0), (900208, 'T5 Entity 8', 'T5Tag8', 0, 0, '', 0, 1, 1, 8, 0),

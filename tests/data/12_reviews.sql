@@ -1,4 +1,4 @@
--- Review tests (ids 900400-900499): company 900400 (scrip code 900400) with two active users and
+-- Review tests (ids 900400-900499): company 900400 (scrip code 532400) with two active users and
 -- an inactive one; pending filings to approve and to reject of each kind: factsheets 900410/900411,
 -- compliance reports 900420/900421, insider trading (Form A) 900430/900431.
 DELETE FROM ZALVITRO_CF_ITEM_VALUES WHERE FILING_ID BETWEEN 900400 AND 900499
@@ -22,7 +22,7 @@ GO
 SET IDENTITY_INSERT [dbo].[ZALVITRO_COMPANY_MASTER] ON
 GO
 INSERT INTO ZALVITRO_COMPANY_MASTER (SCRIP_ID, SCRIP_NAME, ZALVITRO_SCRIP_CODE, NSE_SYMBOL) VALUES
-(900400, 'Review Harbour & Sons Ltd', '900400', 'REVHARB')
+(900400, 'Review Harbour & Sons Ltd', '532400', 'REVHARB')
 GO
 SET IDENTITY_INSERT [dbo].[ZALVITRO_COMPANY_MASTER] OFF
 GO

@@ -211,7 +211,7 @@ namespace EvroTra.approveList
 				
 				cf.scripID=scripID;
 				strSql="";
-				strSql="select Scrip_ID,scrip_name from zalvitro_company_master where Zalvitro_Scrip_Code = '"+scripID+"' or NSE_Symbol = '"+scripID+"' ";
+				strSql="select Scrip_ID,scrip_name from zalvitro_company_master where Scrip_ID = '"+scripID+"' ";
 				cmd=new SqlCommand(strSql,Conn);
 				rs= cmd.ExecuteReader();
 				if(rs.Read())

@@ -40,6 +40,7 @@ namespace EvroTra.ApproveList
 		public static string strcompName="";
 		private string ConnectionString="";
 		private long lngScripId=0;
+		private long scripID=0;
 		private string Nse_symbol="";
 		private long Zalvitro_Scrip_Code=0;
 		private long filingID=0;
@@ -404,7 +405,7 @@ namespace EvroTra.ApproveList
 					//retrieving scrip code,nse_symbol.
 					long scripCode=0;
 					string CompName="";
-					sqlStr = "select b.ZALVITRO_SCRIP_CODE,b.NSE_SYMBOL,scrip_name from zalvitro_user_master a,zalvitro_company_master b where a.scrip_id=b.scrip_id and a.user_id=(select user_id from zalvitro_filing_master where filing_id='"+filing_det.filingID+"')";
+					sqlStr = "select b.ZALVITRO_SCRIP_CODE,b.NSE_SYMBOL,scrip_name,a.scrip_id from zalvitro_user_master a,zalvitro_company_master b where a.scrip_id=b.scrip_id and a.user_id=(select user_id from zalvitro_filing_master where filing_id='"+filing_det.filingID+"')";
 					myCommand = new SqlCommand(sqlStr, myConnection);
 					myReader = myCommand.ExecuteReader();
 					if(myReader.Read())
@@ -420,6 +421,7 @@ namespace EvroTra.ApproveList
 							Nse_symbol = myReader.GetString(1);
 						if(!myReader.IsDBNull(2))
 							CompName = myReader.GetString(2);
+						scripID = (long) myReader.GetSqlDecimal(3);
 		
 						filing_det.cmpDet.companyName = CompName;
 					}
@@ -550,7 +552,7 @@ namespace EvroTra.ApproveList
 						myReader3.Close();
 		
 						//count result master and knowing the number of entity in each record
-						sqlStr = "select count(entity_id) from zalvitro_987678 where record_id='"+filing_det.recDet[i].recID+"'";
+						sqlStr = "select count(entity_id) from zalvitro_"+scripID+" where record_id='"+filing_det.recDet[i].recID+"'";
 						myCommand = new SqlCommand(sqlStr, myConnection);
 						myReader = myCommand.ExecuteReader();
 						if(myReader.Read())
@@ -558,7 +560,7 @@ namespace EvroTra.ApproveList
 						myReader.Close();
 		
 						//Retrieving the entity id and value of each record id
-						sqlStr = "select ENTITY_ID,ENTITY_VALUE,RECORD_ID,COMMENTS from zalvitro_987678 where record_id='"+filing_det.recDet[i].recID+"' order by entity_id";
+						sqlStr = "select ENTITY_ID,ENTITY_VALUE,RECORD_ID,COMMENTS from zalvitro_"+scripID+" where record_id='"+filing_det.recDet[i].recID+"' order by entity_id";
 						myCommand = new SqlCommand(sqlStr, myConnection);
 						myReader = myCommand.ExecuteReader();
 						j=0;
@@ -716,7 +718,7 @@ namespace EvroTra.ApproveList
 						myReader3.Close();
 		
 						//count segment result master and knowing the number of entity in each record
-						sqlStr = "select count(segment_entity_id) from zalvitro_987678_segment where record_seg_id='"+filing_det.segDet[i].recID+"'";
+						sqlStr = "select count(segment_entity_id) from zalvitro_"+scripID+"_segment where record_seg_id='"+filing_det.segDet[i].recID+"'";
 						myCommand = new SqlCommand(sqlStr, myConnection);
 						myReader = myCommand.ExecuteReader();
 						if(myReader.Read())
@@ -724,7 +726,7 @@ namespace EvroTra.ApproveList
 						myReader.Close();
 		
 						//Retrieving the entity id and value of each record id
-						sqlStr = "select SEGMENT_ENTITY_ID,SEGMENT_ENTITY_VALUE,COMMENTS from zalvitro_987678_segment where record_seg_id='"+filing_det.segDet[i].recID+"'order by segment_entity_id";
+						sqlStr = "select SEGMENT_ENTITY_ID,SEGMENT_ENTITY_VALUE,COMMENTS from zalvitro_"+scripID+"_segment where record_seg_id='"+filing_det.segDet[i].recID+"'order by segment_entity_id";
 						myCommand = new SqlCommand(sqlStr, myConnection);
 						myReader = myCommand.ExecuteReader();
 						j=0;
@@ -880,8 +882,8 @@ namespace EvroTra.ApproveList
 		#region Send Mail - Exchange admin exists
 		public void sendMailToMakerAndChecker(int intResultStatus)
 		{
-			// This mails every active user whose SCRIP_ID equals lngScripId, one message each.
-			string sqlconn="SELECT NAME,EMAIL_ID FROM ZALVITRO_USER_MASTER WHERE  IS_ACTIVE=1 AND SCRIP_ID="+lngScripId;
+			// This mails every active user of the filing company (SCRIP_ID), one message each.
+			string sqlconn="SELECT NAME,EMAIL_ID FROM ZALVITRO_USER_MASTER WHERE  IS_ACTIVE=1 AND SCRIP_ID="+scripID;
 			SqlConnection myconn = new SqlConnection(ConnectionString);
 			SqlCommand mycmd = new SqlCommand(sqlconn,myconn);
 			myconn.Open();

@@ -2330,7 +2330,7 @@ namespace EvroTra.ZalvitroViewFilings
 			else if(intStatus ==5)
 			{
 				dgsast.CurrentPageIndex =e.NewPageIndex;
-				FilingCheckedByCompany_Name();
+				sastCheckedByCompany_Name();
 			}
 
 

@@ -79,7 +79,7 @@ namespace EvroTra.approveFilings
             strError += "</CompanyName>";
             DateTime dtbegin = new DateTime();
             dtbegin = Convert.ToDateTime(objSHD.quaterlyEnded);
-            DateTime dtbInSec = dtbegin.AddMonths(-3).AddDays(1);
+            DateTime dtbInSec = dtbegin.AddDays(1).AddMonths(-3);
             string sDataBeg = "";
             sDataBeg = dtbInSec.ToString("dd-MMM-yyyy");
             DateTime dtEnd = new DateTime();

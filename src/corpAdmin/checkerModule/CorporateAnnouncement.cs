@@ -381,7 +381,7 @@ namespace corpAdmin.checkerModule
 			
 			body +="The details are as follows.<br><br>";
 
-			body=body + "Company Name : " + strCompanyName.ToString() + "<br>"; 
+			body=body + "Company Name : " + lblcompname.Text + "<br>"; 
 
 			body=body + "Date : " + DateTime.Now  + "<br><br>" ;
 			
