@@ -132,6 +132,7 @@ public class MastersTests
 		Assert.Equal("This Scrip Code or Symbol Already Exists!!", b.Click("btnSave", CompanyForm("T5 Other Ltd", "900202", "", "1", "1", "400001")).Alerts);
 		Assert.Equal("This Scrip Code or Symbol Already Exists!!", b.Click("btnSave", CompanyForm("T5 Other Ltd", "", "T5DUP", "1", "1", "400001")).Alerts);
 		Assert.Equal("This Scrip Code or Symbol Already Exists!!", b.Click("btnSave", CompanyForm("T5 Other Ltd", "900208", "T5DUP", "1", "1", "400001")).Alerts);
+		Assert.Equal("Please enter Either ZALVITRO SCRIP CODE or NSE SYMBOL", b.Click("btnSave", CompanyForm("T5 Other Ltd", "", "", "1", "1", "400001")).Alerts);
 		Assert.Equal(0, Site.Count("SELECT count(*) FROM ZALVITRO_COMPANY_MASTER WHERE SCRIP_NAME = 'T5 Other Ltd'"));
 		Assert.Equal(1, Site.Count("SELECT count(*) FROM ZALVITRO_COMPANY_MASTER WHERE SCRIP_NAME = 'T5 Dup Ltd'"));
 	}
@@ -171,6 +172,13 @@ public class MastersTests
 		Assert.Contains("Subject: Exchange Admin - Company details update", mail);
 		Assert.Contains("Company Name : T5 Save Ltd", mail);
 		Assert.Contains("Comapny Code : 900205", mail);
+
+		// A company without an NSE symbol: only it is saved, not the other one without a symbol.
+		b.Click("cmdLookup", ("txtCompanyCode", "902201"));
+		Assert.Equal(("T22 Code Only Ltd", ""), (b.Text("lblCompanyname"), Value(b, "txtNseCode")));
+		b.Click("btnSubmit", ("txtCity", "Vadodara"));
+		var saved = Site.Query("SELECT ZALVITRO_SCRIP_CODE, REG_CITY FROM ZALVITRO_COMPANY_MASTER WHERE SCRIP_ID IN (902201, 902202) ORDER BY SCRIP_ID").Rows;
+		Assert.Equal(new[] { "902201 Vadodara", "902202 Rajkot" }, saved.Cast<DataRow>().Select(r => r[0] + " " + r[1]));
 	}
 
 	[Fact]
@@ -183,8 +191,9 @@ public class MastersTests
 		Assert.NotNull(FindRow(b, "dgSectorGrid", "T5 Sector E"));
 
 		int count = Site.Count("SELECT count(*) FROM ZALVITRO_COMPANY_CATEGORY");
+		int max = Site.Count("SELECT max(CompanyCatID) FROM ZALVITRO_COMPANY_CATEGORY");
 		Assert.Equal("Record Added Successfully", b.Click("btnAddNew", ("txt_SectorName", "T5 Sector New")).Alerts);
-		Assert.Equal(count + 1, Site.Count("SELECT CompanyCatID FROM ZALVITRO_COMPANY_CATEGORY WHERE CompanyCatName = 'T5 Sector New'"));
+		Assert.Equal(max + 1, Site.Count("SELECT CompanyCatID FROM ZALVITRO_COMPANY_CATEGORY WHERE CompanyCatName = 'T5 Sector New'"));
 
 		Assert.Equal("The Sector Name entered already exist, Please enter other.", b.Click("btnAddNew", ("txt_SectorName", "Banking and Finance")).Alerts);
 		Assert.Equal(count + 1, Site.Count("SELECT count(*) FROM ZALVITRO_COMPANY_CATEGORY"));
@@ -217,6 +226,9 @@ public class MastersTests
 		ClickInRow(b, "dgHeadLine", "T5 Entity Edit", "Edit");
 		Assert.Equal(("900201", "T5 Entity Edit", "T5EditTag", "7", "edit me"), (Value(b, "txtHeadLineCode"), Value(b, "txtName"), Value(b, "txtXBRL"), Value(b, "txtRank"), Value(b, "txtComments")));
 		Assert.Equal(("3", "3", "1", "0", "1", "1"), (Value(b, "drpEntityunder"), Value(b, "drpIndustry"), Value(b, "rSupr"), Value(b, "rHead"), Value(b, "rbActive"), Value(b, "rMandatory")));
+		// A rank that is no number fails the update: the page stays in edit mode for the corrected one.
+		b.Click("btnAddNew", ("txtName", "T5 Entity Edited"), ("txtRank", "eight"), ("rbActive", "0"));
+		Assert.Equal("Save", Value(b, "btnAddNew"));
 		b.Click("btnAddNew", ("txtName", "T5 Entity Edited"), ("txtRank", "8"), ("rbActive", "0"));
 		Assert.Equal("Record Updated Successfully", b.Alerts);
 		row = Row("SELECT * FROM ZALVITRO_ENTITY_MASTER WHERE ENTITY_ID = 900201");
@@ -238,6 +250,8 @@ public class MastersTests
 		ClickInRow(b, "dgCompliance", "T5 Item Edit", "Edit");
 		Assert.Equal(("T5 Item Edit", "Item to edit", "49(I)", "5"), (Value(b, "txtItem"), Value(b, "txtDescription"), Value(b, "txtClause"), Value(b, "txtRank")));
 		Assert.Equal(("0", "1", "1", "Save"), (Value(b, "rbHeading"), Value(b, "rbMandatory"), Value(b, "rbActive"), Value(b, "btnAddNew")));
+		// Another admin opens another item meanwhile: this save still goes to the item opened here.
+		ClickInRow(Open("zalvitroManageComplianceItems/zalvitroManageComplianceItems.aspx"), "dgCompliance", "T5 Item Delete", "Edit");
 		b.Click("btnAddNew", ("txtItem", "T5 Item Edited"), ("txtRank", "15"), ("rbActive", "0"));
 		Assert.Equal("Record Updated Successfully", b.Alerts);
 		row = Row("SELECT * FROM ZALVITRO_QTRLY_COMPL_ITEMS_MASTER WHERE ITEM_ID = 900201");
@@ -265,6 +279,11 @@ public class MastersTests
 		var row = Row("SELECT * FROM SH_MAIN_CATEGORY_MASTER WHERE Category_Name = 'T5 Category New'");
 		Assert.Equal((next, "A_" + parent, "T5N", 900200L, 3L, "new one"), ((string)row["Category_ID"], (string)row["Category_Under"], (string)row["Code"], (long)row["Headline_Id"], (long)row["Rank"], (string)row["Comments"]));
 		Assert.Equal((true, false, true), ((bool)row["IsMandatory"], (bool)row["IsHeading"], (bool)row["isVariable"]));
+		// The parent's whole id, six digits, is offered, stored and preselected on edit.
+		Assert.Equal("900201", parent);
+		var edit = Open("bseshareHoldingCategoryMaster/bseshareHoldingCategoryMaster.aspx");
+		ClickInRow(edit, "dgShareHolding", "T5 Category New", "Edit");
+		Assert.Equal("900201", Value(edit, "drpParentCat"));
 
 		ClickInRow(b, "dgShareHolding", "A_900201", "Edit");
 		Assert.Equal(("T5 Category Edit", "T5E", "900200", "1", "to edit"), (Value(b, "txtCategory"), Value(b, "txtCode"), Value(b, "txtHeadline"), Value(b, "txtRank"), Value(b, "txtComments")));
@@ -300,6 +319,8 @@ public class MastersTests
 		Assert.True(GoToPage(b, "dgCompany", 2));
 		var all = first.Concat(Logins(b)).ToList();
 		Assert.Equal(Enumerable.Range(10, 11).Select(i => "t5_mis_" + i).OrderBy(x => x), all.OrderBy(x => x));
+		// A postback from the second page stays there: the export holds that page.
+		Assert.Equal(all.Except(first), Logins(b.Click("btnExport")));
 
 		b = Open("zalvitroMisReport/zalvitroMisReport.aspx").Click("btnExport");
 		Assert.Equal("UserMaster.xls", b.Response.Content.Headers.ContentDisposition?.FileName);

@@ -69,3 +69,15 @@ INSERT INTO SH_MAIN_CATEGORY_MASTER (Category_ID, Category_Name, Category_Under,
 ('A_900201', 'T5 Category Edit', 'A_0', 'T5E', 1, 1, 0, 900200, 'to edit', 0),
 ('A_900202', 'T5 Category Delete', 'A_0', 'T5D', 2, 0, 1, 900200, 'to delete', 0)
 GO
+-- Two companies without an NSE symbol (ids 902200-902299): 902201 is saved through the edit page,
+-- 902202 must stay as it is.
+DELETE FROM ZALVITRO_COMPANY_MASTER WHERE SCRIP_ID BETWEEN 902200 AND 902299
+GO
+SET IDENTITY_INSERT [dbo].[ZALVITRO_COMPANY_MASTER] ON
+GO
+INSERT INTO ZALVITRO_COMPANY_MASTER (SCRIP_ID, SCRIP_NAME, CompanyCatID, ISIN_NO, REG_ADDR, REG_CITY, REG_STATE, REG_PIN, REG_PHNO, REG_FAX, INDUSTRY_ID, TEMPLATE_ID, company_url, ZALVITRO_SCRIP_CODE, NSE_SYMBOL) VALUES
+(902201, 'T22 Code Only Ltd', 1, 'INE902201A01', '1 Code Road', 'Surat', 'Gujarat', '395001', '0261-1111', '0261-1112', 1, 1, 'http://codeonly.example', '902201', ''),
+(902202, 'T22 Other Code Ltd', 1, 'INE902202A01', '2 Code Road', 'Rajkot', 'Gujarat', '360001', '0281-2222', '0281-2223', 1, 1, 'http://othercode.example', '902202', '')
+GO
+SET IDENTITY_INSERT [dbo].[ZALVITRO_COMPANY_MASTER] OFF
+GO

@@ -316,6 +316,11 @@ namespace EvroTra.addCompany
 							strT = "select * from Zalvitro_Company_Master where Zalvitro_Scrip_Code = @ScripCode ";
 					else if(txtCompanyCode.Text.Equals("") && !txtNseCode.Text.Equals(""))
 							strT = "select * from Zalvitro_Company_Master where Nse_Symbol = @NseSymbol ";
+					else
+					{
+						Message.MessageBox.Show("Please enter Either ZALVITRO SCRIP CODE or NSE SYMBOL");
+						return;
+					}
 				
 					SqlCommand cmdT = new SqlCommand(strT,sqlCon);
 					// Both parameters are always added. A query that names only one of them leaves
@@ -390,6 +395,7 @@ namespace EvroTra.addCompany
 			{
 				sqlTran.Rollback() ;
 				lblDispaly.Text = ex.Message + ex.StackTrace;
+				return;
 			}
 			finally
 			{
@@ -397,13 +403,15 @@ namespace EvroTra.addCompany
 			}
 
 			
-			// The new company's id is read back as max(Scrip_ID) once the insert is committed.
+			// The new company's id is read back as max(Scrip_ID) of the rows with its name once the
+			// insert is committed.
 			// GetDecimal expects a decimal column. If no row comes back, maxrecord stays 0.
 			long maxrecord= 0;
 			SqlConnection objcon = new SqlConnection(ConnectionString);
-			string strMaxrecord ="select max(Scrip_ID) from Zalvitro_Company_Master"; 
+			string strMaxrecord ="select max(Scrip_ID) from Zalvitro_Company_Master where SCRIP_NAME=@SCRIP_NAME"; 
 			objcon.Open();
 			SqlCommand myCommandMaxID= new SqlCommand(strMaxrecord, objcon) ;
+			myCommandMaxID.Parameters.Add("@SCRIP_NAME", SqlDbType.VarChar, 255).Value = Request.Form["txtCompanyName"].ToString();
 			SqlDataReader drMaxID;
 			drMaxID=myCommandMaxID.ExecuteReader();
 			try

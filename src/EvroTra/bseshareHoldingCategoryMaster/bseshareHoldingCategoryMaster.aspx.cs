@@ -66,11 +66,11 @@ namespace EvroTra.bseshareHoldingCategoryMaster
 
 		#region public fields 
 		/// <summary>
-		/// These are static, so one value is shared by every request and user of this page.
-		/// EditCommand sets them.
+		/// strCatID is static, so one value is shared by every request and user of this page;
+		/// strParentCatID belongs to this request. EditCommand sets them.
 		/// </summary>
 		public static string strCatID;
-		public static string strParentCatID;
+		public string strParentCatID;
 		#endregion
 
 		#region protected web controls
@@ -170,9 +170,9 @@ namespace EvroTra.bseshareHoldingCategoryMaster
 			{
 				string Query="";
 				Conn = new SqlConnection(ConnectionString);
-				// Only two characters after the "A_" prefix are kept, e.g. "A_12" gives "12" and
-				// "A_7" gives "7". The save code puts "A_" back.
-				Query="SELECT distinct SUBSTRING(Category_ID, 3, 2) as CatID,Category_Name FROM SH_MAIN_CATEGORY_MASTER";
+				// Everything after the "A_" prefix is kept, e.g. "A_12" gives "12" and "A_900201"
+				// gives "900201". The save code puts "A_" back.
+				Query="SELECT distinct SUBSTRING(Category_ID, 3, 50) as CatID,Category_Name FROM SH_MAIN_CATEGORY_MASTER";
 				damp = new SqlDataAdapter(Query,Conn);
 				Conn.Open();
 				DataSet ds = new DataSet();
@@ -472,7 +472,7 @@ namespace EvroTra.bseshareHoldingCategoryMaster
 			string Query="";
 			// ParentCatID is cut the same way as the dropdown values so that SelectParentCategory
 			// can match it.
-			Query="SELECT Code, Rank, SUBSTRING(Category_Under, 3, 2) AS ParentCatID, Category_Name, IsMandatory, IsHeading, Headline_Id, Comments FROM SH_MAIN_CATEGORY_MASTER where Category_ID=@Category_ID";
+			Query="SELECT Code, Rank, SUBSTRING(Category_Under, 3, 50) AS ParentCatID, Category_Name, IsMandatory, IsHeading, Headline_Id, Comments FROM SH_MAIN_CATEGORY_MASTER where Category_ID=@Category_ID";
 			Conn = new SqlConnection(ConnectionString);
 			Conn.Open();
 			cmd=new SqlCommand(Query,Conn);

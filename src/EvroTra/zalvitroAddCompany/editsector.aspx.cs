@@ -184,13 +184,16 @@ namespace EvroTra.zalvitroAddCompany
 			{
 				MessageBox.Show("The Sector Name entered already exist, Please enter other.");
 				txt_SectorName.Text ="";
+				drcheck.Close();
+				cmdcheck.Dispose();
+				Conn.Close();
 			}
 			else
 			{
 				drcheck.Close();
 				cmdcheck.Dispose();
 				Conn.Close();
-				strcheck ="select count(*) from zalvitro_company_category";	
+				strcheck ="select isnull(max(CompanyCatID),0) from zalvitro_company_category";	
 				Conn = new SqlConnection(ConnectionString);
 				Conn.Open();
 				cmdcheck = new SqlCommand(strcheck, Conn);

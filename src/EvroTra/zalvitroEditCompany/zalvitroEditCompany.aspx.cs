@@ -197,7 +197,7 @@ namespace EvroTra.zalvitroEditCompany
 			string strSql = "";
 		
 
-			strSql = "select SCRIP_NAME,CompanyCatID,ISIN_NO,REG_ADDR,REG_CITY,REG_STATE,REG_PIN,REG_PHNO,REG_FAX,INDUSTRY_ID,company_url,NSE_SYMBOL from ZALVITRO_COMPANY_MASTER where ZALVITRO_SCRIP_CODE=@ZALVITRO_SCRIP_CODE";
+			strSql = "select SCRIP_ID,SCRIP_NAME,CompanyCatID,ISIN_NO,REG_ADDR,REG_CITY,REG_STATE,REG_PIN,REG_PHNO,REG_FAX,INDUSTRY_ID,company_url,NSE_SYMBOL from ZALVITRO_COMPANY_MASTER where ZALVITRO_SCRIP_CODE=@ZALVITRO_SCRIP_CODE";
 		
 			byte[] pwd;
 			pwd=System.Convert.FromBase64String(System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]);
@@ -210,6 +210,7 @@ namespace EvroTra.zalvitroEditCompany
 			if(datareader.Read())
 			{
 				lblCompanyname.Text = datareader["SCRIP_NAME"].ToString();
+				ViewState["SCRIP_ID"] = datareader["SCRIP_ID"].ToString();
 				txtNseCode.Text = datareader["NSE_SYMBOL"].ToString();
 				intCompanyCatID=Convert.ToInt32(datareader["CompanyCatID"]);
 				SelectCompanyCategory();
@@ -231,6 +232,7 @@ namespace EvroTra.zalvitroEditCompany
 			else
 			{
 				lblCompanyname.Text = "The Company ID that you entered does not exist.";	
+				ViewState["SCRIP_ID"] = null;
 
 				txtIsnno.Text = "";
 				txtAddress.Text = "";
@@ -267,7 +269,7 @@ namespace EvroTra.zalvitroEditCompany
 					// update here
 					string strSql = "";
 					
-					strSql = "update ZALVITRO_COMPANY_MASTER set CompanyCatID=@CompanyCatID, ISIN_NO = @ISIN_NO ,REG_ADDR = @REG_ADDR,REG_CITY = @REG_CITY,REG_STATE = @REG_STATE,REG_PIN = @REG_PIN,REG_PHNO = @REG_PHNO,REG_FAX = @REG_FAX,INDUSTRY_ID = @INDUSTRY_ID, company_url = @company_url , ZALVITRO_SCRIP_CODE = @ZALVITRO_SCRIP_CODE , NSE_SYMBOL = @NSE_SYMBOL where ZALVITRO_SCRIP_CODE = @ZALVITRO_SCRIP_CODE  or NSE_SYMBOL = @NSE_SYMBOL ";
+					strSql = "update ZALVITRO_COMPANY_MASTER set CompanyCatID=@CompanyCatID, ISIN_NO = @ISIN_NO ,REG_ADDR = @REG_ADDR,REG_CITY = @REG_CITY,REG_STATE = @REG_STATE,REG_PIN = @REG_PIN,REG_PHNO = @REG_PHNO,REG_FAX = @REG_FAX,INDUSTRY_ID = @INDUSTRY_ID, company_url = @company_url , ZALVITRO_SCRIP_CODE = @ZALVITRO_SCRIP_CODE , NSE_SYMBOL = @NSE_SYMBOL where SCRIP_ID = @SCRIP_ID ";
 				
 					byte[] pwd;
 					pwd=System.Convert.FromBase64String(System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]);
@@ -287,6 +289,7 @@ namespace EvroTra.zalvitroEditCompany
 					AddParam(cmd, "@company_url", txtCompUrl.Text.Trim());
 					AddParam(cmd, "@ZALVITRO_SCRIP_CODE", txtCompanyCode.Text);
 					AddParam(cmd, "@NSE_SYMBOL", txtNseCode.Text);
+					AddParam(cmd, "@SCRIP_ID", Convert.ToString(ViewState["SCRIP_ID"]));
 					conn.Open();
 					cmd.Connection = conn;
 					SqlTransaction trans = conn.BeginTransaction();
@@ -418,7 +421,7 @@ namespace EvroTra.zalvitroEditCompany
 			string strSql = "";
 		
 
-			strSql = "select SCRIP_NAME,CompanyCatID,ISIN_NO,REG_ADDR,REG_CITY,REG_STATE,REG_PIN,REG_PHNO,REG_FAX,INDUSTRY_ID,company_url,ZALVITRO_SCRIP_CODE from ZALVITRO_COMPANY_MASTER where NSE_SYMBOL = @NSE_SYMBOL ";
+			strSql = "select SCRIP_ID,SCRIP_NAME,CompanyCatID,ISIN_NO,REG_ADDR,REG_CITY,REG_STATE,REG_PIN,REG_PHNO,REG_FAX,INDUSTRY_ID,company_url,ZALVITRO_SCRIP_CODE from ZALVITRO_COMPANY_MASTER where NSE_SYMBOL = @NSE_SYMBOL ";
 		
 			byte[] pwd;
 			pwd=System.Convert.FromBase64String(System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]);
@@ -431,6 +434,7 @@ namespace EvroTra.zalvitroEditCompany
 			if(datareader.Read())
 			{
 				lblCompanyname.Text = datareader["SCRIP_NAME"].ToString();
+				ViewState["SCRIP_ID"] = datareader["SCRIP_ID"].ToString();
 				txtCompanyCode.Text = datareader["ZALVITRO_SCRIP_CODE"].ToString();
 				intCompanyCatID=Convert.ToInt32(datareader["CompanyCatID"]);
 				SelectCompanyCategory();
@@ -452,6 +456,7 @@ namespace EvroTra.zalvitroEditCompany
 			else
 			{
 				lblCompanyname.Text = "The Company ID that you entered does not exist.";	
+				ViewState["SCRIP_ID"] = null;
 
 				txtIsnno.Text = "";
 				txtAddress.Text = "";

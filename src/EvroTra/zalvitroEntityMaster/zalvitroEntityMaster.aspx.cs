@@ -424,6 +424,7 @@ namespace EvroTra.zalvitroEntityMaster
                     FillGrid();
                     SetBlank();
 			          Message.MessageBox.Show("Record Updated Successfully");
+                    btnAddNew.Text = "Add New";
                 }
 
                 catch (Exception eHeadLine)
@@ -435,8 +436,6 @@ namespace EvroTra.zalvitroEntityMaster
                     Conn.Close();
                     cmdUpdate.Dispose();
                 }
-
-                btnAddNew.Text = "Add New";
             }
 
 

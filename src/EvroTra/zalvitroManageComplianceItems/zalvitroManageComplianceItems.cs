@@ -167,7 +167,7 @@ namespace EvroTra.zalvitroManageComplianceItems
 			btnAddNew.Text="Save";
 			lblDisplay.Text="";
 			int intItemID=Convert.ToInt32(dgCompliance.DataKeys[(int)e.Item.ItemIndex]);
-			zalvitroManageComplianceItems.intItemID=Convert.ToInt32(dgCompliance.DataKeys[(int)e.Item.ItemIndex]);
+			ViewState["intItemID"]=Convert.ToInt32(dgCompliance.DataKeys[(int)e.Item.ItemIndex]);
 			string strsql="";
 			strsql="select * from  ZALVITRO_QTRLY_COMPL_ITEMS_MASTER where ITEM_ID=@ITEM_ID";
 			Conn=new System.Data.SqlClient.SqlConnection(ConnectionString);
@@ -294,7 +294,7 @@ namespace EvroTra.zalvitroManageComplianceItems
 				cmd.Parameters["@CLAUSE"].Value				= Request.Form["txtClause"].ToString();
 				cmd.Parameters["@IS_ACTIVE"].Value		= Convert.ToInt32(rbActive.SelectedItem.Value);
 				cmd.Parameters["@ITEM_RANK"].Value	= Convert.ToInt64(Request.Form["txtRank"]);
-				cmd.Parameters["@ITEM_ID"].Value	= zalvitroManageComplianceItems.intItemID;
+				cmd.Parameters["@ITEM_ID"].Value	= Convert.ToInt32(ViewState["intItemID"]);
 
                 
 		

@@ -38,7 +38,7 @@ namespace EvroTra.zalvitroMisReport
 		protected System.Web.UI.WebControls.Button btnExport;
 		#endregion
 
-		//this variable use for current page index of datagrid;
+		//the current page index of datagrid is kept per user in ViewState["intStatus"], not in this variable;
 		public static int intStatus;
 
 		#region cookie declaration
@@ -126,7 +126,7 @@ namespace EvroTra.zalvitroMisReport
 				{
 					dgCompany.DataSource=ds;
 					dgCompany.DataBind(); 
-					dgCompany.CurrentPageIndex=intStatus;
+					dgCompany.CurrentPageIndex=Convert.ToInt32(ViewState["intStatus"]);
 				}
 				else
 				{
@@ -175,6 +175,7 @@ namespace EvroTra.zalvitroMisReport
 			// Page_Load has already bound the grid, so the grid is bound again here with the new
 			// page index.
 			dgCompany.CurrentPageIndex =e.NewPageIndex;
+			ViewState["intStatus"]=e.NewPageIndex;
 			FillCompany();
 		}
 		

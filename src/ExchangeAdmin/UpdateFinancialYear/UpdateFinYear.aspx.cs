@@ -220,9 +220,10 @@ namespace ExchangeAdmin.UpdateFinancialYear
                 ConnectionString = System.Text.Encoding.ASCII.GetString(key);
                 SqlConnection cnn =new SqlConnection(ConnectionString);
                 str = "";
-                str = "select top 2 rst_scrip_id, rst_from_dt as [fromdate], rst_to_dt as [todate] from RESULT_QUATER_MASTER where rst_created_dt = (select max(rst_created_dt) from RESULT_QUATER_MASTER where rst_scrip_id = '" + scrip_id_VAR2 + "') order by rst_to_dt asc";
+                str = "select top 2 rst_scrip_id, rst_from_dt as [fromdate], rst_to_dt as [todate] from RESULT_QUATER_MASTER where rst_scrip_id = @scrip_id and rst_created_dt = (select max(rst_created_dt) from RESULT_QUATER_MASTER where rst_scrip_id = @scrip_id) order by rst_to_dt asc";
                 cmd3 = new System.Data.SqlClient.SqlCommand();
                 cmd3.CommandText = str;
+                cmd3.Parameters.Add(new SqlParameter("@scrip_id", scrip_id_VAR2));
                 cmd3.Connection = cnn;
                 cnn.Open();
                 rdr3 = cmd3.ExecuteReader();
@@ -327,9 +328,10 @@ namespace ExchangeAdmin.UpdateFinancialYear
                 ConnectionString = System.Text.Encoding.ASCII.GetString(key);
                 SqlConnection cnn =new SqlConnection(ConnectionString);
                 str = "";
-                str = "select top 1 rst_scrip_id, rst_from_dt as [fromdate], rst_to_dt as [todate] from RESULT_QUATER_MASTER where rst_created_dt = (select max(rst_created_dt) from RESULT_QUATER_MASTER where rst_scrip_id = '" + scrip_id_VAR + "') order by rst_to_dt desc";
+                str = "select top 1 rst_scrip_id, rst_from_dt as [fromdate], rst_to_dt as [todate] from RESULT_QUATER_MASTER where rst_scrip_id = @scrip_id and rst_created_dt = (select max(rst_created_dt) from RESULT_QUATER_MASTER where rst_scrip_id = @scrip_id) order by rst_to_dt desc";
                 cmd1 = new System.Data.SqlClient.SqlCommand();
                 cmd1.CommandText = str;
+                cmd1.Parameters.Add(new SqlParameter("@scrip_id", scrip_id_VAR));
                 cmd1.Connection = cnn;
                 cnn.Open();
                 rdr1 = cmd1.ExecuteReader();

@@ -248,6 +248,8 @@ namespace ExchangeAdmin.sendfiles
 			}
 			finally
 			{
+				// An update that threw left its connection open.
+				if(Conn!=null) Conn.Close();
 				// Refilled even after an error, so the grid shows the files as they now stand.
 				FillGrid();
 			}
