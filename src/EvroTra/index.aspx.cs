@@ -32,7 +32,7 @@ namespace EvroTra
                 objMd4.AddData(strsalt1);
                 string strMd4 = objMd4.HexDigest().ToUpper();
                 cookie = Request.Cookies["testvalue"];
-                string strcookie = cookie.Value;
+                string strcookie = cookie == null ? null : cookie.Value;
                 if (!strMd4.Equals(strcookie))
                 {                  
                     HttpContext.Current.Response.Redirect("exchangeLogin/login.aspx");

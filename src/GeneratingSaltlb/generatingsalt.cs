@@ -20,6 +20,7 @@ namespace GeneratingSaltlb
             byte[] bytes = new Byte[20];
             rgen = new RNGCryptoServiceProvider(); 
             rgen.GetBytes(bytes);
+            rgen.Dispose();
             randomstr = Convert.ToBase64String(bytes);
             return randomstr;
 		}

@@ -18,18 +18,6 @@ public class AccountTests
 		return b.Click("cmdsubmit", ("txtUserName", login), ("txtPassword", password));
 	}
 
-	/// <summary>
-	/// The login pages count wrong passwords in one static counter for every login id and lock
-	/// whichever id makes the third; wrong passwords for a spare id until it locks set it back to 0.
-	/// </summary>
-	static void ResetWrongPasswordCounter(Func<Browser, Browser> wrongTry, string label)
-	{
-		var b = new Browser();
-		for (int i = 0; i < 3; i++)
-			if (wrongTry(b).Text(label).Contains("locked")) return;
-		Assert.Fail("three wrong passwords did not lock the spare login id");
-	}
-
 	[Fact]
 	public void AdminLoginOpensTheSessionAndLogsIt()
 	{
@@ -46,14 +34,17 @@ public class AccountTests
 	[Fact]
 	public void AdminLoginLocksTheThirdWrongPassword()
 	{
-		ResetWrongPasswordCounter(b => b.LoginAdmin("acct_drain", "wrong"), "lblMessage");
 		var b = new Browser();
 		Assert.Equal("You entered wrong password", b.LoginAdmin("acct_lock", "wrong").Text("lblMessage"));
-		// An unknown id has its own message and does not count.
+		// An unknown id has its own message and does not count; another id's wrong passwords count
+		// for that id alone.
 		Assert.Equal("You entered wrong login id or password", b.LoginAdmin("acct_nobody", "wrong").Text("lblMessage"));
+		for (int i = 0; i < 2; i++)
+			Assert.Equal("You entered wrong password", new Browser().LoginAdmin("acct_drain", "wrong").Text("lblMessage"));
 		Assert.Equal("You entered wrong password", b.LoginAdmin("acct_lock", "wrong").Text("lblMessage"));
 		Assert.Equal(0, Site.Count("SELECT count(*) FROM ZALVITRO_ADMIN_LOGIN_MASTER WHERE ADMIN_ID = 900102 AND ISLOCKED = 1"));
 		Assert.Equal("Your Account has been locked please contact to your system admin", b.LoginAdmin("acct_lock", "wrong").Text("lblMessage"));
+		Assert.Equal(0, Site.Count("SELECT count(*) FROM ZALVITRO_ADMIN_LOGIN_MASTER WHERE ADMIN_ID = 900103 AND ISLOCKED = 1"));
 		var row = Site.Query("SELECT WRONG_PASSWORD_ATTEMPTS, ISLOCKED FROM ZALVITRO_ADMIN_LOGIN_MASTER WHERE ADMIN_ID = 900102").Rows[0];
 		Assert.Equal(3, row[0]);
 		Assert.Equal(true, row[1]);
@@ -75,6 +66,10 @@ public class AccountTests
 		Assert.NotEqual(before, Cookie(b));
 		b.Get(Site.Base + "underConstruction/underConstruction.aspx");
 		Assert.EndsWith("underConstruction/underConstruction.aspx", b.Url.ToString());
+		// A session without the token cookie (expired or blocked) leads to login too.
+		b.Cookies.GetCookies(new Uri(Site.Base))["testvalue"].Expired = true;
+		b.Get(Site.Base + "index.aspx");
+		Assert.EndsWith("exchangeLogin/login.aspx", b.Url.ToString());
 	}
 
 	[Fact]
@@ -138,12 +133,14 @@ public class AccountTests
 	[Fact]
 	public void CompanyUserLoginLocksTheThirdWrongPassword()
 	{
-		ResetWrongPasswordCounter(b => UserLogin(b, "acct_udrain", "wrong"), "lblmsg");
 		var b = new Browser();
 		Assert.Equal("You entered wrong password", UserLogin(b, "acct_ulock", "wrong").Text("lblmsg"));
 		Assert.Equal("You entered wrong login id or password", UserLogin(b, "acct_nobody", "wrong").Text("lblmsg"));
+		for (int i = 0; i < 2; i++)
+			Assert.Equal("You entered wrong password", UserLogin(new Browser(), "acct_udrain", "wrong").Text("lblmsg"));
 		Assert.Equal("You entered wrong password", UserLogin(b, "acct_ulock", "wrong").Text("lblmsg"));
 		Assert.Equal("Your Account has been locked please contact to your system admin", UserLogin(b, "acct_ulock", "wrong").Text("lblmsg"));
+		Assert.Equal(0, Site.Count("SELECT count(*) FROM ZALVITRO_USER_MASTER WHERE USER_ID = 900113 AND ISLOCKED_1 = 1"));
 		var row = Site.Query("SELECT WRONG_PASSWORD_ATTEMPTS_1, ISLOCKED_1 FROM ZALVITRO_USER_MASTER WHERE USER_ID = 900112").Rows[0];
 		Assert.Equal(3, row[0]);
 		Assert.Equal(true, row[1]);

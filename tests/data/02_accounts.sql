@@ -7,8 +7,8 @@ DELETE FROM ZALVITRO_USER_MASTER WHERE USER_ID IN (900111, 900112, 900113, 90012
 GO
 DELETE FROM ZALVITRO_COMPANY_MASTER WHERE SCRIP_ID IN (900101, 900102, 900103)
 GO
--- acct_admin logs in for the jobs, acct_lock is locked out, acct_drain only takes wrong passwords
--- (it brings the login page's shared counter back to 0), acct_chpw changes its password.
+-- acct_admin logs in for the jobs, acct_lock is locked out, acct_drain takes wrong passwords beside
+-- acct_lock's and stays open, acct_chpw changes its password.
 INSERT INTO ZALVITRO_ADMIN_LOGIN_MASTER (ADMIN_ID, LOGIN_ID, PASSWORD, ROLE_ID, WRONG_PASSWORD_ATTEMPTS, ISLOCKED, EMAIL_ID) VALUES
 (900101, 'acct_admin', 'ACB2A7FDEEC965594F4B4175F4A47190', 1, 0, 0, 'acct_admin@exchange.example'),
 (900102, 'acct_lock', 'ACB2A7FDEEC965594F4B4175F4A47190', 1, 0, 0, 'acct_lock@exchange.example'),
@@ -26,7 +26,7 @@ SET IDENTITY_INSERT [dbo].[ZALVITRO_COMPANY_MASTER] OFF
 GO
 SET IDENTITY_INSERT [dbo].[ZALVITRO_USER_MASTER] ON
 GO
--- 900111 (company 900102, nothing locked) logs in; 900112-900113 (company 900103) lockout and counter drain;
+-- 900111 (company 900102, nothing locked) logs in; 900112-900113 (company 900103) lockout and a second id's wrong passwords;
 -- 900121-900122 locked users of company 900101, 900123 its unlocked user.
 INSERT INTO ZALVITRO_USER_MASTER (USER_ID, SCRIP_ID, LOGIN_ID, PASSWORD_1, ROLE_ID, USERTYPE, IS_ACTIVE, NAME, EMAIL_ID,
 	WRONG_PASSWORD_ATTEMPTS_1, WRONG_PASSWORD_ATTEMPTS_2, ISLOCKED_1, ISLOCKED_2) VALUES

@@ -50,7 +50,7 @@ namespace EvroTra.LoginZalvitroUser
 		{
 			string UserName;
 			string Password;
-			string SaltedPassword;
+			string HashedPassword;
             Filterlb.filter filterclass = new Filterlb.filter();
             UserName = filterclass.getfilter(this.txtUserName.Text.Trim());
             Password = filterclass.getfilter(this.txtPassword.Text.Trim()).Replace("'", "''");
@@ -58,7 +58,7 @@ namespace EvroTra.LoginZalvitroUser
 			MyMd5 = CryptoSysAPI.Md5.Instance(); // create CryptoAPI_MD5 object
 			MyMd5.Init();
 			MyMd5.AddData(Password);
-			SaltedPassword = MyMd5.HexDigest().ToUpper();
+			HashedPassword = MyMd5.HexDigest().ToUpper();
 			SqlDataReader dr;	
 			string strSelect = "";
 			strSelect = "SELECT LOGIN_ID," +
@@ -69,7 +69,7 @@ namespace EvroTra.LoginZalvitroUser
             SqlConnection mycon = new SqlConnection(ConnectionString);
 			SqlCommand mycommand = new SqlCommand(strSelect, mycon);
 			mycommand.Parameters.Add("@LOGIN_ID", SqlDbType.VarChar).Value = UserName;
-			mycommand.Parameters.Add("@PASSWORD_1", SqlDbType.VarChar).Value = SaltedPassword;
+			mycommand.Parameters.Add("@PASSWORD_1", SqlDbType.VarChar).Value = HashedPassword;
 			mycon.Open();
 			dr = mycommand.ExecuteReader();
             if (dr.Read()) // if the password is correct and user is authorised
@@ -84,6 +84,8 @@ namespace EvroTra.LoginZalvitroUser
                 {
                     Session["USRLOGINID"] = dr["LOGIN_ID"].ToString();
                     Session["USERID"] = Convert.ToInt32(dr["USER_ID"]);
+                    dr.Close();
+                    mycon.Close();
                     Response.Redirect("../home/index.aspx?keyvalue=loginbseuser");
                 }
             }
@@ -94,7 +96,8 @@ namespace EvroTra.LoginZalvitroUser
                 if (checkid > 0)
                 {
                     lblmsg.Text = "You entered wrong password";
-                    wrongICount++;
+                    // Counted per login id; after the third the count starts again.
+                    wrongICount = wrongICounts.AddOrUpdate(UserName, 1, (id, count) => count % 3 + 1);
                     if (wrongICount == 3)
                     {
                         chkStatus();
@@ -110,7 +113,8 @@ namespace EvroTra.LoginZalvitroUser
 			mycommand.Dispose();
 			mycon.Dispose();
 	    }
-        public static int wrongICount = 0;
+        public static System.Collections.Concurrent.ConcurrentDictionary<string, int> wrongICounts = new System.Collections.Concurrent.ConcurrentDictionary<string, int>(StringComparer.OrdinalIgnoreCase);
+        public int wrongICount = 0;
         public int checkloginid()
         {
             string strSelect1 = "";

@@ -21,7 +21,8 @@ namespace EvroTra.login
     /// </summary>
     public class login : System.Web.UI.Page
     {
-        public static int gICount = 0;
+        public static System.Collections.Concurrent.ConcurrentDictionary<string, int> gICounts = new System.Collections.Concurrent.ConcurrentDictionary<string, int>(StringComparer.OrdinalIgnoreCase);
+        public int gICount = 0;
         private static bool itemRemoved = false;
         private CacheItemRemovedCallback onRemove = null;
         private static CacheItemRemovedReason reason;
@@ -132,6 +133,8 @@ namespace EvroTra.login
 
                     logUtility.IcerslogUtility objLogActivity = new logUtility.IcerslogUtility();
                     objLogActivity.Activity(11);
+                    dr.Close();
+                    Conn.Close();
                     Response.Redirect("\\ExchangeAdmin\\home\\index.aspx?keyvalue=login");
                 }
             }
@@ -141,7 +144,8 @@ namespace EvroTra.login
                     if(lintsize>0)
                     {
                      lblMessage.Text = "You entered wrong password";
-                        gICount = gICount + 1;
+                        // Counted per login id; after the third the count starts again.
+                        gICount = gICounts.AddOrUpdate(UserName, 1, (id, count) => count % 3 + 1);
                         if (gICount == 3)
                         {
                             chkStatus();

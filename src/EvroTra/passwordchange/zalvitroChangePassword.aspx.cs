@@ -49,7 +49,7 @@ namespace EvroTra.passwordchange
 
 
 				cookie = Request.Cookies["testvalue"];
-				String cookievalue=cookie.Value;
+				String cookievalue=cookie==null ? null : cookie.Value;
 				if(!vhash.Equals(cookievalue))
 				{					
 					

@@ -254,6 +254,7 @@ namespace EvroTra.unlockAccounts
 					"where ZALVITRO_SCRIP_CODE =@ScripCode" +
 					" or NSE_SYMBOL = @ScripCode)" +
 					"  and USERTYPE=1 and (ISLOCKED_1=1 OR ISLOCKED_2=1)";
+					cnn.Close();
 					cnn = new SqlConnection(ConnectionString);
 					cnn.Open();
 					damp = new SqlDataAdapter(strQstring,cnn);
