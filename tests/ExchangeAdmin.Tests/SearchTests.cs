@@ -3,11 +3,11 @@ using Xunit;
 
 namespace ExchangeAdmin.Tests;
 
-/// <summary>Search filings (J27); data in tests/data/15_search.sql: Alpha files on 05/10/2026, Beta on 07/10/2026.</summary>
+/// <summary>Search filings (J27); data in tests/data/15_search.sql: Alpha files on 05/10/2026, Beta on 07/10/2026, Alpha's six rejected announcements on 20/08/2026.</summary>
 public class SearchTests
 {
 	const string Page = "ZalvitroViewFilings/ZalvitroViewFilings.aspx";
-	static readonly DateTime Alpha = new(2026, 10, 5), Beta = new(2026, 10, 7);
+	static readonly DateTime Alpha = new(2026, 10, 5), Beta = new(2026, 10, 7), Busy = new(2026, 8, 20);
 
 	static Browser Open() => new Browser().LoginAdmin().Get(Site.Base + Page);
 
@@ -31,7 +31,7 @@ public class SearchTests
 	/// <summary>The ids (first cell) of a grid's rows of this test's filings.</summary>
 	static string[] Ids(Browser b, string grid) =>
 		b.Document.QuerySelectorAll("#" + grid + " tr").Select(r => r.QuerySelector("td")?.TextContent.Trim() ?? "")
-			.Where(t => t.StartsWith("9007")).ToArray();
+			.Where(t => t.StartsWith("9007") || t.StartsWith("9020")).ToArray();
 
 	static void Expect(Browser b, string grid, params int[] ids) => Assert.Equal(ids.Select(i => i.ToString()), Ids(b, grid));
 
@@ -95,6 +95,55 @@ public class SearchTests
 	}
 
 	[Fact]
+	public void ARangeOrRejectionSearchShowsTheFirstPageOfItsAnnouncements()
+	{
+		// From the second page of a day's announcements to searches with one page.
+		var b = Open();
+		PickDate(b, "DateControl1", Busy);
+		b.Click("btnAllFilings");
+		PageTwo(b, "dgannouncement");
+		Expect(b, "dgannouncement", 902006);
+		PickDate(b, "DateControl2", Alpha);
+		PickDate(b, "DateControl3", Beta);
+		b.Click("btnFrmToDt");
+		Expect(b, "dgannouncement", 900711, 900712);
+
+		PickDate(b, "DateControl1", Busy);
+		b.Click("btnAllFilings");
+		PageTwo(b, "dgannouncement");
+		PickDate(b, "DateControl4", Alpha);
+		PickDate(b, "DateControl5", Beta);
+		b.Click("btnRej");
+		Expect(b, "dgannouncement", 900712);
+	}
+
+	[Fact]
+	public void PagingAfterASearchWithoutItsDateStaysOnTheLastSearch()
+	{
+		// A day, then the day button with no day (the range button cleared it).
+		var b = Open();
+		PickDate(b, "DateControl1", Alpha);
+		b.Click("btnAllFilings");
+		b.Click("btnFrmToDt");
+		b.Click("btnAllFilings");
+		Assert.Equal("Please select date.", b.Text("lblDisplay1"));
+		PageTwo(b, "dgFilings");
+		Expect(b, "dgFilings", 900706);
+
+		// A range, then both range buttons with no dates.
+		b = Open();
+		PickDate(b, "DateControl2", Alpha);
+		PickDate(b, "DateControl3", Alpha);
+		b.Click("btnFrmToDt");
+		b.Click("btnRej");
+		Assert.Equal("Please select From Date", b.Text("lbldisplay5"));
+		b.Click("btnFrmToDt");
+		Assert.Equal("Please select From Date", b.Text("lbldisplay2"));
+		PageTwo(b, "dgFilings");
+		Expect(b, "dgFilings", 900706);
+	}
+
+	[Fact]
 	public void RejectionsBetweenTwoDaysLeaveOutTheRest()
 	{
 		var b = Open();
@@ -132,6 +181,11 @@ public class SearchTests
 		Expect(b, "dgFilings", 900701, 900702, 900703, 900704, 900705);
 		Expect(b, "dgfactsheet", 900732);
 		Expect(b, "dginsidertrading", 900762);
+		// A second page of SAST filings, then a company with one.
+		PageTwo(b, "dgsast");
+		Expect(b, "dgsast", 900757);
+		b.Click("btnCompanyFilings", ("txtCompanyCode", "sbeta"));
+		Expect(b, "dgsast", 900751);
 
 		b.Click("btnCompanyFilings", ("txtCompanyCode", "NOSUCH"));
 		Assert.Equal("There is no Filing on this Company Code.", b.Text("lbldisplay4"));
@@ -154,6 +208,8 @@ public class SearchTests
 		Expect(b, "dgsast", 900752, 900753, 900754, 900755, 900756);
 		PageTwo(b, "dgsast");
 		Expect(b, "dgsast", 900757);
+		b.Click("btnCompanyName", ("txtCompanyName", "Search Beta"));
+		Expect(b, "dgsast", 900751);
 
 		b.Click("btnCompanyName", ("txtCompanyName", "No Such Company"));
 		Assert.Equal("There is no Filing on this Company Name.", b.Text("lbldisplay4"));

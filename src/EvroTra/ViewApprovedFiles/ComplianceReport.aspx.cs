@@ -163,6 +163,7 @@ namespace EvroTra.ViewApprovedFiles
 
 				SqlDataAdapter myComplianceCommand = new SqlDataAdapter(ConnectionString,Conn);
 				myComplianceCommand.Fill(dsCompliance);
+				Conn.Close();
   
 			dgComplianceReport.DataSource = dsCompliance;
 			dgComplianceReport.DataBind();

@@ -115,7 +115,7 @@ namespace EvroTra.ViewApprovedFiles
 				}
 				catch(Exception ex)
 				{
-					Response.Write(ex.Message);
+					Response.Write(HttpUtility.HtmlEncode(ex.Message));
 				}
 				myConn.Close() ;
 				
@@ -192,7 +192,8 @@ namespace EvroTra.ViewApprovedFiles
 			}
 			catch (Exception Exc)
 			{
-				Response.Write(Exc.StackTrace.ToString());	
+				Response.Write(HttpUtility.HtmlEncode(Exc.StackTrace.ToString()));	
+				Conn.Close();
 			}
 						
 		}

@@ -77,8 +77,8 @@ namespace EvroTra.ViewApprovedFiles
 				strcompName=filingDet.cmpDet.companyName;
 				long tot=filingDet.recDet.Length;
 				long nrows=filingDet.segDet.Length;
-				// Needs at least one record and one segment record. The entity row counts are
-				// taken from the first of each and assumed to hold for all the others.
+				// getPrevFiling gives at least one record and one segment record. The entity row
+				// counts are taken from the first of each; a later one with fewer shows blanks.
 				long rrows=filingDet.recDet[0].entyDet.Length;
 				long srows = filingDet.segDet[0].entyDet.Length;
 				
@@ -196,8 +196,9 @@ namespace EvroTra.ViewApprovedFiles
 					k=0;
 					for(int j=0;j<tot;j++)
 					{
-						// Null values show as a single space so the cell stays blank, not 0.
-						if(filingDet.recDet[k].entyDet[i].isNull)
+						// Null values, and items a record does not have, show as a single space so
+						// the cell stays blank, not 0.
+						if(i>=filingDet.recDet[k].entyDet.Length || filingDet.recDet[k].entyDet[i].isNull)
 							dr1[j+1] = " ";
 						else
 							dr1[j+1] = filingDet.recDet[k].entyDet[i].entityValue;
@@ -237,7 +238,7 @@ namespace EvroTra.ViewApprovedFiles
 					// segment record count must not exceed the record count.
 					for(int j=0;j<nrows;j++)
 					{	
-						if(filingDet.segDet[k].entyDet[i].isNull)
+						if(i>=filingDet.segDet[k].entyDet.Length || filingDet.segDet[k].entyDet[i].isNull)
 							dr3[j+1] = " ";
 						else
 							dr3[j+1] = filingDet.segDet[k].entyDet[i].entityValue;
@@ -263,7 +264,7 @@ namespace EvroTra.ViewApprovedFiles
 			}
 			else
 			{
-				errLabel.Text=filingDet.errorDescription;
+				errLabel.Text=HttpUtility.HtmlEncode(filingDet.errorDescription);
 			}
 		}
 
@@ -393,6 +394,8 @@ namespace EvroTra.ViewApprovedFiles
 						}
 					else
 					{
+						filDet.recDet = new Record_Details[1];
+						filDet.recDet[0] = new Record_Details();
 						filDet.recDet[0].errorCode=301;
 						filDet.recDet[0].errorDescription="No record items found.";
 					}
@@ -505,10 +508,11 @@ namespace EvroTra.ViewApprovedFiles
 						}
 						else
 						{
-							filDet.recDet[0].entyDet=new Entity_Details[1];
-							filDet.recDet[0].entyDet[0]=new Entity_Details();
-							filDet.recDet[0].entyDet[0].errorCode=201;
-							filDet.recDet[0].entyDet[0].errorDescription="No Entity items found.";
+							filDet.recDet[j].entyDet=new Entity_Details[1];
+							filDet.recDet[j].entyDet[0]=new Entity_Details();
+							filDet.recDet[j].entyDet[0].errorCode=201;
+							filDet.recDet[j].entyDet[0].errorDescription="No Entity items found.";
+							filDet.recDet[j].entyDet[0].isNull=true;
 						}
 						myRd.Close();
  	
@@ -587,6 +591,8 @@ namespace EvroTra.ViewApprovedFiles
 						}
 					else
 					{
+						filDet.segDet = new Record_Details[1];
+						filDet.segDet[0] = new Record_Details();
 						filDet.segDet[0].errorCode=302;
 						filDet.segDet[0].errorDescription="No segment records found.";
 					}
@@ -697,10 +703,11 @@ namespace EvroTra.ViewApprovedFiles
 						}
 						else
 						{
-							filDet.segDet[0].entyDet=new Entity_Details[1];
-							filDet.segDet[0].entyDet[0]=new Entity_Details();
-							filDet.segDet[0].entyDet[0].errorCode=202;
-							filDet.segDet[0].entyDet[0].errorDescription="No segment entity items found.";
+							filDet.segDet[j].entyDet=new Entity_Details[1];
+							filDet.segDet[j].entyDet[0]=new Entity_Details();
+							filDet.segDet[j].entyDet[0].errorCode=202;
+							filDet.segDet[j].entyDet[0].errorDescription="No segment entity items found.";
+							filDet.segDet[j].entyDet[0].isNull=true;
 						}
 						myRd.Close();
 
@@ -737,6 +744,7 @@ namespace EvroTra.ViewApprovedFiles
 				// become the description Page_Load shows.
 				filDet.errorCode=1000;
 				filDet.errorDescription="In chkuser try-catch."+"An exception has occurred at the application level,please click here for details"+ex.StackTrace +";"+ex.Message;
+				myConn.Close();
 
 			}
 
@@ -789,7 +797,7 @@ namespace EvroTra.ViewApprovedFiles
 			{
 				// Errors are written into the page response, and the current qtrCode is still
 				// returned.
-				this.Response.Write(ex.Message+ex.StackTrace);
+				this.Response.Write(HttpUtility.HtmlEncode(ex.Message+ex.StackTrace));
 			}
 			finally
 			{

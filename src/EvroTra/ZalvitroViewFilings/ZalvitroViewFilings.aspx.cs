@@ -215,9 +215,6 @@ namespace EvroTra.ZalvitroViewFilings
 			dgsast.CurrentPageIndex=0;
 			dginsidertrading.CurrentPageIndex=0;
 			string strdate=DateControl1.CalendarDate;
-			// The date is stored before it is checked. Paging reruns read it from ViewState
-			// instead of the date control, so later changes to the control do not affect paging.
-			ViewState["strdate"]=strdate;
 			if(strdate=="")
 			{
 				DateControl2.CalendarDate="";
@@ -231,6 +228,9 @@ namespace EvroTra.ZalvitroViewFilings
 			}
 			else
 			{		ViewState["intStatus"] = 1;
+				// The date is stored only with its mode. Paging reruns read it from ViewState
+				// instead of the date control, so later changes to the control do not affect paging.
+				ViewState["strdate"]=strdate;
 				ViewAllFiling();
 				ViewAnnouncement();
 				viewCompliance();
@@ -407,15 +407,13 @@ namespace EvroTra.ZalvitroViewFilings
 			logUtility.IcerslogUtility obj = new logUtility.IcerslogUtility();
 			obj.Activity(29);
 
-			// Only dgFilings is sent back to its first page here. The announcement and compliance
-			// grids keep their page index.
+			// The grids this search fills go back to their first page, as the new results may
+			// have fewer pages.
 			dgFilings.CurrentPageIndex=0;
+			dgannouncement.CurrentPageIndex=0;
+			dgcompliance.CurrentPageIndex=0;
 			string strfrmdate=DateControl2.CalendarDate;
 			string strtodate=DateControl3.CalendarDate;
-			// These keys are shared with the rejection search. Whichever range button was pressed
-			// last decides the dates that paging uses.
-			ViewState["strfrmdate"]=strfrmdate;
-			ViewState["strtodate"]=strtodate;
 			if(strfrmdate=="")
 			{
 				lblDisplay1.Text="";		
@@ -444,9 +442,12 @@ namespace EvroTra.ZalvitroViewFilings
 			}
 			else
 			{
-				// Status 2 is set only after all three checks pass, so a rejected range leaves the
-				// previous mode in place for paging.
+				// Status 2 and the dates are set only after all three checks pass, so a rejected
+				// range leaves the previous search in place for paging. The date keys are shared
+				// with the rejection search: whichever range search ran last decides them.
 				ViewState["intStatus"] = 2;
+				ViewState["strfrmdate"]=strfrmdate;
+				ViewState["strtodate"]=strtodate;
 				FilingBetweenToDate();
 				AnnouncementBetweenToDate();
 				ComplianceBetweenToDate();
@@ -966,10 +967,14 @@ namespace EvroTra.ZalvitroViewFilings
 			logUtility.IcerslogUtility obj = new logUtility.IcerslogUtility();
 			obj.Activity(30);
 
-			// Only the filings and factsheet grids are reset to their first page. The others keep
-			// their index for the new company.
+			// Every grid this search fills goes back to its first page for the new company.
 			dgFilings.CurrentPageIndex=0;
 			dgfactsheet.CurrentPageIndex=0;
+			dgannouncement.CurrentPageIndex=0;
+			dgcompliance.CurrentPageIndex=0;
+			dgshareholding.CurrentPageIndex=0;
+			dgsast.CurrentPageIndex=0;
+			dginsidertrading.CurrentPageIndex=0;
 			FilingCheckedByCompany();
 			AnnouncementCheckedByCompany();
 			FactsheetCheckedBYCompany();
@@ -1438,10 +1443,10 @@ namespace EvroTra.ZalvitroViewFilings
 			obj.Activity(28);
 
 			dgFilings.CurrentPageIndex=0;
+			dgannouncement.CurrentPageIndex=0;
+			dgcompliance.CurrentPageIndex=0;
 			string strfrmdate=DateControl4.CalendarDate;
 			string strtodate=DateControl5.CalendarDate;
-			ViewState["strfrmdate"]=strfrmdate;
-			ViewState["strtodate"]=strtodate;
 
 			if(strfrmdate=="")
 			{
@@ -1481,6 +1486,8 @@ namespace EvroTra.ZalvitroViewFilings
 			{
 				// Status 4 makes paging rerun the rejection procedures with the dates just stored.
 				ViewState["intStatus"] = 4;
+				ViewState["strfrmdate"]=strfrmdate;
+				ViewState["strtodate"]=strtodate;
 				RrejBetweenToDate();
 				RejAnnounceBetweenToDate();
 				RejComplianceBetweenToDate();
@@ -1667,6 +1674,11 @@ namespace EvroTra.ZalvitroViewFilings
 			dgannouncement.Visible =false;
 			dgcompliance.Visible =false;
 			dgFilings.CurrentPageIndex=0;
+			dgannouncement.CurrentPageIndex=0;
+			dgcompliance.CurrentPageIndex=0;
+			dgfactsheet.CurrentPageIndex=0;
+			dgshareholding.CurrentPageIndex=0;
+			dgsast.CurrentPageIndex=0;
 			FilingCheckedByCompany_Name();
 			AnnouncementCheckedByCompany_Name();
 			ComplianceCheckedByCompany_Name();
