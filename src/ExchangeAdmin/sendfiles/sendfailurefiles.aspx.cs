@@ -47,7 +47,7 @@ namespace ExchangeAdmin.sendfiles
                         objMd4.AddData(strsalt1);
                         string strMd4 = objMd4.HexDigest().ToUpper();
                         cookie = Request.Cookies["testvalue"];
-                        string strcookie = cookie.Value;
+                        string strcookie = cookie == null ? null : cookie.Value;
                         if (!strMd4.Equals(strcookie))
                         {
                             Session.Abandon();
