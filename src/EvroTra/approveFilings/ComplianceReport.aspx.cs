@@ -102,7 +102,8 @@ namespace EvroTra.approveFilings
            Conn = new SqlConnection(Connection);
            
             if(!Page.IsPostBack)
-				bindCompliancegrid();
+				try { bindCompliancegrid(); }
+				finally { Conn.Close(); }
 		
 			// For disabling multiple response.
 			cmdReject.Attributes.Add("OnClick","return ValidateFormField();");
@@ -340,9 +341,10 @@ namespace EvroTra.approveFilings
 						latest_start_date = drCompliance.GetDateTime(0).ToString();
 					drCompliance.Close();
 
-					strQuery = "select count(ITEM_ID)from ZALVITRO_QTRLY_COMPL_ITEMS_MASTER where IS_ACTIVE=1";
+					strQuery = "select count(a.ITEM_ID) from ZALVITRO_QTRLY_COMPL_ITEMS_MASTER as a inner join ZALVITRO_"+scripID+"_QTRLY_COMPL as b on a.ITEM_ID=b.ITEM_ID and a.IS_ACTIVE=1 and b.COMPL_ID=@complianceID";
 				
 					scmdCompliance = new SqlCommand(strQuery,Conn);
+					scmdCompliance.Parameters.AddWithValue("@complianceID", compliance_ID);
 					drCompliance = scmdCompliance.ExecuteReader();
 					if(drCompliance.Read())
 						if(drCompliance.IsDBNull(0)==false)
@@ -352,8 +354,7 @@ namespace EvroTra.approveFilings
 
 					if(numQcrItems > 0)
 					{
-						// One slot per active item. Slots for items with no answer row in the
-						// scrip table stay null.
+						// One slot per active item that has an answer row in the scrip table.
 						objComplItems.complItemList = new Compliance_Items_WS[numQcrItems];
 										
 						
@@ -456,6 +457,8 @@ namespace EvroTra.approveFilings
 
 			ComplianceItemsListV ComplianceList = new ComplianceItemsListV();
 			ComplianceList=getlatestComplianceRep(Complianceid);
+			if(ComplianceList.errorCode != 0)
+				throw new Exception(ComplianceList.errorDescription);
 
 			string scripField="";
 			string ticker="";
@@ -499,9 +502,12 @@ namespace EvroTra.approveFilings
 			strXML=strXML+"<Particulars>";
 
 			// Each item becomes an element named after its XBRL tag. Label, clause, status,
-			// remarks and item id are nested inside.
+			// remarks and item id are nested inside. An item without a tag has no element name
+			// and is left out.
 			for(int index=0;index < ComplianceList.complItemList.Length;index++)
 			{
+				if(ComplianceList.complItemList[index].XBRLTag.Trim() == "")
+					continue;
 
 				strXML=strXML+ " <" + xmlReplace(ComplianceList.complItemList[index].XBRLTag.Trim()) + ">";
 				strXML=strXML+"<Label>";
@@ -580,8 +586,9 @@ namespace EvroTra.approveFilings
 			}
 			catch(Exception ex)
 			{
-				// Failures are only shown. The caller goes on to move and record the file name.
+				// The caller shows the failure and neither moves nor records the file.
 				lblmsg.Text = ex.ToString();
+				throw;
 			}
 
 
@@ -689,7 +696,7 @@ namespace EvroTra.approveFilings
 			{
 				strMessage = "Dear " + strUserNameX + "," + "<br>" + "<br>";
                 strMessage = strMessage + "The compliance report filed by you has been rejected by Exchange Administrator. <br>Please refile the same.<br>";
-				strMessage = strMessage + "Reason for rejection :" + HttpUtility.HtmlEncode(txtComment.Text.ToString().Replace("'", "''")) + "<br>";
+				strMessage = strMessage + "Reason for rejection :" + HttpUtility.HtmlEncode(txtComment.Text.ToString()) + "<br>";
 				strMessage = strMessage + "Regards" + "<br>";
 				strMessage = strMessage + "Admin" + "<br>" + "<br>";
 				strSubject = "CorpFiling Admin - Rejection of Compliance Report" ; 
@@ -715,20 +722,16 @@ namespace EvroTra.approveFilings
 		}
 
 		/// <summary>
-		/// Exceptions are written to the response, not rethrown.
+		/// Exceptions are written to the response and rethrown.
 		/// </summary>
 		public void moveXML(string path,string path2)
 		{
 			try
 			{
-				// If the source is missing, an empty file is created so the move still produces a
-				// file under that name.
+				// A missing source is an error: no empty file is moved in its place.
 				if(File.Exists(path) == false)
 				{	
-					using(File.Create(path))
-					{
-					
-					}
+					throw new FileNotFoundException("The XML file was not written.", path);
 				}
 				// File.Move throws when the target exists, so an earlier file with the same name
 				// is deleted first.
@@ -742,6 +745,7 @@ namespace EvroTra.approveFilings
 			catch(Exception ex)
 			{
 				Response.Write(ex.Message);
+				throw;
 			}
 		}
 	}

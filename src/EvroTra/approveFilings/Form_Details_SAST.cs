@@ -45,6 +45,7 @@ namespace EvroTra.approveFilings
 			formDate			= "";
 			personName			= "";
 			dateOfReporting		= "";
+			this.entyListCount	= entyListCount;
 			errorCode			= 0;
 			errorDescription	= "";
 			

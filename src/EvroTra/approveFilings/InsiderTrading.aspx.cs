@@ -72,7 +72,7 @@ namespace EvroTra.approveFilings
 				orgcookiestring = md5.HexDigest().ToUpper();
 				cookie = Request.Cookies["testvalue"];
 				string currentcookiestring;
-				currentcookiestring = cookie.Value;
+				currentcookiestring = cookie == null ? null : cookie.Value;
 				if (orgcookiestring.Equals(currentcookiestring))
 				{
 					GeneratingSaltlb.generatingsalt object2 = new GeneratingSaltlb.generatingsalt();
@@ -541,7 +541,7 @@ namespace EvroTra.approveFilings
 			{
 				body = "Dear " + toName + ",<br><br>";
 				body += "The Insider Trading "+ formName +  " filed by you has been rejected by Exchange Administrator. <br>Please refile the same.<br>";
-				body += "Reason for rejection :" +txtComment.Text.ToString().Replace("'", "''")+"<br>";
+				body += "Reason for rejection :" +HttpUtility.HtmlEncode(txtComment.Text.ToString())+"<br>";
 				body += "Regards<br>";
 				body += "Admin<br><br>";
 				subject = "CorpFiling Admin - Rejection of Insider Trading " + formName +" ";
@@ -685,6 +685,7 @@ namespace EvroTra.approveFilings
 			catch(Exception er)
 			{
 				lblmessage.Text=er.ToString();
+				throw;
 			}
 		}
 		public void moveXML(string path , string path2)
@@ -693,9 +694,8 @@ namespace EvroTra.approveFilings
 			{
 				if (!System.IO.File.Exists(path))
 				{
-					//create the file
-					System.IO.FileStream b = System.IO.File.Create(path);
-					b.Close();
+					//the file was not written: nothing to move
+					throw new System.IO.FileNotFoundException("The XML file was not written.", path);
 				}
 
 				if(System.IO.File.Exists(path2))
@@ -706,6 +706,7 @@ namespace EvroTra.approveFilings
 			catch(Exception er)
 			{
 				Response.Write(er.Message);
+				throw;
 			}
 		}
 	}

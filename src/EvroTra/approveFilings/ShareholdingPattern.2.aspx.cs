@@ -299,9 +299,14 @@ namespace EvroTra.approveFilings
                                 {
                                     // categoryRank, isMandatory and Commnets are set only in the
                                     // else branch, so when the filing has no main categories
-                                    // (mainCategoryCount 0) they keep their defaults.
+                                    // (mainCategoryCount 0) or the first one matches they keep their
+                                    // defaults. A match ends the search, so no later main category
+                                    // overwrites the filing name.
                                     if (SFNG.headlineDetails[i].categoryDetails[j].categoryID == catdetM[k].categoryID)
+                                    {
                                         SFNG.headlineDetails[i].categoryDetails[j].CategoryName = catdetM[k].CategoryName;
+                                        break;
+                                    }
                                     else
                                     {
                                         SFNG.headlineDetails[i].categoryDetails[j].categoryCode = xcds.Tables["Category"].Rows[l][1].ToString();
@@ -312,12 +317,13 @@ namespace EvroTra.approveFilings
 
                                         // A master name of "-" is replaced by the filing
                                         // main-category name at position cmcont in catdetM, and
-                                        // cmcont then advances, so such rows take filing names in
-                                        // read order.
+                                        // cmcont advances once per row, after the last main
+                                        // category, so such rows take filing names in read order.
                                         if (xcds.Tables["Category"].Rows[l][4].ToString() == "-")
                                         {
                                             SFNG.headlineDetails[i].categoryDetails[j].CategoryName = catdetM[cmcont].CategoryName;
-                                            cmcont++;
+                                            if (k == mainCategoryCount - 1)
+                                                cmcont++;
                                         }
                                         SFNG.headlineDetails[i].categoryDetails[j].isMandatory = Convert.ToBoolean(xcds.Tables["Category"].Rows[l][5]);
                                         SFNG.headlineDetails[i].categoryDetails[j].isHeading = Convert.ToBoolean(xcds.Tables["Category"].Rows[l][6]);
@@ -458,7 +464,7 @@ namespace EvroTra.approveFilings
                                     strSQL = "";
                                     // Sizes this category's record array. With no records a single
                                     // blank Record_Details_SP is used.
-                                    strSQL = "select count(record_id) from zalvitro_" + scripID + "_sh where headline_id=" + SFNG.headlineDetails[i].headlineID + " and category_id=" + SFNG.headlineDetails[i].categoryDetails[j].categoryID;
+                                    strSQL = "select count(record_id) from zalvitro_" + scripID + "_sh where headline_id=" + SFNG.headlineDetails[i].headlineID + " and category_id=" + SFNG.headlineDetails[i].categoryDetails[j].categoryID + " and filing_id=" + intfillingID;
                                     SqlCommand scmdRecCount = new SqlCommand(strSQL, Conn);
                                     int intRecordRecCount = (int)scmdRecCount.ExecuteScalar();
 

@@ -109,7 +109,7 @@ namespace EvroTra.approveFilings
 				md5Obj.AddData(si);
 				hash = md5Obj.HexDigest().ToUpper();
 				cookie = Request.Cookies["testvalue"];
-				string storedvalue =cookie.Value;
+				string storedvalue =cookie == null ? null : cookie.Value;
 				if(!hash.Equals(storedvalue))
 				{
 					// The session is abandoned before the redirect, so the salt that failed the
@@ -322,16 +322,16 @@ namespace EvroTra.approveFilings
 				lblheadlinecode2.Text=(string)shareholdingDetails.headlineDetails[2].headlineCode;
 				lblheadline2.Text=(string)shareholdingDetails.headlineDetails[2].headlineName;
 
-				DataColumn dtColumn20 = new DataColumn(shareholdingDetails.headlineDetails[1].categoryDetails[0].recordDetails[0].recordName);
+				DataColumn dtColumn20 = new DataColumn(shareholdingDetails.headlineDetails[2].categoryDetails[0].recordDetails[0].recordName);
 				dtTable2.Columns.Add(dtColumn20);
 						
-				DataColumn dtColumn21 = new DataColumn(shareholdingDetails.headlineDetails[1].categoryDetails[0].recordDetails[1].recordName);
+				DataColumn dtColumn21 = new DataColumn(shareholdingDetails.headlineDetails[2].categoryDetails[0].recordDetails[1].recordName);
 				dtTable2.Columns.Add(dtColumn21);
 
-				DataColumn dtColumn22 = new DataColumn(shareholdingDetails.headlineDetails[1].categoryDetails[0].recordDetails[2].recordName);
+				DataColumn dtColumn22 = new DataColumn(shareholdingDetails.headlineDetails[2].categoryDetails[0].recordDetails[2].recordName);
 				dtTable2.Columns.Add(dtColumn22);
 
-				DataColumn dtColumn23 = new DataColumn(shareholdingDetails.headlineDetails[1].categoryDetails[0].recordDetails[3].recordName);
+				DataColumn dtColumn23 = new DataColumn(shareholdingDetails.headlineDetails[2].categoryDetails[0].recordDetails[3].recordName);
 				dtTable2.Columns.Add(dtColumn23);
 				// The serial counter restarts for each section.
 				SrNo=0;

@@ -27,13 +27,10 @@ namespace EvroTra.approveFilings
 		{
 			try
 			{
-				// If the source file is missing, an empty one is created first, so the move still
-				// leaves a blank file at path2 instead of failing.
+				// A missing source file is an error: no blank file is moved in its place.
 				if (!File.Exists(path))
 				{
-					using (FileStream fs = File.Create(path))
-					{
-					}
+					throw new FileNotFoundException("The XML file was not written.", path);
 				}
 
 				// Ensure that the target does not exist.
@@ -47,9 +44,10 @@ namespace EvroTra.approveFilings
 			}
 			catch (Exception ex)
 			{
-				// Errors go to the response and are not rethrown, so callers cannot tell whether
-				// the move happened.
+				// Errors go to the response and are rethrown, so the caller shows them and
+				// records no file name.
 				Response.Write(ex.Message);
+				throw;
 			}
 
 		}
@@ -84,8 +82,10 @@ namespace EvroTra.approveFilings
 			}
 			catch (Exception ex)
 			{
-				// The error only goes to the label and the method returns normally.
+				// The error goes to the label and on to the caller, which neither moves nor
+				// records the file.
 				lblmsg.Text = ex.ToString();
+				throw;
 			}
 			#endregion
 		}
@@ -175,7 +175,7 @@ namespace EvroTra.approveFilings
 			{
 				body = "Dear "+strMailToName+",<br><br>";
 				body += "The Shareholding Pattern filed by you has been rejected by Exchange Administrator. <br>Please refile the same.<br>";
-				body += "Reason for rejection :" + txtComment.Text.ToString().Replace("'", "''") + "<br>";
+				body += "Reason for rejection :" + HttpUtility.HtmlEncode(txtComment.Text.ToString()) + "<br>";
 				body += "Regards<br>";
 				body += "Admin<br><br>";
 				subject = "CorpFiling Admin - Rejection of Shareholding Pattern ";
