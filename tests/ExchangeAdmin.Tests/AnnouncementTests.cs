@@ -116,6 +116,31 @@ public class AnnouncementTests
 	}
 
 	[Fact]
+	public void CompanyNameShowsAsGivenAndAFileThatCannotBeWrittenIsNotReportedAsApproved()
+	{
+		var b = Login().Get(Site.Base + "checkerModule/CorporateAnnouncement.aspx?aid=901820&cName=Vantor+Metals+%26+Sons+%3CIndia%3E&cCode=900600");
+		Assert.Equal("Vantor Metals & Sons <India>", b.Text("lblcompname"));
+		var blocked = ApproveListTests.BlockXmlFiles("Ann_900600_");
+		try { b.Click("cmdApprove", ("txtComment", "")); }
+		finally { blocked.ForEach(d => Directory.Delete(d)); }
+		Assert.Contains("Ann_900600_", b.Text("lblmsg"));
+		Assert.DoesNotContain("Successfully", b.Text("lblmsg"));
+		Assert.DoesNotContain("createXMLFile", b.Html);
+		Assert.True(Announcement(901820)["XML_FILE_NAME"] is DBNull);
+	}
+
+	/// <summary>Company 901801 is listed by its symbol R&amp;H only, without a scrip code.</summary>
+	[Fact]
+	public void AnnouncementXmlOfACompanyWithoutScripCodeKeepsItsSymbol()
+	{
+		var b = Login().Get(Site.Base + "checkerModule/CorporateAnnouncement.aspx?aid=901821&cName=Ridge+Hollow+Mills+Ltd&cCode=901801");
+		b.Click("cmdApprove", ("txtComment", ""));
+		Assert.Equal("Announcement Approved. File Created Successfully", b.Text("lblmsg"));
+		var ids = XDocument.Load(Path.Combine(Site.Var, @"c:\XMLFiles\ApprovedFiles\" + Announcement(901821)["XML_FILE_NAME"])).Root.Element("Identifiers");
+		Assert.Equal(("", "R&H"), (ids.Element("ScripCode").Value.Trim(), ids.Element("NSESymbol").Value));
+	}
+
+	[Fact]
 	public void ReviewPagesNeedTheLoginAndItsToken()
 	{
 		foreach (string page in new[] { string.Format(Review, 900606), Approved + "ApprovedFiles.aspx", Approved + "ViewFilings.aspx?Filingid=900600",
@@ -183,6 +208,28 @@ public class AnnouncementTests
 		Assert.Equal("Mumbai", b.Text("filingPlace"));
 		Assert.Equal("Company Secretary", b.Text("designation"));
 		Assert.Equal("15-Apr-2024", b.Text("lbluploaded").Trim());
+	}
+
+	[Fact]
+	public void ApprovedResultWithoutSomeItemsShowsTheRestAndOneThatFailsShowsWhy()
+	{
+		// 902001: the second period and the second segment record have no items.
+		var b = Login().Get(Site.Base + Approved + "ViewFilings.aspx?Filingid=902001");
+		var rows = Cells(b, "DataGrid1");
+		Assert.Contains("Net Sales|500|", rows);
+		Assert.Contains("Net Profit|60|", rows);
+		Assert.Contains("Segment Revenue|300|", rows);
+		Assert.Contains("Segment Results|120|", rows);
+
+		// 900603 has no records and no segment records.
+		b.Get(Site.Base + Approved + "ViewFilings.aspx?Filingid=900603");
+		Assert.Equal("Vantor Metals Ltd", b.Text("errLabel"));
+		Assert.Equal("Old result", b.Text("filingFor"));
+
+		// 902002 fails to load: the message and its stack trace, with its <module id> parts, arrive as text.
+		b.Get(Site.Base + Approved + "ViewFilings.aspx?Filingid=902002");
+		Assert.StartsWith("In chkuser try-catch.", b.Text("errLabel"));
+		Assert.DoesNotContain("<", Regex.Match(b.Html, "id=\"errLabel\">(.*?)</span>", RegexOptions.Singleline).Groups[1].Value);
 	}
 
 	[Fact]

@@ -37,6 +37,16 @@ public class ApproveListTests
 	static (bool Approved, bool Rejected, string Comments, string File) Header(int id) => Site.Flags("ZALVITRO_FILING_MASTER", "FILING_ID", id);
 
 	/// <summary>
+	/// Stands a folder where the site writes c:\XMLFiles\{prefix}ddMMyyHHmm.xml in the minutes about
+	/// now, so that writing the file fails as in a folder without access; returns the folders to remove.
+	/// </summary>
+	internal static List<string> BlockXmlFiles(string prefix) =>
+		Enumerable.Range(-1, 3).Select(m => Path.Combine(Site.Var, @"c:\XMLFiles\" + prefix + DateTime.Now.AddMinutes(m).ToString("ddMMyyHHmm") + ".xml"))
+			.Select(p => { Directory.CreateDirectory(p); return p; }).ToList();
+
+	static XElement ApprovedXml(int id) => XDocument.Load(Path.Combine(Site.Var, @"c:\XMLFiles\ApprovedFiles\" + Header(id).File)).Root;
+
+	/// <summary>
 	/// Both lists: each kind's pending filing in its grid with a link that opens its review page
 	/// (SAST rows without a link), approved and rejected ones absent, and the result grid paged
 	/// through all the rows its procedure returns.
@@ -173,6 +183,38 @@ public class ApproveListTests
 		Assert.Equal("Figures of the previous period regrouped where necessary.", xml.Element("Notes").Element("MainNotes").Value);
 		Assert.Equal("The company has two reportable segments.", xml.Element("Notes").Element("SegmentNotes").Value);
 		Assert.DoesNotContain("zenith.example", Site.MailSince(mark));
+	}
+
+	/// <summary>Result 901800: a standalone and a consolidated record, its segment records the other way round.</summary>
+	[Fact]
+	public void SegmentXmlTakesTheFiguresOfItsOwnSegmentRecords()
+	{
+		var b = new Browser().LoginAdmin().Get(Site.Base + "ApproveList/dummyFiling.aspx?Filingid=901800");
+		Assert.Contains("Segment Revenue|300|200", b.GridRows("DataGrid1"));
+		b.Click("cmdApprove", ("txtComment", ""));
+		Assert.Equal("Result Approved. File Created Successfully", b.Text("lblmsg"));
+		var xml = ApprovedXml(901800);
+		Assert.Equal(("200", "300"), ((string)xml.Element("standaloneSegmentResult").Element("Row").Attribute("Period1"),
+			(string)xml.Element("consolidatedSegmentResult").Element("Row").Attribute("Period1")));
+	}
+
+	/// <summary>Result 901801: two years, the second filed without figures, no quarter and no segment records.</summary>
+	[Fact]
+	public void ResultWithoutSegmentsQuarterOrSecondYearFiguresIsShownAndApproved()
+	{
+		var b = new Browser().LoginAdmin().Get(Site.Base + "ApproveList/dummyFiling.aspx?Filingid=901801");
+		Assert.Equal("Kestrel Foundry Ltd", b.Text("errLabel"));
+		var rows = b.GridRows("DataGrid1");
+		Assert.Contains("Period|12|12", rows);
+		Assert.Equal(new[] { "Net Sales / Income from Operations|5000|", "Other Income|120|", "Net Profit / (Loss)|800|", "||", "||", "Segment Breakup||", "||" },
+			rows.Skip(11));
+		b.Click("cmdApprove", ("txtComment", ""));
+		Assert.Equal("Result Approved. File Created Successfully", b.Text("lblmsg"));
+		var xml = ApprovedXml(901801);
+		Assert.Equal("0", xml.Element("Identifiers").Element("QtrCode").Value);
+		Assert.Equal(new[] { "5000|", "120|", "800|" },
+			xml.Element("StandaloneResult").Elements("Row").Select(r => (string)r.Attribute("Period1") + "|" + (string)r.Attribute("Period2")));
+		Assert.Empty(xml.Element("standaloneSegmentResult").Elements());
 	}
 
 	[Fact]

@@ -80,6 +80,40 @@ public class ReviewTests
 		AssertRejectionMails(Site.MailSince(mark), "Following Company Factsheet has been rejected", "CorpFilinf Admin - Rejection of Company Factsheet", "DIN of a director is wrong");
 	}
 
+	/// <summary>Factsheet 901810 of a company listed by symbol only (R&amp;H), its values stored last item first,
+	/// one of its two directors inactive.</summary>
+	[Fact]
+	public void FactsheetOfASymbolOnlyCompanyIsShownAndApprovedItemByItem()
+	{
+		var b = new Browser().LoginAdmin().Get(Site.Base + "ApproveList/CompanyFactsheet.aspx?Filingid=901810");
+		var rows = Rows(b, "dgCompanyFactsheet");
+		Assert.Equal(new[] { "1", "Company Identification Number (CIN)", "L17110MH1990PLC901801", "" }, rows[1]);
+		int head = rows.FindIndex(r => r[1] == "Name of the Director");
+		Assert.Equal(new[] { "", "Asha Kulkarni", "Independent", "09018001" }, rows[head + 1]);
+		Assert.DoesNotContain(rows, r => r[1] == "Dev Retired");
+
+		b.Click("cmdApprove", ("txtComment", ""));
+		Assert.Contains("Company Factsheet Added.File Created Successfully", b.Alerts);
+		var xml = XDocument.Parse(ApprovedFile(Site.Flags("ZALVITRO_COMPANY_FACTSHEET_TEST", "FILING_ID", 901810).File)).Root;
+		var ids = xml.Element("Identifiers");
+		Assert.Equal(("", "R&H", "L17110MH1990PLC901801"), (ids.Element("ScripCode").Value, ids.Element("NSESymbol").Value, ids.Element("CompanyIdentificationNumber").Value));
+		Assert.Equal("4 Mill Road", xml.Element("Particulars").Element("RegistredAddressOfTheCompany").Element("AddressLine1").Value);
+		Assert.Equal(new[] { "Asha Kulkarni|Independent|09018001" },
+			xml.Element("Particulars").Element("DetailsOfDirectors").Elements("Director").Select(d => string.Join("|", d.Elements().Select(e => e.Value))));
+	}
+
+	[Fact]
+	public void FactsheetWhoseFileCannotBeWrittenIsNotReportedAsCreated()
+	{
+		var b = new Browser().LoginAdmin().Get(Site.Base + "ApproveList/CompanyFactsheet.aspx?Filingid=901811");
+		var blocked = ApproveListTests.BlockXmlFiles("Cfs_901801_");
+		try { b.Click("cmdApprove", ("txtComment", "")); }
+		finally { blocked.ForEach(d => Directory.Delete(d)); }
+		Assert.DoesNotContain("Created Successfully", b.Alerts);
+		Assert.Contains("Cfs_901801_", b.Alerts);
+		Assert.Null(Site.Flags("ZALVITRO_COMPANY_FACTSHEET_TEST", "FILING_ID", 901811).File);
+	}
+
 	[Fact]
 	public void ComplianceReportShowsAnswersThenIsApprovedAndRejected()
 	{
@@ -89,9 +123,11 @@ public class ReviewTests
 		Assert.Equal(new[] { "ITEM_ID", "DESCRIPTION", "IS_HEADING", "MANDATORY", "CLAUSE", "compl_yes_no", "remarks" }, rows[0]);
 		Assert.Contains(new[] { "3", "Non-executive Directors compensation and disclosures", "False", "True", "49 (IB)", "False", "Sitting fees only" }, rows);
 		Assert.Contains(new[] { "2", "Composition of Board", "False", "True", "49 (IA)", "True", "" }, rows);
-		// the report has a row for every active item: answer those that other tests added since the data loaded
+		// Items added since the data loaded (no XBRL tag) are answered, item 8 is not: the file leaves out
+		// the items it cannot name and the one the report does not answer.
 		Site.Execute("INSERT INTO ZALVITRO_900400_QTRLY_COMPL (compl_id, item_id, compl_yes_no, remarks) SELECT 900420, ITEM_ID, 'NA', '' " +
 			"FROM ZALVITRO_QTRLY_COMPL_ITEMS_MASTER WHERE IS_ACTIVE = 1 AND ITEM_ID NOT IN (SELECT item_id FROM ZALVITRO_900400_QTRLY_COMPL WHERE compl_id = 900420)");
+		Site.Execute("DELETE FROM ZALVITRO_900400_QTRLY_COMPL WHERE compl_id = 900420 AND item_id = 8");
 
 		b.Click("cmdApprove", ("txtComment", "Report in order"));
 		Assert.Contains("Compliance Report Added.File Created Successfully.", b.Alerts);
@@ -100,6 +136,9 @@ public class ReviewTests
 		Assert.Equal((true, false, "Report in order"), (h.Approved, h.Rejected, h.Comments));
 		Assert.Matches(@"^Cmr_900400_\d{10}\.xml$", h.File);
 		string xml = ApprovedFile(h.File);
+		var items = XDocument.Parse(xml).Root.Element("Particulars").Elements().Select(e => e.Name.LocalName).ToList();
+		Assert.Contains("CodeOfConduct", items);
+		Assert.DoesNotContain("MeetingOfAuditCommittee", items);
 		Assert.Contains("<ScripCode>532400</ScripCode><NSESymbol>REVHARB</NSESymbol><CompanyName><![CDATA[" + Company + "]]></CompanyName>", xml);
 		Assert.Contains("<QuarterEnd>09/30/2026 00:00:00</QuarterEnd>", xml);
 		Assert.Contains(" <NonExecutiveDirectorsCompensation><Label><![CDATA[Non-executive Directors compensation and disclosures]]></Label>" +
@@ -154,11 +193,37 @@ public class ReviewTests
 		AssertRejectionMails(Site.MailSince(mark), "Following Insider Trading Form A  has been rejected", "CorpFiling Admin - Rejection of Insider Trading Form A", "Dates do not match");
 	}
 
+	/// <summary>Compliance report 902120 and insider trading 902130 of company 902110, approved while their files cannot be written.</summary>
+	[Fact]
+	public void ApprovalWhoseFileCannotBeWrittenShowsTheError()
+	{
+		var b = new Browser().LoginAdmin().Get(Site.Base + "approveFilings/ComplianceReport.aspx?Compliance_ID=902120");
+		var blocked = ApproveListTests.BlockXmlFiles("Cmr_902110_");
+		try { b.Click("cmdApprove", ("txtComment", "")); }
+		finally { blocked.ForEach(d => Directory.Delete(d)); }
+		Assert.DoesNotContain("File Created Successfully", b.Alerts);
+		Assert.Contains("Cmr_902110_", b.Text("lblmsg"));
+		Assert.Null(Site.Flags("ZALVITRO_QTRLY_COMPLIANCE_MASTER", "COMPLIANCE_ID", 902120).File);
+
+		b.Get(Site.Base + "approveFilings/InsiderTrading.aspx?FILING_ID=902130");
+		blocked = ApproveListTests.BlockXmlFiles("IT_902110_");
+		try { b.Click("cmdApprove", ("txtComment", "")); }
+		finally { blocked.ForEach(d => Directory.Delete(d)); }
+		Assert.DoesNotContain("File Created Successfully", b.Text("lblmessage"));
+		Assert.Contains("IT_902110_", b.Text("lblmessage"));
+		Assert.Null(Site.Flags("ITF_FILING_MASTER", "FILING_ID", 902130).File);
+	}
+
 	[Fact]
 	public void ReviewPagesSendAVisitorWithoutSessionToTheLogin()
 	{
 		foreach (var page in new[] { "ApproveList/CompanyFactsheet.aspx?Filingid=900410", "approveFilings/ComplianceReport.aspx?Compliance_ID=900420",
 			"approveFilings/InsiderTrading.aspx?FILING_ID=900430" })
 			Assert.EndsWith("/exchangeLogin/login.aspx", new Browser().Get(Site.Base + page).Url.AbsolutePath);
+
+		// A signed-in browser without the token cookie is sent to the login too.
+		var b = new Browser().LoginAdmin();
+		b.Cookies.GetCookies(new Uri(Site.Base))["testvalue"].Expired = true;
+		Assert.EndsWith("/exchangeLogin/login.aspx", b.Get(Site.Base + "approveFilings/InsiderTrading.aspx?FILING_ID=900430").Url.AbsolutePath);
 	}
 }

@@ -5,7 +5,8 @@ namespace ExchangeAdmin.Tests;
 
 /// <summary>
 /// Shareholding pattern review (J20) on tests/data/13_shareholding.sql: company 900500
-/// (Shareholding Test Industries Ltd), admin sh_admin, pending patterns 900501 and 900502.
+/// (Shareholding Test Industries Ltd), admin sh_admin, pending patterns 900501 and 900502; company
+/// 902100 with patterns 902101 and 902102, copies of 900501 but for the names the tests name.
 /// Figures in the data: statement rows rank * 100 + record rank, other rows category id * 10 + record rank.
 /// </summary>
 public class ShareholdingTests
@@ -44,7 +45,7 @@ public class ShareholdingTests
 		Assert.Equal(new[] { "(A)", "Shareholding of Promoter and Promoter Group", "(B)", "Public shareholding", "(C)", "Shares held by Custodians and against which Depository Receipts have been issued" },
 			b.Document.QuerySelectorAll("#dgShareholding b").Select(e => e.TextContent));
 
-		// The lists number their persons, not the Total; section 2 takes section 1's titles.
+		// The lists number their persons, not the Total.
 		string persons = "Sr No|Name of the shareholder|Number of shares|Shares as a percentage of total number of shares";
 		Assert.Equal(new[] { persons, "1|Promoter Holdings Ltd|113|114", "2|Ravi Sample|123|124", "|Total|133|134" }, b.GridRows("dgShareholding1"));
 		Assert.Equal(new[] { persons, "1|Alpha Mutual Fund|213|214", "|Total|223|224" }, b.GridRows("dgshareholding2"));
@@ -103,6 +104,48 @@ public class ShareholdingTests
 		string mail = Site.MailSince(mark);
 		Assert.DoesNotContain("sh900500.example", mail);
 		Assert.DoesNotContain("sh_admin@exchange.example", mail);
+	}
+
+	/// <summary>Pattern 902101 files its own names for A_7 and A_12; master categories named "-" take them in turn.</summary>
+	[Fact]
+	public void StatementShowsTheFilingsOwnCategoryNames()
+	{
+		Site.Execute("INSERT INTO SH_MAIN_CATEGORY_MASTER (Category_ID, Category_Name, Category_Under, Code, Rank, Headline_Id, Comments) VALUES " +
+			"('A_90211', '-', 'A_0', '', 37, 1, ''), ('A_90212', '-', 'A_0', '', 38, 1, '')");
+		try
+		{
+			var b = Login().Get(Page(902101));
+			Assert.Equal("", b.Text("lblmsg"));
+			var statement = b.GridRows("dgShareholding");
+			Assert.Contains("(e)|Family Trusts|703|704|705|707|708", statement);
+			Assert.Contains("(c)|Overseas Holdings|1203|1204|1205|1207|1208", statement);
+			Assert.Equal(new[] { "|Family Trusts|||||", "|Overseas Holdings|||||" }, statement.Skip(38));
+		}
+		finally { Site.Execute("DELETE FROM SH_MAIN_CATEGORY_MASTER WHERE Category_ID IN ('A_90211', 'A_90212')"); }
+	}
+
+	/// <summary>Pattern 902101 names a promoter D'Souza &amp; Sons.</summary>
+	[Fact]
+	public void NameWithAnApostropheAndAnAmpersandReachesTheXmlFileAsFiled()
+	{
+		var b = Login().Get(Page(902101));
+		Assert.Equal("1|D'Souza & Sons|113|114", b.GridRows("dgShareholding1")[1]);
+		b.Click("cmdApprove", ("txtComment", ""));
+		Assert.Equal("ShareHolding Pattern Has Been Approved.File Created Successfully", b.Text("lblmsg"));
+		var xml = XDocument.Load(Path.Combine(Site.Var, @"c:\XMLFiles\ApprovedFiles\" + (string)Pattern(902101)["XML_FILE_NAME"])).Root;
+		Assert.Equal("D'Souza & Sons", Attr(xml.Element("StatementShowingShareHoldingPersonsCategoryPromoterPromoterGroup").Element("DetailsPersonPromoter"), "NameShareholder"));
+	}
+
+	/// <summary>Pattern 902102, approved while its file cannot be written.</summary>
+	[Fact]
+	public void PatternWhoseFileCannotBeWrittenShowsTheErrorAndRecordsNoFile()
+	{
+		var b = Login().Get(Page(902102));
+		var blocked = ApproveListTests.BlockXmlFiles("Sch_902100_");
+		try { b.Click("cmdApprove", ("txtComment", "")); }
+		finally { blocked.ForEach(d => Directory.Delete(d)); }
+		Assert.Contains("Sch_902100_", b.Text("lblmsg"));
+		Assert.True(Pattern(902102)["XML_FILE_NAME"] is DBNull);
 	}
 
 	[Fact]

@@ -95,3 +95,53 @@ FROM SH_900500_CATEGORY c, SH_HEADLINE_RECORD_MASTER r
 WHERE r.Headline_ID = c.Headline_id
 ORDER BY c.Category_ID, r.Record_Rank
 GO
+-- Company 902100 (ids 902100-902109) and its user: patterns 902101 and 902102 as 900501, but 902101
+-- files two main categories of its own in the statement (for master categories A_7 and A_12) and
+-- names its first promoter D'Souza & Sons. The tests add master categories A_90211 and A_90212 for a while.
+DELETE FROM ZALVITRO_SHAREHOLDING_MASTER WHERE FILLING_ID BETWEEN 902100 AND 902109
+GO
+DELETE FROM SH_MAIN_CATEGORY_MASTER WHERE Category_ID IN ('A_90211', 'A_90212')
+GO
+DELETE FROM ZALVITRO_USER_MASTER WHERE USER_ID BETWEEN 902100 AND 902109
+GO
+DELETE FROM ZALVITRO_COMPANY_MASTER WHERE SCRIP_ID BETWEEN 902100 AND 902109
+GO
+SET IDENTITY_INSERT [dbo].[ZALVITRO_COMPANY_MASTER] ON
+GO
+INSERT INTO ZALVITRO_COMPANY_MASTER (SCRIP_ID, SCRIP_NAME, ZALVITRO_SCRIP_CODE, NSE_SYMBOL) VALUES (902100, 'Own Names Holdings Ltd', '592100', 'OWNNAME')
+GO
+SET IDENTITY_INSERT [dbo].[ZALVITRO_COMPANY_MASTER] OFF
+GO
+SET IDENTITY_INSERT [dbo].[ZALVITRO_USER_MASTER] ON
+GO
+INSERT INTO ZALVITRO_USER_MASTER (USER_ID, SCRIP_ID, LOGIN_ID, IS_ACTIVE, NAME, EMAIL_ID) VALUES (902101, 902100, 'own_maker', 1, 'Olga Maker', 'olga@own902100.example')
+GO
+SET IDENTITY_INSERT [dbo].[ZALVITRO_USER_MASTER] OFF
+GO
+INSERT INTO ZALVITRO_SHAREHOLDING_MASTER (FILLING_ID, USER_ID, Quarter_Ended, Approved_By_ZALVITRO, REJECTED_BY_ZALVITRO) VALUES
+(902101, 902101, '2026-06-30', 0, 0),
+(902102, 902101, '2026-06-30', 0, 0)
+GO
+DROP TABLE IF EXISTS [dbo].[SH_902100_CATEGORY]
+GO
+DROP TABLE IF EXISTS [dbo].[ZALVITRO_902100_SH]
+GO
+CREATE TABLE [dbo].[SH_902100_CATEGORY] (  [Category_ID] [numeric](18, 0) IDENTITY (1, 1) NOT NULL , [name] [varchar] (8000) COLLATE SQL_Latin1_General_CP1_CI_AS NOT NULL ,   [isActive] [bit] NULL , [Headline_id] [numeric](18, 0) NULL , [filing_id] [numeric](18, 0) NULL ,   [Rank] [varchar] (50) COLLATE SQL_Latin1_General_CP1_CI_AS NULL , [isMain] [bit] NULL ,   [MaincategoryID] [varchar] (50) COLLATE SQL_Latin1_General_CP1_CI_AS NULL  PRIMARY KEY (Category_ID)  ) ON [PRIMARY]
+GO
+CREATE TABLE [dbo].[ZALVITRO_902100_SH] (    [Category_ID] [varchar] (50) COLLATE SQL_Latin1_General_CP1_CI_AS NOT NULL , [Record_ID] [numeric](18, 0) NOT NULL ,  [Record_Value] [varchar] (100) COLLATE SQL_Latin1_General_CP1_CI_AS NULL ,  [Filing_ID] [numeric](18, 0) NOT NULL ,   [Headline_ID] [numeric](18, 0) NOT NULL ,  [Record_Rank] [numeric](18, 0) IDENTITY (1, 1) NOT NULL   PRIMARY KEY (Category_ID ,Record_ID , Filing_ID , Headline_ID , Record_Rank )  ) ON [PRIMARY]
+GO
+SET IDENTITY_INSERT [dbo].[SH_902100_CATEGORY] ON
+GO
+INSERT INTO SH_902100_CATEGORY (Category_ID, name, isActive, Headline_id, filing_id, Rank, isMain, MaincategoryID)
+SELECT Category_ID, CASE Category_ID WHEN 11 THEN 'D''Souza & Sons' ELSE name END, isActive, Headline_id, filing_id + 1600, Rank, isMain, MaincategoryID
+FROM SH_900500_CATEGORY ORDER BY Category_ID
+GO
+INSERT INTO SH_902100_CATEGORY (Category_ID, name, isActive, Headline_id, filing_id, Rank, isMain, MaincategoryID) VALUES
+(1, 'Family Trusts', 1, 1, 902101, '7', 1, 'A_7'),
+(2, 'Overseas Holdings', 1, 1, 902101, '12', 1, 'A_12')
+GO
+SET IDENTITY_INSERT [dbo].[SH_902100_CATEGORY] OFF
+GO
+INSERT INTO ZALVITRO_902100_SH (Category_ID, Record_ID, Record_Value, Filing_ID, Headline_ID)
+SELECT Category_ID, Record_ID, Record_Value, Filing_ID + 1600, Headline_ID FROM ZALVITRO_900500_SH ORDER BY Record_Rank
+GO

@@ -245,7 +245,7 @@ namespace EvroTra.approveList
 						cf.CFItemList[0].errorDescription="No items found";
 
 					}
-					strSql="select ZALVITRO_CF_ITEMS_MASTER.ITEM_ID,ITEM_NAME,ITEM_DESCRIPTION,ISMANDATORY,ISEDITABLE,ISHEADING,DORDER,ITEMUNDER,NUMBEROFITEMS,ISDIRECTOR,ITEM_VALUE from ZALVITRO_CF_ITEMS_MASTER inner join ZALVITRO_CF_ITEM_VALUES on ZALVITRO_CF_ITEMS_MASTER.Item_id = ZALVITRO_CF_ITEM_VALUES.Item_id where IS_ACTIVE=1 and filing_id ="+filingID;
+					strSql="select ZALVITRO_CF_ITEMS_MASTER.ITEM_ID,ITEM_NAME,ITEM_DESCRIPTION,ISMANDATORY,ISEDITABLE,ISHEADING,DORDER,ITEMUNDER,NUMBEROFITEMS,ISDIRECTOR,ITEM_VALUE from ZALVITRO_CF_ITEMS_MASTER inner join ZALVITRO_CF_ITEM_VALUES on ZALVITRO_CF_ITEMS_MASTER.Item_id = ZALVITRO_CF_ITEM_VALUES.Item_id where IS_ACTIVE=1 and filing_id ="+filingID+" order by ZALVITRO_CF_ITEMS_MASTER.ITEM_ID";
 					cmd= new SqlCommand(strSql,Conn);
 					dr=cmd.ExecuteReader();
 					while(dr.Read())
@@ -289,7 +289,7 @@ namespace EvroTra.approveList
 					dr.Close();
 
 
-					strSql="select count(*) from zalvitro_company_director where scrip_id="+scripID+ " and filing_id="+filingID+"";
+					strSql="select count(*) from zalvitro_director_masters a,zalvitro_company_director b where a.director_id =b.director_id and a.isactive=1 and b.filing_id="+filingID+"";
 					cmd=new SqlCommand(strSql,Conn);
 					rs= cmd.ExecuteReader();
 					if(rs.Read() && rs.IsDBNull(0)==false)
@@ -620,8 +620,10 @@ namespace EvroTra.approveList
             {
                 if (dr1.Read())
                 {
-                    strbsecode = dr1.GetSqlString(0).ToString();
-                    nsesymbol = dr1.GetSqlString(1).ToString();
+                    if (!dr1.IsDBNull(0))
+                        strbsecode = dr1.GetString(0);
+                    if (!dr1.IsDBNull(1))
+                        nsesymbol = dr1.GetString(1);
                 }
             }
             catch (Exception exp1)
@@ -631,7 +633,7 @@ namespace EvroTra.approveList
             dr1.Close();
             Conn1.Close();
 
-            scripCode = Convert.ToInt64(strbsecode); 
+            long.TryParse(strbsecode, out scripCode); 
 
 			Company_Factsheet cf = new Company_Factsheet();
 			DateTime today;
@@ -681,7 +683,7 @@ namespace EvroTra.approveList
 			xmlString+="<![CDATA["+(cf.CFItemList[0]).ItemValue+"]]>";
 			xmlString+="</CompanyIdentificationNumber> ";
 			xmlString +=" <ScripCode>"+strbsecode+"</ScripCode> ";
-			xmlString +="<NSESymbol>"+nsesymbol+"</NSESymbol>";
+			xmlString +="<NSESymbol>"+System.Security.SecurityElement.Escape(nsesymbol)+"</NSESymbol>";
 			xmlString+=" <CompanyName> ";
 			xmlString+="<![CDATA["+cf.scripName+"]]>";
 			xmlString +="</CompanyName> ";
@@ -1051,6 +1053,7 @@ namespace EvroTra.approveList
 			catch(Exception exp)
 			{
 				lblmsg.Text=exp.ToString();
+				throw;
 			}
  
 		}
@@ -1062,10 +1065,8 @@ namespace EvroTra.approveList
 
 				if (!File.Exists(path)) 
 				{
-					// Create a file to write to.
-					using (File.Create(path)) 
-					{
-					}
+					// Nothing was written: publish no empty file in its place.
+					throw new FileNotFoundException("XML file not created: " + path);
 				}
 
 				if (File.Exists(path2))

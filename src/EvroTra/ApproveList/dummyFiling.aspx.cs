@@ -136,8 +136,8 @@ namespace EvroTra.ApproveList
 					long recAr = ret_val.recDet.Length;
 					long segAr = ret_val.segDet.Length;
 					// Entity counts come from the first record and the first segment record only.
-					// Both arrays need at least one element, and every other record is assumed to
-					// hold at least as many entities.
+					// Both arrays hold at least one element. A record with fewer entities (one
+					// filed without any holds a single placeholder) shows blank cells past its end.
 					long entAr = ret_val.recDet[0].entyDet.Length;
 					long entsegAr = ret_val.segDet[0].entyDet.Length;
 					
@@ -245,7 +245,7 @@ namespace EvroTra.ApproveList
 						{
 							// A NULL value shows as a blank cell, so it stays distinct from a
 							// filed zero.
-							if(ret_val.recDet[count].entyDet[i].isNull==true)
+							if(i>=ret_val.recDet[count].entyDet.Length || ret_val.recDet[count].entyDet[i].isNull==true)
 								dtrow_entity[j+1]=" ";
 							else
 								dtrow_entity[j+1]=Math.Round(ret_val.recDet[count].entyDet[i].entityValue,2);
@@ -295,7 +295,7 @@ namespace EvroTra.ApproveList
 							#region sege,ment
 							for(int j=0;j<segAr;j++)
 							{
-								if(ret_val.segDet[count].entyDet[i].isNull==true)
+								if(i>=ret_val.segDet[count].entyDet.Length || ret_val.segDet[count].entyDet[i].isNull==true)
 									dtrow_segentity[j+1]=" ";
 								else
 									dtrow_segentity[j+1]=Math.Round(ret_val.segDet[count].entyDet[i].entityValue,2);
@@ -449,10 +449,10 @@ namespace EvroTra.ApproveList
 					sqlStr = "select record_id from zalvitro_filing_record_master where filing_id='"+filing_det.filingID+"'";
 					myCommand = new SqlCommand(sqlStr, myConnection);
 					myReader = myCommand.ExecuteReader();
-					filing_det.recDet=new Record_Details[rowCount];
 					i=0;
 					if(rowCount!=0)
 					{
+						filing_det.recDet=new Record_Details[rowCount];
 						while(myReader.Read())
 						{
 							filing_det.recDet[i]=new Record_Details();
@@ -464,6 +464,7 @@ namespace EvroTra.ApproveList
 					{
 						filing_det.recDet[0].errorCode = 301;
 						filing_det.recDet[0].errorDescription = "No record items found.";
+						filing_det.recDet[0].entyDet[0].isNull = true;
 					}
 					myReader.Close();
 		
@@ -582,10 +583,11 @@ namespace EvroTra.ApproveList
 						}
 						else
 						{
-							filing_det.recDet[0].entyDet = new Entity_Details[1];
-							filing_det.recDet[0].entyDet[0] = new Entity_Details();
-							filing_det.recDet[0].entyDet[0].errorCode = 201;
-							filing_det.recDet[0].entyDet[0].errorDescription = "No Entity items found.";
+							filing_det.recDet[i].entyDet = new Entity_Details[1];
+							filing_det.recDet[i].entyDet[0] = new Entity_Details();
+							filing_det.recDet[i].entyDet[0].errorCode = 201;
+							filing_det.recDet[i].entyDet[0].errorDescription = "No Entity items found.";
+							filing_det.recDet[i].entyDet[0].isNull = true;
 						}
 						myReader.Close();
 		
@@ -633,9 +635,9 @@ namespace EvroTra.ApproveList
 					myCommand = new SqlCommand(sqlStr, myConnection);
 					myReader = myCommand.ExecuteReader();
 					j=0;
-					filing_det.segDet=new Record_Details[rowCount];
 					if(rowCount!=0)
 					{
+						filing_det.segDet=new Record_Details[rowCount];
 						while(myReader.Read())
 						{
 							filing_det.segDet[j]=new Record_Details();
@@ -648,6 +650,7 @@ namespace EvroTra.ApproveList
 					{
 						filing_det.segDet[0].errorCode = 302;
 						filing_det.segDet[0].errorDescription = "No segment records found.";
+						filing_det.segDet[0].entyDet[0].isNull = true;
 					}
 					myReader.Close();
 		
@@ -748,10 +751,11 @@ namespace EvroTra.ApproveList
 						}
 						else
 						{
-							filing_det.segDet[0].entyDet = new Entity_Details[1];
-							filing_det.segDet[0].entyDet[0] = new Entity_Details();
-							filing_det.segDet[0].entyDet[0].errorCode = 202;
-							filing_det.segDet[0].entyDet[0].errorDescription = "No segment entity items found.";
+							filing_det.segDet[i].entyDet = new Entity_Details[1];
+							filing_det.segDet[i].entyDet[0] = new Entity_Details();
+							filing_det.segDet[i].entyDet[0].errorCode = 202;
+							filing_det.segDet[i].entyDet[0].errorDescription = "No segment entity items found.";
+							filing_det.segDet[i].entyDet[0].isNull = true;
 						}
 						myReader.Close();
 		
@@ -856,11 +860,11 @@ namespace EvroTra.ApproveList
 		{
             try
             {
-                // If the source is missing, an empty file is created so the move still leaves a
-                // file under the approved name.
+                // If the source is missing (the file was not written), nothing is moved: no empty
+                // file is published under the approved name.
                 if (!System.IO.File.Exists(path))
                 {
-                    using (System.IO.FileStream fs = System.IO.File.Create(path)) { }
+                    throw new System.IO.FileNotFoundException("XML file not created: " + path);
                 }
                 // File.Move throws when the target exists, so an earlier approved file with the
                 // same name is deleted first.
@@ -1087,9 +1091,8 @@ namespace EvroTra.ApproveList
 				ArrayList endDate = new ArrayList();
 				for(int i=0;i<recAr;i++)
 				{
-					// Only records whose period value is 3 feed the QtrCode lookup. At least one
-					// such record must exist, otherwise startDate[0] throws out of CreateXML after
-					// the approval update has already been saved.
+					// Only records whose period value is 3 feed the QtrCode lookup. Without such
+					// a record no code is looked up and qtrCode keeps its value, 0 on a fresh page.
 					if(filing_det.recDet[i].periodAsOn==3)
 					{
 						periodAsOn.Add(filing_det.recDet[i].periodAsOn);
@@ -1099,22 +1102,25 @@ namespace EvroTra.ApproveList
 				}
 				string strTemp_stdate;
 				string strTemp_enddate;
-				strTemp_stdate = startDate[0].ToString();
-				strTemp_enddate = endDate[0].ToString();
-				for(int i=1;i<startDate.Count;i++)
+				if(startDate.Count>0)
 				{
-					// These are the "dd-Mon-yyyy" strings from getPrevFiling, parsed with the
-					// server culture. For "01-Jan-2006" against "01-Apr-2006" the April record
-					// wins, and its own end date is kept with it.
-					if(Convert.ToDateTime(strTemp_stdate)<Convert.ToDateTime(startDate[i].ToString()))
+					strTemp_stdate = startDate[0].ToString();
+					strTemp_enddate = endDate[0].ToString();
+					for(int i=1;i<startDate.Count;i++)
 					{
-						strTemp_stdate = startDate[i].ToString();
-						strTemp_enddate = endDate[i].ToString();
+						// These are the "dd-Mon-yyyy" strings from getPrevFiling, parsed with the
+						// server culture. For "01-Jan-2006" against "01-Apr-2006" the April record
+						// wins, and its own end date is kept with it.
+						if(Convert.ToDateTime(strTemp_stdate)<Convert.ToDateTime(startDate[i].ToString()))
+						{
+							strTemp_stdate = startDate[i].ToString();
+							strTemp_enddate = endDate[i].ToString();
+						}
 					}
+					// The code is looked up for the record with the latest start date among the
+					// period-3 records.
+					qtrCode = getQtrCode(strTemp_stdate,strTemp_enddate);
 				}
-				// The code is looked up for the record with the latest start date among the
-				// period-3 records.
-				qtrCode = getQtrCode(strTemp_stdate,strTemp_enddate);
 				#endregion
 		
 				#region reGrouping
@@ -1220,15 +1226,15 @@ namespace EvroTra.ApproveList
 				try
 				{
 					// This emits one Row per entity index j. The label and Entity_id come from the
-					// first standalone record (break), and the inner loop adds one PeriodN
-					// attribute per standalone record. With records Consolidated, Standalone,
+					// first standalone record holding entity j (break), and the inner loop adds one
+					// PeriodN attribute per standalone record, blank where a record has no entity j. With records Consolidated, Standalone,
 					// Standalone, Period1 comes from record 1 and Period2 from record 2.
 					for(int j=0;j<entAr;j++)
 					{
 						for(int i=0;i<recAr;i++)
 						{
 							counter=0;
-							if(filing_det.recDet[i].record_result_type.ToString().ToLower().Trim().Equals("standalone"))
+							if(j<filing_det.recDet[i].entyDet.Length && filing_det.recDet[i].record_result_type.ToString().ToLower().Trim().Equals("standalone"))
 							{
 								convert_to_xml+="<Row Label='"+ replaceInvalidCharsFromXML(filing_det.recDet[i].entyDet[j].entityName) + "' Entity_id = "+_quoterly+" " + filing_det.recDet[i].entyDet[j].entityID + " "+_quoterly+" " ;
 								for(int k=0;k<recAr;k++)
@@ -1238,7 +1244,7 @@ namespace EvroTra.ApproveList
 										// counter counts only matching records, so PeriodN numbers
 										// are dense even when other record types sit between them.
 										counter++;
-										if(filing_det.recDet[k].entyDet[j].isNull==false)
+										if(j<filing_det.recDet[k].entyDet.Length && filing_det.recDet[k].entyDet[j].isNull==false)
 											convert_to_xml+= "Period"+ counter.ToString() + "='" + Math.Round(filing_det.recDet[k].entyDet[j].entityValue,2) + "' " ;
 										else
 											convert_to_xml+= "Period"+ counter.ToString() + "=''    ";
@@ -1276,7 +1282,7 @@ namespace EvroTra.ApproveList
 						for(int i=0;i<recAr;i++)
 						{
 							counter=0;
-							if(filing_det.recDet[i].record_result_type.ToString().ToLower().Trim().Equals("consolidated"))
+							if(j<filing_det.recDet[i].entyDet.Length && filing_det.recDet[i].record_result_type.ToString().ToLower().Trim().Equals("consolidated"))
 							{
 								convert_to_xml+="<Row Label='"+ replaceInvalidCharsFromXML(filing_det.recDet[i].entyDet[j].entityName) + "' Entity_id = "+_quoterly+" " + filing_det.recDet[i].entyDet[j].entityID +" "+_quoterly+"  " ;
 								for(int k=0;k<recAr;k++)
@@ -1284,7 +1290,7 @@ namespace EvroTra.ApproveList
 									if(filing_det.recDet[k].record_result_type.ToString().ToLower().Trim().Equals("consolidated"))
 									{
 										counter++;
-										if(filing_det.recDet[k].entyDet[j].isNull==false)
+										if(j<filing_det.recDet[k].entyDet.Length && filing_det.recDet[k].entyDet[j].isNull==false)
 											convert_to_xml+= "Period"+ counter.ToString() + "='" + Math.Round(filing_det.recDet[k].entyDet[j].entityValue,2) + "'  " ;
 										else
 											convert_to_xml+= "Period"+ counter.ToString() + "=''    ";
@@ -1326,15 +1332,15 @@ namespace EvroTra.ApproveList
 							for(int i=0;i<segAr;i++)
 							{
 								counter=0;
-								if(filing_det.segDet[i].record_result_type.ToString().ToLower().Trim().Equals("standalone"))
+								if(j<filing_det.segDet[i].entyDet.Length && filing_det.segDet[i].record_result_type.ToString().ToLower().Trim().Equals("standalone"))
 								{
 									convert_to_xml+="<Row Label='"+ replaceInvalidCharsFromXML(filing_det.segDet[i].entyDet[j].entityName.ToString()) + "' Entity_id = "+_quoterly+" " + filing_det.segDet[i].entyDet[j].entityID +" "+_quoterly+" " ;
 									for(int k=0;k<segAr;k++)
 									{
-										if(filing_det.recDet[k].record_result_type.ToString().ToLower().Trim().Equals("standalone"))
+										if(filing_det.segDet[k].record_result_type.ToString().ToLower().Trim().Equals("standalone"))
 										{
 											counter++;
-											if(filing_det.segDet[k].entyDet[j].isNull==false)
+											if(j<filing_det.segDet[k].entyDet.Length && filing_det.segDet[k].entyDet[j].isNull==false)
 												convert_to_xml+= "Period"+ counter.ToString() + "='" + Math.Round(filing_det.segDet[k].entyDet[j].entityValue,2) + "'   " ;
 											else
 												convert_to_xml+= "Period"+ counter.ToString() + "=''  ";
@@ -1376,15 +1382,15 @@ namespace EvroTra.ApproveList
 							for(int i=0;i<segAr;i++)
 							{
 								counter=0;
-								if(filing_det.segDet[i].record_result_type.ToString().ToLower().Trim().Equals("consolidated"))
+								if(j<filing_det.segDet[i].entyDet.Length && filing_det.segDet[i].record_result_type.ToString().ToLower().Trim().Equals("consolidated"))
 								{
 									convert_to_xml+="<Row Label='"+ replaceInvalidCharsFromXML(filing_det.segDet[i].entyDet[j].entityName.ToString()) + "' Entity_id = "+_quoterly+" " + filing_det.segDet[i].entyDet[j].entityID +" "+_quoterly+"  " ;
 									for(int k=0;k<segAr;k++)
 									{
-										if(filing_det.recDet[k].record_result_type.ToString().ToLower().Trim().Equals("consolidated"))
+										if(filing_det.segDet[k].record_result_type.ToString().ToLower().Trim().Equals("consolidated"))
 										{
 											counter++;
-											if(filing_det.segDet[k].entyDet[j].isNull==false)
+											if(j<filing_det.segDet[k].entyDet.Length && filing_det.segDet[k].entyDet[j].isNull==false)
 												convert_to_xml+= "Period"+ counter.ToString() + "='" + Math.Round(filing_det.segDet[k].entyDet[j].entityValue,2) + "'  " ;
 											else
 												convert_to_xml+= "Period"+ counter.ToString() + "=''   ";
@@ -1436,6 +1442,7 @@ namespace EvroTra.ApproveList
 				//xml: complete copying to a file		
 				createXMLFile(convert_to_xml);
 			}
+			myconn.Close();
 		}
 		public void createXMLFile(string xmlString)
 		{

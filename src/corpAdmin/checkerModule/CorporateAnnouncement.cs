@@ -104,7 +104,7 @@ namespace corpAdmin.checkerModule
 				if(Request.QueryString["cName"].ToString()!=null)
 				{
 					strCompanyName=Request.QueryString["cName"].ToString();
-					lblcompname.Text=strCompanyName;
+					lblcompname.Text=HttpUtility.HtmlEncode(strCompanyName);
 				}
 
 				if(Request.QueryString["cCode"].ToString()!=null)
@@ -297,7 +297,7 @@ namespace corpAdmin.checkerModule
 		
 			catch (Exception ex)
 			{
-				Response.Write(ex.StackTrace.ToString());
+				lblmsg.Text=ex.Message;
 			}
 		}
 
@@ -690,9 +690,11 @@ namespace corpAdmin.checkerModule
 			{
 				if(myReader.Read())
 				{
-					zalvitroScripCode=myReader.GetString(0);
+					if(!myReader.IsDBNull(0))
+						zalvitroScripCode=myReader.GetString(0);
 
-					nsesymbol=myReader.GetString(1);
+					if(!myReader.IsDBNull(1))
+						nsesymbol=myReader.GetString(1);
 					
 				}
 			}
@@ -709,7 +711,7 @@ namespace corpAdmin.checkerModule
 			strXmlData +="<Announcements>";
 			strXmlData +="<Identifiers>";					
 			strXmlData +=" <ScripCode>" + zalvitroScripCode + "</ScripCode> ";
-			strXmlData +="<NSESymbol>" + nsesymbol + "</NSESymbol>";
+			strXmlData +="<NSESymbol>" + System.Security.SecurityElement.Escape(nsesymbol) + "</NSESymbol>";
 			strXmlData +=" <CompanyName> " ;
 			strXmlData +="<![CDATA[" + strScripName + "]]>";
 			strXmlData +="</CompanyName> ";
@@ -773,7 +775,7 @@ namespace corpAdmin.checkerModule
 			try
 			{
 				if(!File.Exists(path))
-					using(File.Create(path)){}
+					throw new FileNotFoundException("XML file not created: " + path);
 				if(File.Exists(path2))
 					File.Delete(path2);
 				File.Move(path,path2);
@@ -816,6 +818,7 @@ namespace corpAdmin.checkerModule
 			catch(Exception e)
 			{
 				lblmsg.Text=e.ToString();
+				throw;
 			}
 		}
 
