@@ -120,9 +120,7 @@ public class AnnouncementTests
 	{
 		var b = Login().Get(Site.Base + "checkerModule/CorporateAnnouncement.aspx?aid=901820&cName=Vantor+Metals+%26+Sons+%3CIndia%3E&cCode=900600");
 		Assert.Equal("Vantor Metals & Sons <India>", b.Text("lblcompname"));
-		var blocked = ApproveListTests.BlockXmlFiles("Ann_900600_");
-		try { b.Click("cmdApprove", ("txtComment", "")); }
-		finally { blocked.ForEach(d => Directory.Delete(d)); }
+		ApproveListTests.ApproveWithXmlFileBlocked(b, "Ann_900600_");
 		Assert.Contains("Ann_900600_", b.Text("lblmsg"));
 		Assert.DoesNotContain("Successfully", b.Text("lblmsg"));
 		Assert.DoesNotContain("createXMLFile", b.Html);

@@ -37,12 +37,16 @@ public class ApproveListTests
 	static (bool Approved, bool Rejected, string Comments, string File) Header(int id) => Site.Flags("ZALVITRO_FILING_MASTER", "FILING_ID", id);
 
 	/// <summary>
-	/// Stands a folder where the site writes c:\XMLFiles\{prefix}ddMMyyHHmm.xml in the minutes about
-	/// now, so that writing the file fails as in a folder without access; returns the folders to remove.
+	/// Clicks Approve while a folder stands where the site writes c:\XMLFiles\{prefix}ddMMyyHHmm.xml in
+	/// the minutes about now, so that writing the file fails as in a folder without access.
 	/// </summary>
-	internal static List<string> BlockXmlFiles(string prefix) =>
-		Enumerable.Range(-1, 3).Select(m => Path.Combine(Site.Var, @"c:\XMLFiles\" + prefix + DateTime.Now.AddMinutes(m).ToString("ddMMyyHHmm") + ".xml"))
-			.Select(p => { Directory.CreateDirectory(p); return p; }).ToList();
+	internal static Browser ApproveWithXmlFileBlocked(Browser b, string prefix)
+	{
+		var blocked = Enumerable.Range(-1, 3).Select(m => Path.Combine(Site.Var, @"c:\XMLFiles\" + prefix + DateTime.Now.AddMinutes(m).ToString("ddMMyyHHmm") + ".xml")).ToList();
+		blocked.ForEach(d => Directory.CreateDirectory(d));
+		try { return b.Click("cmdApprove", ("txtComment", "")); }
+		finally { blocked.ForEach(d => Directory.Delete(d)); }
+	}
 
 	static XElement ApprovedXml(int id) => XDocument.Load(Path.Combine(Site.Var, @"c:\XMLFiles\ApprovedFiles\" + Header(id).File)).Root;
 

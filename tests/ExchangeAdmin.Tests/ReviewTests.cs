@@ -106,9 +106,7 @@ public class ReviewTests
 	public void FactsheetWhoseFileCannotBeWrittenIsNotReportedAsCreated()
 	{
 		var b = new Browser().LoginAdmin().Get(Site.Base + "ApproveList/CompanyFactsheet.aspx?Filingid=901811");
-		var blocked = ApproveListTests.BlockXmlFiles("Cfs_901801_");
-		try { b.Click("cmdApprove", ("txtComment", "")); }
-		finally { blocked.ForEach(d => Directory.Delete(d)); }
+		ApproveListTests.ApproveWithXmlFileBlocked(b, "Cfs_901801_");
 		Assert.DoesNotContain("Created Successfully", b.Alerts);
 		Assert.Contains("Cfs_901801_", b.Alerts);
 		Assert.Null(Site.Flags("ZALVITRO_COMPANY_FACTSHEET_TEST", "FILING_ID", 901811).File);
@@ -198,17 +196,13 @@ public class ReviewTests
 	public void ApprovalWhoseFileCannotBeWrittenShowsTheError()
 	{
 		var b = new Browser().LoginAdmin().Get(Site.Base + "approveFilings/ComplianceReport.aspx?Compliance_ID=902120");
-		var blocked = ApproveListTests.BlockXmlFiles("Cmr_902110_");
-		try { b.Click("cmdApprove", ("txtComment", "")); }
-		finally { blocked.ForEach(d => Directory.Delete(d)); }
+		ApproveListTests.ApproveWithXmlFileBlocked(b, "Cmr_902110_");
 		Assert.DoesNotContain("File Created Successfully", b.Alerts);
 		Assert.Contains("Cmr_902110_", b.Text("lblmsg"));
 		Assert.Null(Site.Flags("ZALVITRO_QTRLY_COMPLIANCE_MASTER", "COMPLIANCE_ID", 902120).File);
 
 		b.Get(Site.Base + "approveFilings/InsiderTrading.aspx?FILING_ID=902130");
-		blocked = ApproveListTests.BlockXmlFiles("IT_902110_");
-		try { b.Click("cmdApprove", ("txtComment", "")); }
-		finally { blocked.ForEach(d => Directory.Delete(d)); }
+		ApproveListTests.ApproveWithXmlFileBlocked(b, "IT_902110_");
 		Assert.DoesNotContain("File Created Successfully", b.Text("lblmessage"));
 		Assert.Contains("IT_902110_", b.Text("lblmessage"));
 		Assert.Null(Site.Flags("ITF_FILING_MASTER", "FILING_ID", 902130).File);

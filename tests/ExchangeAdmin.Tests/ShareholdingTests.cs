@@ -141,9 +141,7 @@ public class ShareholdingTests
 	public void PatternWhoseFileCannotBeWrittenShowsTheErrorAndRecordsNoFile()
 	{
 		var b = Login().Get(Page(902102));
-		var blocked = ApproveListTests.BlockXmlFiles("Sch_902100_");
-		try { b.Click("cmdApprove", ("txtComment", "")); }
-		finally { blocked.ForEach(d => Directory.Delete(d)); }
+		ApproveListTests.ApproveWithXmlFileBlocked(b, "Sch_902100_");
 		Assert.Contains("Sch_902100_", b.Text("lblmsg"));
 		Assert.True(Pattern(902102)["XML_FILE_NAME"] is DBNull);
 	}

@@ -1227,8 +1227,9 @@ namespace EvroTra.ApproveList
 				{
 					// This emits one Row per entity index j. The label and Entity_id come from the
 					// first standalone record holding entity j (break), and the inner loop adds one
-					// PeriodN attribute per standalone record, blank where a record has no entity j. With records Consolidated, Standalone,
-					// Standalone, Period1 comes from record 1 and Period2 from record 2.
+					// PeriodN attribute per standalone record, blank where a record has no entity j.
+					// With records Consolidated, Standalone, Standalone, Period1 comes from record 1
+					// and Period2 from record 2.
 					for(int j=0;j<entAr;j++)
 					{
 						for(int i=0;i<recAr;i++)
