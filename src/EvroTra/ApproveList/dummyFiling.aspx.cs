@@ -66,13 +66,13 @@ namespace EvroTra.ApproveList
 			{
 				// This assumes a salt was stored at login and that the cookie exists. Either one
 				// missing makes the ToString or cookie.Value call throw.
-				string str1=Session["saltvalue"].ToString();
+				string saltValue=Session["saltvalue"].ToString();
 
 				// Create a new instance of the object and initialise it
 				CryptoSysAPI.Md5  md5 = CryptoSysAPI.Md5.Instance() ;
 				md5.Init() ;
 
-				md5.AddData(str1) ;
+				md5.AddData(saltValue) ;
 					
 				string strvalue=md5.HexDigest().ToUpper();
 				cookie=Request.Cookies["testvalue"];
@@ -89,21 +89,21 @@ namespace EvroTra.ApproveList
 				}
 				else
 				{
-					GeneratingSaltlb.generatingsalt i=new GeneratingSaltlb.generatingsalt();
-					string str2=i.returnrandomstring();
+					GeneratingSaltlb.generatingsalt saltGenerator=new GeneratingSaltlb.generatingsalt();
+					string newSalt=saltGenerator.returnrandomstring();
 								
-					Session["saltvalue"]=str2;
+					Session["saltvalue"]=newSalt;
 
 					// Create a new instance of the object and initialise it
 					CryptoSysAPI.Md5  md=  CryptoSysAPI.Md5.Instance() ;
 					md.Init() ;
 
-					md.AddData(str2) ;
+					md.AddData(newSalt) ;
 					
-					string strvalue1=md.HexDigest().ToUpper();
+					string hashedNewSalt=md.HexDigest().ToUpper();
 							
 					cookie=new HttpCookie("testvalue");
-					cookie.Value=strvalue1;
+					cookie.Value=hashedNewSalt;
 
 					Response.Cookies.Add(cookie);
 					//end of filing mech
@@ -992,7 +992,7 @@ namespace EvroTra.ApproveList
 		public void CreateXML()
 		{		
 			//for xml
-			long _topLine=0;
+			long otherEntityID=0;
 			// Attribute values are wrapped as " ' " + value + " ' ", so each value carries two
 			// padding spaces on each side. Status_ID 5 is written as Status_ID =  '  5  ' and a
 			// parser reads the value "  5  ". Readers of the file have to trim.
@@ -1256,9 +1256,9 @@ namespace EvroTra.ApproveList
 								mycmd=new SqlCommand(sqlrenamexml,myconn);
 								myReader2=mycmd.ExecuteReader();
 								if(myReader2.Read())
-									_topLine=Int64.Parse(myReader2[0].ToString());
+									otherEntityID=Int64.Parse(myReader2[0].ToString());
 								myReader2.Close();
-								if(_topLine==filing_det.recDet[i].entyDet[j].entityID)
+								if(otherEntityID==filing_det.recDet[i].entyDet[j].entityID)
 									convert_to_xml+="Comments = "+_quoterly+" "+System.Security.SecurityElement.Escape(filing_det.recDet[i].entyDet[j].entityValueComments)+" "+_quoterly+" " ;
 								
 								convert_to_xml+="/>" ;
@@ -1302,9 +1302,9 @@ namespace EvroTra.ApproveList
 								mycmd=new SqlCommand(sqlrenamexml,myconn);
 								myReader2=mycmd.ExecuteReader();
 								if(myReader2.Read())
-									_topLine=Int64.Parse(myReader2[0].ToString());
+									otherEntityID=Int64.Parse(myReader2[0].ToString());
 								myReader2.Close();
-								if(_topLine==filing_det.recDet[i].entyDet[j].entityID)
+								if(otherEntityID==filing_det.recDet[i].entyDet[j].entityID)
 									convert_to_xml+="Comments = "+_quoterly+" "+System.Security.SecurityElement.Escape(filing_det.recDet[i].entyDet[j].entityValueComments)+" "+_quoterly+" " ;
 								
 								convert_to_xml+="/>" ;
