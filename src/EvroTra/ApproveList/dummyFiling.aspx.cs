@@ -396,7 +396,7 @@ namespace EvroTra.ApproveList
 					if(!myReader.IsDBNull(8))
 						filing_det.resType = Convert.ToInt64(myReader.GetDecimal(8));
 					if(!myReader.IsDBNull(9))
-						filing_det.reason = Convert.ToString(myReader.GetString(9));
+						filing_det.reason = myReader.GetString(9);
 					// Each reader must be closed before the next ExecuteReader on the same
 					// connection. A SqlConnection allows only one open reader unless multiple
 					// active result sets are enabled.
@@ -486,9 +486,9 @@ namespace EvroTra.ApproveList
 							if(!myReader.IsDBNull(5))
 								filing_det.recDet[i].currencyID=Convert.ToInt64(myReader.GetSqlDecimal(5).Value);
 							if(!myReader.IsDBNull(3))
-								filing_det.recDet[i].dateFrom = myReader.GetString(3).ToString();
+								filing_det.recDet[i].dateFrom = myReader.GetString(3);
 							if(!myReader.IsDBNull(4))
-								filing_det.recDet[i].dateTo = myReader.GetString(4).ToString();
+								filing_det.recDet[i].dateTo = myReader.GetString(4);
 							if(!myReader.IsDBNull(2))
 								filing_det.recDet[i].periodAsOn=Convert.ToInt64(myReader.GetSqlDecimal(2).Value);
 							if(!myReader.IsDBNull(0))
@@ -668,9 +668,9 @@ namespace EvroTra.ApproveList
 							if(!myReader.IsDBNull(5))
 								filing_det.segDet[i].currencyID=Convert.ToInt64(myReader.GetSqlDecimal(5).Value);
 							if(!myReader.IsDBNull(3))
-								filing_det.segDet[i].dateFrom=myReader.GetString(3).ToString();
+								filing_det.segDet[i].dateFrom=myReader.GetString(3);
 							if(!myReader.IsDBNull(4))
-								filing_det.segDet[i].dateTo=myReader.GetString(4).ToString();
+								filing_det.segDet[i].dateTo=myReader.GetString(4);
 							if(!myReader.IsDBNull(2))
 								filing_det.segDet[i].periodAsOn=Convert.ToInt64(myReader.GetSqlDecimal(2).Value);
 							if(!myReader.IsDBNull(0))
@@ -829,7 +829,7 @@ namespace EvroTra.ApproveList
 			string sqlA = "update ZALVITRO_FILING_MASTER set Approved_By_ZALVITRO=1 , REJECTED_BY_ZALVITRO=0 , ZALVITRO_COMMENTS=@comments   where  FILING_ID="+filingID+"";
 			Conn.Open();
 			SqlCommand cmdA = new SqlCommand(sqlA, Conn);
-			cmdA.Parameters.Add(new SqlParameter("@comments", txtComment.Text.ToString()));
+			cmdA.Parameters.Add(new SqlParameter("@comments", txtComment.Text));
 			cmdA.ExecuteNonQuery();
 			cmdA.Dispose();
 
@@ -904,15 +904,13 @@ namespace EvroTra.ApproveList
 		}
 		public void sendMail(string strUserName,string strEmailID,int intResultStatus)
 		{
-			string Name = strUserName;
-			string Email = strEmailID;
 			string body;
 			string subject;
 			// A status of 1 sends the verification text, and any other value sends the rejection
 			// text with the reviewer's comment.
 			if(intResultStatus==1)
 			{
-				body = "Dear "+HttpUtility.HtmlEncode(Name)+",<br><br>";
+				body = "Dear "+HttpUtility.HtmlEncode(strUserName)+",<br><br>";
 				body = body + "The result filed by you has been verified by Exchange Administrator and is now available for viewing at Exchange Site <br>";
 				body = body + "Regards<br>";
 				body = body + "Admin<br><br>";
@@ -920,9 +918,9 @@ namespace EvroTra.ApproveList
 			}
 			else
 			{
-				body = "Dear "+HttpUtility.HtmlEncode(Name)+",<br><br>";
+				body = "Dear "+HttpUtility.HtmlEncode(strUserName)+",<br><br>";
 				body = body + "The result filed by you has been rejected by Exchange Administrator. <br>Please refile the same. <br>";
-				body = body + "Reason for rejection :" +HttpUtility.HtmlEncode(txtComment.Text.ToString().Replace("'","''"))+"<br>";
+				body = body + "Reason for rejection :" +HttpUtility.HtmlEncode(txtComment.Text.Replace("'","''"))+"<br>";
 				body = body + "Regards<br>";
 				body = body + "Admin<br><br>";
 				subject = "CorpFiling Admin - Rejection of result";
@@ -933,7 +931,7 @@ namespace EvroTra.ApproveList
 				System.Web.Mail.SmtpMail.SmtpServer = System.Configuration.ConfigurationSettings.AppSettings["smtpServer"];
 				System.Web.Mail.MailMessage msgMail = new System.Web.Mail.MailMessage();
 				msgMail.From = "corpfilingadmin@filing-admin.example";
-				msgMail.To = Email;
+				msgMail.To = strEmailID;
 				msgMail.Subject = subject;
 				msgMail.Body = body;
 				msgMail.Priority = System.Web.Mail.MailPriority.High;
@@ -1168,7 +1166,7 @@ namespace EvroTra.ApproveList
 					{
 						// The type match ignores case and surrounding blanks. Records of any other
 						// type appear in neither period section.
-						if(filing_det.recDet[i].record_result_type.ToString().ToLower().Trim().Equals("standalone"))
+						if(filing_det.recDet[i].record_result_type.ToLower().Trim().Equals("standalone"))
 						{
 							convert_to_xml+="<Period>";
 							convert_to_xml+="<Status Status_ID = "+_quoterly+" "+ filing_det.recDet[i].resultStatusID + " "+_quoterly+" >" + System.Security.SecurityElement.Escape(filing_det.recDet[i].resultStatus)+"</Status>";
@@ -1185,7 +1183,7 @@ namespace EvroTra.ApproveList
 				}
 				catch(Exception ex_enity)
 				{
-					Response.Write("Exception Standalone :"+ex_enity.StackTrace.ToString());
+					Response.Write("Exception Standalone :"+ex_enity.StackTrace);
 				}
 				convert_to_xml+="</PeriodStandalone>";
 
@@ -1196,7 +1194,7 @@ namespace EvroTra.ApproveList
 				{
 					for(int i=0;i<recAr;i++)
 					{
-						if(filing_det.recDet[i].record_result_type.ToString().ToLower().Trim().Equals("consolidated"))
+						if(filing_det.recDet[i].record_result_type.ToLower().Trim().Equals("consolidated"))
 						{
 							convert_to_xml+="<Period>";
 							convert_to_xml+="<Status Status_ID = "+_quoterly+" "+ filing_det.recDet[i].resultStatusID + " "+_quoterly+">" + System.Security.SecurityElement.Escape(filing_det.recDet[i].resultStatus)+"</Status>";
@@ -1213,7 +1211,7 @@ namespace EvroTra.ApproveList
 				}
 				catch(Exception ex_enity)
 				{
-					Response.Write("Exception Consolidated : "+ex_enity.StackTrace.ToString());
+					Response.Write("Exception Consolidated : "+ex_enity.StackTrace);
 				}
 				convert_to_xml+="</PeriodConsolidated>";
 
@@ -1235,12 +1233,12 @@ namespace EvroTra.ApproveList
 						for(int i=0;i<recAr;i++)
 						{
 							counter=0;
-							if(j<filing_det.recDet[i].entyDet.Length && filing_det.recDet[i].record_result_type.ToString().ToLower().Trim().Equals("standalone"))
+							if(j<filing_det.recDet[i].entyDet.Length && filing_det.recDet[i].record_result_type.ToLower().Trim().Equals("standalone"))
 							{
 								convert_to_xml+="<Row Label='"+ replaceInvalidCharsFromXML(filing_det.recDet[i].entyDet[j].entityName) + "' Entity_id = "+_quoterly+" " + filing_det.recDet[i].entyDet[j].entityID + " "+_quoterly+" " ;
 								for(int k=0;k<recAr;k++)
 								{
-									if(filing_det.recDet[k].record_result_type.ToString().ToLower().Trim().Equals("standalone"))
+									if(filing_det.recDet[k].record_result_type.ToLower().Trim().Equals("standalone"))
 									{
 										// counter counts only matching records, so PeriodN numbers
 										// are dense even when other record types sit between them.
@@ -1269,7 +1267,7 @@ namespace EvroTra.ApproveList
 				}
 				catch(Exception ex_enity)
 				{
-					Response.Write("Exception Standalone result : "+ex_enity.StackTrace.ToString());
+					Response.Write("Exception Standalone result : "+ex_enity.StackTrace);
 				}
 				convert_to_xml+="</StandaloneResult>";
 				//End of For Unconsolidated
@@ -1283,12 +1281,12 @@ namespace EvroTra.ApproveList
 						for(int i=0;i<recAr;i++)
 						{
 							counter=0;
-							if(j<filing_det.recDet[i].entyDet.Length && filing_det.recDet[i].record_result_type.ToString().ToLower().Trim().Equals("consolidated"))
+							if(j<filing_det.recDet[i].entyDet.Length && filing_det.recDet[i].record_result_type.ToLower().Trim().Equals("consolidated"))
 							{
 								convert_to_xml+="<Row Label='"+ replaceInvalidCharsFromXML(filing_det.recDet[i].entyDet[j].entityName) + "' Entity_id = "+_quoterly+" " + filing_det.recDet[i].entyDet[j].entityID +" "+_quoterly+"  " ;
 								for(int k=0;k<recAr;k++)
 								{
-									if(filing_det.recDet[k].record_result_type.ToString().ToLower().Trim().Equals("consolidated"))
+									if(filing_det.recDet[k].record_result_type.ToLower().Trim().Equals("consolidated"))
 									{
 										counter++;
 										if(j<filing_det.recDet[k].entyDet.Length && filing_det.recDet[k].entyDet[j].isNull==false)
@@ -1315,7 +1313,7 @@ namespace EvroTra.ApproveList
 				}
 				catch(Exception ex_enity)
 				{
-					Response.Write("Exception Consolidated result :"+ex_enity.StackTrace.ToString());
+					Response.Write("Exception Consolidated result :"+ex_enity.StackTrace);
 				}
 				convert_to_xml+="</ConsolidatedResult>";
 		
@@ -1333,12 +1331,12 @@ namespace EvroTra.ApproveList
 							for(int i=0;i<segAr;i++)
 							{
 								counter=0;
-								if(j<filing_det.segDet[i].entyDet.Length && filing_det.segDet[i].record_result_type.ToString().ToLower().Trim().Equals("standalone"))
+								if(j<filing_det.segDet[i].entyDet.Length && filing_det.segDet[i].record_result_type.ToLower().Trim().Equals("standalone"))
 								{
-									convert_to_xml+="<Row Label='"+ replaceInvalidCharsFromXML(filing_det.segDet[i].entyDet[j].entityName.ToString()) + "' Entity_id = "+_quoterly+" " + filing_det.segDet[i].entyDet[j].entityID +" "+_quoterly+" " ;
+									convert_to_xml+="<Row Label='"+ replaceInvalidCharsFromXML(filing_det.segDet[i].entyDet[j].entityName) + "' Entity_id = "+_quoterly+" " + filing_det.segDet[i].entyDet[j].entityID +" "+_quoterly+" " ;
 									for(int k=0;k<segAr;k++)
 									{
-										if(filing_det.segDet[k].record_result_type.ToString().ToLower().Trim().Equals("standalone"))
+										if(filing_det.segDet[k].record_result_type.ToLower().Trim().Equals("standalone"))
 										{
 											counter++;
 											if(j<filing_det.segDet[k].entyDet.Length && filing_det.segDet[k].entyDet[j].isNull==false)
@@ -1353,7 +1351,7 @@ namespace EvroTra.ApproveList
 									mycmd.Parameters.Add(new SqlParameter("@segmentName", filing_det.segDet[i].entyDet[j].entityName));
 									myReader2=mycmd.ExecuteReader();
 									if(myReader2.Read())
-										notes=Convert.ToString(myReader2[0].ToString());
+										notes=myReader2[0].ToString();
 									myReader2.Close();
 									if(notes==filing_det.segDet[i].entyDet[j].entityName.Trim())
 										convert_to_xml+="Comments = "+_quoterly+" "+System.Security.SecurityElement.Escape(filing_det.segDet[i].entyDet[j].entityValueComments)+" "+_quoterly+" " ;
@@ -1367,7 +1365,7 @@ namespace EvroTra.ApproveList
 				}
 				catch(Exception ex_enity)
 				{
-					Response.Write(ex_enity.StackTrace.ToString());
+					Response.Write(ex_enity.StackTrace);
 				}
 				convert_to_xml+="</standaloneSegmentResult>";
 				//End of For Unconsolidated
@@ -1383,12 +1381,12 @@ namespace EvroTra.ApproveList
 							for(int i=0;i<segAr;i++)
 							{
 								counter=0;
-								if(j<filing_det.segDet[i].entyDet.Length && filing_det.segDet[i].record_result_type.ToString().ToLower().Trim().Equals("consolidated"))
+								if(j<filing_det.segDet[i].entyDet.Length && filing_det.segDet[i].record_result_type.ToLower().Trim().Equals("consolidated"))
 								{
-									convert_to_xml+="<Row Label='"+ replaceInvalidCharsFromXML(filing_det.segDet[i].entyDet[j].entityName.ToString()) + "' Entity_id = "+_quoterly+" " + filing_det.segDet[i].entyDet[j].entityID +" "+_quoterly+"  " ;
+									convert_to_xml+="<Row Label='"+ replaceInvalidCharsFromXML(filing_det.segDet[i].entyDet[j].entityName) + "' Entity_id = "+_quoterly+" " + filing_det.segDet[i].entyDet[j].entityID +" "+_quoterly+"  " ;
 									for(int k=0;k<segAr;k++)
 									{
-										if(filing_det.segDet[k].record_result_type.ToString().ToLower().Trim().Equals("consolidated"))
+										if(filing_det.segDet[k].record_result_type.ToLower().Trim().Equals("consolidated"))
 										{
 											counter++;
 											if(j<filing_det.segDet[k].entyDet.Length && filing_det.segDet[k].entyDet[j].isNull==false)
@@ -1403,7 +1401,7 @@ namespace EvroTra.ApproveList
 									mycmd.Parameters.Add(new SqlParameter("@segmentName", filing_det.segDet[i].entyDet[j].entityName));
 									myReader2=mycmd.ExecuteReader();
 									if(myReader2.Read())
-										notes=Convert.ToString(myReader2[0].ToString());
+										notes=myReader2[0].ToString();
 									myReader2.Close();
 									if(notes==filing_det.segDet[i].entyDet[j].entityName.Trim())
 										convert_to_xml+="Comments = "+_quoterly+" "+System.Security.SecurityElement.Escape(filing_det.segDet[i].entyDet[j].entityValueComments)+" "+_quoterly+" " ;
@@ -1417,7 +1415,7 @@ namespace EvroTra.ApproveList
 				}
 				catch(Exception ex_enity)
 				{
-					Response.Write(ex_enity.StackTrace.ToString());
+					Response.Write(ex_enity.StackTrace);
 				}
 				convert_to_xml+="</consolidatedSegmentResult>";
 				#endregion
@@ -1521,7 +1519,7 @@ namespace EvroTra.ApproveList
 			SqlCommand cmdC = new SqlCommand(sqlC,Conn);
 			cmdC.ExecuteNonQuery();
 			SqlCommand cmdB = new SqlCommand(sqlB, Conn);
-			cmdB.Parameters.Add(new SqlParameter("@comments", txtComment.Text.ToString()));
+			cmdB.Parameters.Add(new SqlParameter("@comments", txtComment.Text));
 			cmdB.ExecuteNonQuery();
 			cmdB.Dispose();
 			cmdC.Dispose();
@@ -1543,20 +1541,20 @@ namespace EvroTra.ApproveList
 			// The admin mail goes to the address kept in session for the signed-in reviewer. A
 			// missing session entry throws.
 			string uname = Session["zalvitroEmailID"].ToString();
-			string subj = "CorpFiling Admin - Your Result has been "+ strType.ToString() +".";
+			string subj = "CorpFiling Admin - Your Result has been "+ strType +".";
 			string body = "";
 		
 			body += "Dear Admin ," + "<br>";
-			body = body + "Following Result  has been "+strType.ToString() +"  for display on Exchange site.<br>";
+			body = body + "Following Result  has been "+strType +"  for display on Exchange site.<br>";
 												
 			body += "The details are as follows." +"<br><br>";
-			body = body + "Company Name : " +HttpUtility.HtmlEncode(strcompName.ToString())+ "<br>";
+			body = body + "Company Name : " +HttpUtility.HtmlEncode(strcompName)+ "<br>";
 			// The date follows the server's culture format.
 			body = body + "Date : " + DateTime.Now + "<br><br>";
 			body += " Regards" +"<br>";
 			body += " Admin" +"<br>";
 		
-			int iresult = SendMail(uname,subj,body);
+			SendMail(uname,subj,body);
 		}
 		/// <summary>
 		/// Returns 1 when the message is handed to SMTP and 0 on any failure. The callers here
