@@ -75,8 +75,8 @@ namespace corpAdmin.checkerModule
 				}
 				else
 				{
-					generatingsalt obj = new generatingsalt();
-					string newsalt = obj.returnrandomstring();
+					generatingsalt saltGenerator = new generatingsalt();
+					string newsalt = saltGenerator.returnrandomstring();
 					Session["saltvalue"] = newsalt;
 					CryptoSysAPI.Md5 objcryptomd51 = CryptoSysAPI.Md5.Instance();
 					objcryptomd51.Init();
@@ -580,21 +580,21 @@ namespace corpAdmin.checkerModule
 							 " AND c.SCRIP_ID=d.SCRIP_ID" +
 							 " AND Announcement_ID=@aid";
 
-				SqlCommand command2b = new SqlCommand(query,Conn);
-				command2b.Parameters.Add(new SqlParameter("@aid", Request.QueryString["aid"]));
+				SqlCommand meetingCommand = new SqlCommand(query,Conn);
+				meetingCommand.Parameters.Add(new SqlParameter("@aid", Request.QueryString["aid"]));
 
-				SqlDataReader sdr2b= command2b.ExecuteReader();
+				SqlDataReader meetingReader= meetingCommand.ExecuteReader();
 				
-				if(sdr2b.Read())
+				if(meetingReader.Read())
 				{
-					intMeetingType=System.Convert.ToInt32(sdr2b["Board_Meeting_Type_ID"].ToString());
-					strmeetingType=sdr2b["Description"].ToString();
-					strDateOfMeeting=sdr2b["Date_Of_Meeting"].ToString();
-					strScripName=sdr2b["SCRIP_NAME"].ToString();
+					intMeetingType=System.Convert.ToInt32(meetingReader["Board_Meeting_Type_ID"].ToString());
+					strmeetingType=meetingReader["Description"].ToString();
+					strDateOfMeeting=meetingReader["Date_Of_Meeting"].ToString();
+					strScripName=meetingReader["SCRIP_NAME"].ToString();
 				}
 
-				sdr2b.Close();
-				command2b.Dispose();
+				meetingReader.Close();
+				meetingCommand.Dispose();
 			}
 
 			string strHeading="";
@@ -606,8 +606,8 @@ namespace corpAdmin.checkerModule
 			{
 				queryStr="select count(*) from ZALVITRO_CORP_ANNOUNCEMENTS where announcement_type_id=1";
 
-				SqlCommand command2a = new SqlCommand(queryStr,Conn);
-				intCriticality = (int) command2a.ExecuteScalar();
+				SqlCommand countCommand = new SqlCommand(queryStr,Conn);
+				intCriticality = (int) countCommand.ExecuteScalar();
 			
 				strHeading=strScripName + " announces ";
 				if(intCriticality>1)
@@ -618,9 +618,9 @@ namespace corpAdmin.checkerModule
 							  " A, ZALVITRO_"+scripid+"_CA "+ " B where A.Agenda_ID=B.Agenda_ID and  B.Announcement_ID=@aid" + 
 							  " order by B.Agenda_Rank";
 
-					SqlCommand command2a2 = new SqlCommand(queryStr1,Conn);
-					command2a2.Parameters.Add(new SqlParameter("@aid", Request.QueryString["aid"]));
-					sdr1 = command2a2.ExecuteReader();
+					SqlCommand agendaCommand = new SqlCommand(queryStr1,Conn);
+					agendaCommand.Parameters.Add(new SqlParameter("@aid", Request.QueryString["aid"]));
+					sdr1 = agendaCommand.ExecuteReader();
 
 					if(sdr1.Read())
 					{
@@ -632,7 +632,7 @@ namespace corpAdmin.checkerModule
 					}
 
 					sdr1.Close();
-					command2a2.Dispose();
+					agendaCommand.Dispose();
 				}
 			
 				else
@@ -643,10 +643,10 @@ namespace corpAdmin.checkerModule
 							  " A, ZALVITRO_"+scripid+"_CA "+ " B where A.Agenda_ID=B.Agenda_ID and  B.Announcement_ID=@aid" + 
 							  " order by B.Agenda_Rank";
 
-					SqlCommand command2a2 = new SqlCommand(queryStr1,Conn);
-					command2a2.Parameters.Add(new SqlParameter("@aid", Request.QueryString["aid"]));
+					SqlCommand agendaCommand = new SqlCommand(queryStr1,Conn);
+					agendaCommand.Parameters.Add(new SqlParameter("@aid", Request.QueryString["aid"]));
 
-					sdr1 = command2a2.ExecuteReader();
+					sdr1 = agendaCommand.ExecuteReader();
 
 					if(sdr1.Read())
 					{
@@ -659,10 +659,10 @@ namespace corpAdmin.checkerModule
 					}
 
 					sdr1.Close();
-					command2a2.Dispose();
+					agendaCommand.Dispose();
 				}
 
-				command2a.Dispose();
+				countCommand.Dispose();
 
 			}
 
@@ -673,7 +673,7 @@ namespace corpAdmin.checkerModule
 			if(intAnnouncementType==(int)3)
 				strHeading=strScripName + " declares outcome of " + strmeetingType;
 
-			string str="SELECT b.ZALVITRO_SCRIP_CODE,b.Nse_Symbol FROM ZALVITRO_CORP_ANNOUNCEMENTS As a , ZALVITRO_COMPANY_MASTER b , ZALVITRO_USER_MASTER c " +
+			string scripCodeQuery="SELECT b.ZALVITRO_SCRIP_CODE,b.Nse_Symbol FROM ZALVITRO_CORP_ANNOUNCEMENTS As a , ZALVITRO_COMPANY_MASTER b , ZALVITRO_USER_MASTER c " +
 							  "  WHERE a.USER_ID=c.USER_ID AND  b.SCRIP_ID=c.SCRIP_ID AND a.Announcement_ID=@aid";
 			
 			string nsesymbol = "";
@@ -681,7 +681,7 @@ namespace corpAdmin.checkerModule
 			
 			SqlConnection myConnection = new SqlConnection(ConnectionString);
 			myConnection.Open();
-			SqlCommand myCommand = new SqlCommand(str,myConnection);
+			SqlCommand myCommand = new SqlCommand(scripCodeQuery,myConnection);
 			myCommand.Parameters.Add(new SqlParameter("@aid", Request.QueryString["aid"]));
 			SqlDataReader myReader=myCommand.ExecuteReader();
 				
