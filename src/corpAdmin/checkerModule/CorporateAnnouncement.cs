@@ -340,7 +340,6 @@ namespace corpAdmin.checkerModule
 			SqlDataReader sdrUserName;
 
 			string strCheckedByUserName,strCheckedByEmail;
-			int intResult;
 			string strQuery="SELECT NAME , EMAIL_ID FROM ZALVITRO_USER_MASTER WHERE IS_ACTIVE=1 AND SCRIP_ID=@scripId";
 			connNew=new SqlConnection(ConnectionString);
 			commandUserName=new SqlCommand(strQuery,connNew);
@@ -356,8 +355,7 @@ namespace corpAdmin.checkerModule
 				strCheckedByUserName=sdrUserName["NAME"].ToString();
 				strCheckedByEmail=sdrUserName["EMAIL_ID"].ToString();
 				
-				intResult=intResultStatus;
-				sendMail(strCheckedByUserName,strCheckedByEmail,intResult);
+				sendMail(strCheckedByUserName,strCheckedByEmail,intResultStatus);
 
 			}
 
@@ -389,9 +387,7 @@ namespace corpAdmin.checkerModule
 			body+= " Admin<br>";
 
 
-			int SendMailStatus;
-
-			SendMailStatus=SendMail(adminEmail,strSubject,body);
+			SendMail(adminEmail,strSubject,body);
 		}
 
 
@@ -423,8 +419,6 @@ namespace corpAdmin.checkerModule
 
 		public void sendMail(string strUserName,string strEmailID,int intResultStatus)
 		{
-			string strName=strUserName;
-			string strEmail=strEmailID;
 			
 			
 			string body; 
@@ -433,7 +427,7 @@ namespace corpAdmin.checkerModule
 			if(intResultStatus==1)
 			{
 				
-				body="Dear " + strName + ",<br><br>"  ;
+				body="Dear " + strUserName + ",<br><br>"  ;
 			
 				body+="The announcement filed by you has been verified by Exchange Administrator and is now available for viewing at http://www.stockexchange.example <br>";
 				body+="Regards<br>";
@@ -444,7 +438,7 @@ namespace corpAdmin.checkerModule
 			else
 			{
 			
-				body="Dear " + strName + ",<br><br>"  ;
+				body="Dear " + strUserName + ",<br><br>"  ;
 		
 				body+="The announcement filed by you has been rejected by Exchange Administrator. <br>Please refile the same. <br>";
 				body=body + "Reason for rejection :" + txtComment.Text.ToString().Replace("'","''")  + "<br>";
@@ -459,7 +453,7 @@ namespace corpAdmin.checkerModule
 				MailMessage mailMessage = new MailMessage();
 				mailMessage.From="corpfilingadmin@corpfiling.example";
 
-		mailMessage.To=strEmail;
+		mailMessage.To=strEmailID;
 		mailMessage.Subject=strSubject;
 		mailMessage.Body=body;
 		mailMessage.Priority=MailPriority.High;
@@ -550,7 +544,7 @@ namespace corpAdmin.checkerModule
 			sdr1.Close();
 			command.Dispose();
 
-			if(intAnnouncementType==(int)1)
+			if(intAnnouncementType==1)
 			{			
 				string query="SELECT a.USER_ID , b.SCRIP_NAME FROM ZALVITRO_CORP_ANNOUNCEMENTS As a , ZALVITRO_COMPANY_MASTER b , ZALVITRO_USER_MASTER c " +
 							  "  WHERE a.USER_ID=c.USER_ID AND  b.SCRIP_ID=c.SCRIP_ID AND a.Announcement_ID=@aid";
@@ -602,7 +596,7 @@ namespace corpAdmin.checkerModule
 			bool boolCriticality=false;
 			string queryStr="";
 
-			if(intAnnouncementType==(int)1)
+			if(intAnnouncementType==1)
 			{
 				queryStr="select count(*) from ZALVITRO_CORP_ANNOUNCEMENTS where announcement_type_id=1";
 
@@ -666,11 +660,11 @@ namespace corpAdmin.checkerModule
 
 			}
 
-			if(intAnnouncementType==(int)2)
+			if(intAnnouncementType==2)
 				strHeading=strScripName + " announces "+ strmeetingType+ " on " +strDateOfMeeting;
 
 			
-			if(intAnnouncementType==(int)3)
+			if(intAnnouncementType==3)
 				strHeading=strScripName + " declares outcome of " + strmeetingType;
 
 			string scripCodeQuery="SELECT b.ZALVITRO_SCRIP_CODE,b.Nse_Symbol FROM ZALVITRO_CORP_ANNOUNCEMENTS As a , ZALVITRO_COMPANY_MASTER b , ZALVITRO_USER_MASTER c " +
