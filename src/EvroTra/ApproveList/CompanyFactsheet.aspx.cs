@@ -37,10 +37,10 @@ namespace EvroTra.approveList
 
 				string saltvalue=Session["saltvalue"].ToString();
 
-				CryptoSysAPI.Md5 s = CryptoSysAPI.Md5.Instance();
-				s.Init();
-				s.AddData(saltvalue);
-				string serverValue=s.HexDigest().ToUpper();
+				CryptoSysAPI.Md5 saltMd5 = CryptoSysAPI.Md5.Instance();
+				saltMd5.Init();
+				saltMd5.AddData(saltvalue);
+				string serverValue=saltMd5.HexDigest().ToUpper();
 				
 
 				cookie=Request.Cookies["testvalue"];
@@ -53,14 +53,14 @@ namespace EvroTra.approveList
 				}
 				else
 				{
-					GeneratingSaltlb.generatingsalt g=new GeneratingSaltlb.generatingsalt();
+					GeneratingSaltlb.generatingsalt saltGenerator=new GeneratingSaltlb.generatingsalt();
 
-					string newsaltvalue=g.returnrandomstring();
+					string newsaltvalue=saltGenerator.returnrandomstring();
 					Session["saltvalue"]=newsaltvalue;
-					CryptoSysAPI.Md5 d=CryptoSysAPI.Md5.Instance();
-					d.Init();
-					d.AddData(newsaltvalue);
-					string md5value=d.HexDigest().ToUpper(); 
+					CryptoSysAPI.Md5 newSaltMd5=CryptoSysAPI.Md5.Instance();
+					newSaltMd5.Init();
+					newSaltMd5.AddData(newsaltvalue);
+					string md5value=newSaltMd5.HexDigest().ToUpper(); 
 					
 					cookie=new HttpCookie("testvalue");
 					cookie.Value=md5value;
