@@ -45,15 +45,15 @@ namespace EvroTra.ApproveList
 				// Rebuilds the expected token as the uppercase hex MD5 of the salt currently in
 				// session.
 				String password_salt=Session["saltvalue"].ToString();
-				CryptoSysAPI.Md5 test = CryptoSysAPI.Md5.Instance();
-				test.Init();
-				test.AddData(password_salt);
-				String genrate_value=test.HexDigest().ToUpper();
+				CryptoSysAPI.Md5 saltMd5 = CryptoSysAPI.Md5.Instance();
+				saltMd5.Init();
+				saltMd5.AddData(password_salt);
+				String genrate_value=saltMd5.HexDigest().ToUpper();
 			
 				cookie = Request.Cookies["testvalue"];
 				// No cookie gives null, which never equals the computed hash.
-				String server_value=cookie==null ? null : cookie.Value;
-				if (!genrate_value.Equals(server_value)){
+				String cookie_value=cookie==null ? null : cookie.Value;
+				if (!genrate_value.Equals(cookie_value)){
 					HttpContext.Current.Response.Redirect("../exchangeLogin/login.aspx");
 				}
 				else{ 
@@ -61,26 +61,26 @@ namespace EvroTra.ApproveList
 					// Each passing request stores a fresh salt and sends back its hash, so the
 					// next request must carry this new cookie; two requests sent with the same
 					// cookie cannot both pass.
-					GeneratingSaltlb.generatingsalt genrate = new GeneratingSaltlb.generatingsalt();
-					String new_Salt= genrate.returnrandomstring();
+					GeneratingSaltlb.generatingsalt saltGenerator = new GeneratingSaltlb.generatingsalt();
+					String new_Salt= saltGenerator.returnrandomstring();
 
 					Session["saltvalue"]=new_Salt;
 
-					CryptoSysAPI.Md5 testnew = CryptoSysAPI.Md5.Instance();
-					testnew.Init();
-					testnew.AddData(new_Salt);
-					String testnew_Value=testnew.HexDigest().ToUpper();
+					CryptoSysAPI.Md5 newSaltMd5 = CryptoSysAPI.Md5.Instance();
+					newSaltMd5.Init();
+					newSaltMd5.AddData(new_Salt);
+					String newSalt_Value=newSaltMd5.HexDigest().ToUpper();
 
 
 					// Same cookie name, so the browser replaces the value it had.
 					cookie= new HttpCookie("testvalue");
-					cookie.Value =testnew_Value;
+					cookie.Value =newSalt_Value;
 					Response.Cookies.Add(cookie);}
 			}
 				
 				// AppSettings keeps the connection string as Base64-encoded ASCII bytes.
-				byte[] textasbytes1=Convert.FromBase64String(System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]);
-				ConnectionString=System.Text.Encoding.ASCII.GetString(textasbytes1);
+				byte[] connectionStringBytes=Convert.FromBase64String(System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]);
+				ConnectionString=System.Text.Encoding.ASCII.GetString(connectionStringBytes);
 				// Created outside the IsPostBack branch because postback page handlers query
 				// through it.
 				Conn=new SqlConnection(ConnectionString);
