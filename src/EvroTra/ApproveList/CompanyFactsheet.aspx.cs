@@ -255,10 +255,10 @@ namespace EvroTra.approveList
 							cf.CFItemList[i].ItemID=(long) dr.GetSqlDecimal(0);
 
 						if(dr.IsDBNull(1)==false)
-							cf.CFItemList[i].ItemName=dr.GetString(1).ToString();
+							cf.CFItemList[i].ItemName=dr.GetString(1);
 
 						if(dr.IsDBNull(2)==false)
-							cf.CFItemList[i].ItemDescription=dr.GetString(2).ToString();
+							cf.CFItemList[i].ItemDescription=dr.GetString(2);
 
 						if(dr.IsDBNull(3)==false)
 							cf.CFItemList[i].IsMandatory=dr.GetBoolean(3);
@@ -282,7 +282,7 @@ namespace EvroTra.approveList
 							cf.CFItemList[i].IsDirector=dr.GetBoolean(9);
 
 						if(dr.IsDBNull(10)==false)
-							cf.CFItemList[i].ItemValue=dr.GetString(10).ToString();
+							cf.CFItemList[i].ItemValue=dr.GetString(10);
 
 						i++;
 					}
@@ -509,15 +509,13 @@ namespace EvroTra.approveList
 			{
 				string strName=drMailList["NAME"].ToString();
 				string strEmailID=drMailList["EMAIL_ID"].ToString();
-				int intStatus1 = intStatus;
-				sendMail(strName, strEmailID, intStatus1);
+				sendMail(strName, strEmailID, intStatus);
 			}
 
 		}
 		public void sendMail(string strUserName, string strEmailID, int intStatus )
 		{
 			string strName = HttpUtility.HtmlEncode(strUserName);
-			string strEmail = strEmailID;
 			string strSub, strMessage;
 			if(intStatus==1) 
 			{
@@ -531,7 +529,7 @@ namespace EvroTra.approveList
 			{
 				strMessage="Dear "+ strName +",<br><br>";
 				strMessage+="The company factsheet filed by you has been rejected by Exchange Administrator. <br>Please refile the same.<br>";
-				strMessage+="Reason for rejection :"+HttpUtility.HtmlEncode(txtComment.Text.ToString().Replace("'","''"))+"<br>";
+				strMessage+="Reason for rejection :"+HttpUtility.HtmlEncode(txtComment.Text.Replace("'","''"))+"<br>";
 				strMessage+="Regards<br>";
 				strMessage+="Admin<br><br>";
 				strSub="CorpFilinf Admin - Rejection of Company Factsheet";
@@ -547,7 +545,7 @@ namespace EvroTra.approveList
 				SmtpMail.SmtpServer = System.Configuration.ConfigurationSettings.AppSettings["smtpServer"];
 
 				msg.From="corpfilingadmin@corpfiling.example";
-				msg.To= strEmail;
+				msg.To= strEmailID;
 				msg.Subject =strSub;
 				msg.Body= strMessage;
 
@@ -572,13 +570,13 @@ namespace EvroTra.approveList
 			string subject="CorpFiling Admin - Approve Filing.";
 			string mailBody="";
 			mailBody+="Dear Admin ,<br>"; 
-			mailBody+="Following Company Factsheet has been "+strType.ToString()+"  for display on Exchange site.<br>";
+			mailBody+="Following Company Factsheet has been "+strType+"  for display on Exchange site.<br>";
 			mailBody+="The details are as follows.<br><br>";
 			mailBody+="Company Name : "+ errLabel.Text+"<br>";
 			mailBody+="Date : "+ System.DateTime.Now+"<br><br>";
 			mailBody+=" Regards<br>";
 			mailBody+=" Admin<br>";
-			int result=SendMail(To,subject,mailBody);
+			SendMail(To,subject,mailBody);
 		}
 
 		public int SendMail(string to, string subject, string body)
@@ -600,7 +598,7 @@ namespace EvroTra.approveList
 			catch(Exception e)
 			{
 
-				Response.Write("Exception Occured while sending mails : " + e.StackTrace.ToString()); 
+				Response.Write("Exception Occured while sending mails : " + e.StackTrace); 
 				return 0;
 			}
 		}
