@@ -103,7 +103,7 @@ namespace corpAdmin.checkerModule
 
 				if(Request.QueryString["cName"].ToString()!=null)
 				{
-					strCompanyName=Request.QueryString["cName"].ToString();
+					strCompanyName=Request.QueryString["cName"];
 					lblcompname.Text=HttpUtility.HtmlEncode(strCompanyName);
 				}
 
@@ -199,7 +199,7 @@ namespace corpAdmin.checkerModule
 
 			catch(Exception ex)
 			{
-				Response.Write(ex.StackTrace.ToString());
+				Response.Write(ex.StackTrace);
 			}
 			
 			
@@ -374,7 +374,7 @@ namespace corpAdmin.checkerModule
 
 			body +="Dear Admin ,<br>";
 
-			body=body + "Following corporate announcement has been " + strType.ToString() + "  for display on ZALVITRO site.<br>";
+			body=body + "Following corporate announcement has been " + strType + "  for display on ZALVITRO site.<br>";
 		
 			
 			body +="The details are as follows.<br><br>";
@@ -410,7 +410,7 @@ namespace corpAdmin.checkerModule
 			}
 			catch(Exception e)
 			{
-				Response.Write ("Exception Occured while sending mails : " + e.StackTrace.ToString());
+				Response.Write ("Exception Occured while sending mails : " + e.StackTrace);
 				return 0;
 			}
 			
@@ -441,7 +441,7 @@ namespace corpAdmin.checkerModule
 				body="Dear " + strUserName + ",<br><br>"  ;
 		
 				body+="The announcement filed by you has been rejected by Exchange Administrator. <br>Please refile the same. <br>";
-				body=body + "Reason for rejection :" + txtComment.Text.ToString().Replace("'","''")  + "<br>";
+				body=body + "Reason for rejection :" + txtComment.Text.Replace("'","''")  + "<br>";
 				body+="Regards<br>";
 				body+="Admin<br><br>";
 				strSubject="CorpFiling Admin - Rejection of announcement";
@@ -538,7 +538,7 @@ namespace corpAdmin.checkerModule
 
 			catch(Exception e)
 			{
-				Response.Write(e.StackTrace.ToString());
+				Response.Write(e.StackTrace);
 			}
 
 			sdr1.Close();
