@@ -434,11 +434,11 @@ namespace EvroTra.approveList
 
 				Conn.Open();
 				string strSql2=@"update ZALVITRO_COMPANY_FACTSHEET_TEST set XML_FILE_NAME = @fileName  where FILING_ID="+intFilingid;
-				SqlCommand dc1 = new SqlCommand(strSql2 ,Conn);
-				dc1.Parameters.Add("@fileName", SqlDbType.VarChar).Value = strFileName;
-				dc1.ExecuteNonQuery();
+				SqlCommand fileNameCommand = new SqlCommand(strSql2 ,Conn);
+				fileNameCommand.Parameters.Add("@fileName", SqlDbType.VarChar).Value = strFileName;
+				fileNameCommand.ExecuteNonQuery();
 
-				 dc1.Dispose();
+				 fileNameCommand.Dispose();
 				Conn.Close();
 
 			}
