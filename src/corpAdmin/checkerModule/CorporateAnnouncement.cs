@@ -78,10 +78,10 @@ namespace corpAdmin.checkerModule
 					generatingsalt saltGenerator = new generatingsalt();
 					string newsalt = saltGenerator.returnrandomstring();
 					Session["saltvalue"] = newsalt;
-					CryptoSysAPI.Md5 objcryptomd51 = CryptoSysAPI.Md5.Instance();
-					objcryptomd51.Init();
-					objcryptomd51.AddData(newsalt);
-					string hashedNewSalt = objcryptomd51.HexDigest().ToUpper();				
+					CryptoSysAPI.Md5 objcryptomd5New = CryptoSysAPI.Md5.Instance();
+					objcryptomd5New.Init();
+					objcryptomd5New.AddData(newsalt);
+					string hashedNewSalt = objcryptomd5New.HexDigest().ToUpper();				
 					cookie= new HttpCookie("testvalue");
 					cookie.Value=hashedNewSalt;
 					Response.Cookies.Add(cookie);
