@@ -170,8 +170,8 @@ namespace corpAdmin.checkerModule
 									" FROM ZALVITRO_CORP_ANNOUNCEMENTS As a , ZALVITRO_BOARDMEETING_MASTER As b " + 
 									" WHERE Is_Verified=1 AND a.Board_Meeting_Type_ID=b.Board_Meeting_Type_ID AND Announcement_ID=" + iAnnouncementID.ToString();
 
-					SqlCommand command1 = new SqlCommand(strQuery2,Conn);
-					sdr1= command1.ExecuteReader();
+					SqlCommand meetingCommand = new SqlCommand(strQuery2,Conn);
+					sdr1= meetingCommand.ExecuteReader();
 					if(sdr1.Read())
 					{
 						if(sdr1["Description"].ToString()!=null)
@@ -186,7 +186,7 @@ namespace corpAdmin.checkerModule
 					}
 
 					sdr1.Close();
-					command1.Dispose();
+					meetingCommand.Dispose();
 				}
 				else
 				{
@@ -549,16 +549,16 @@ namespace corpAdmin.checkerModule
 				string query="SELECT a.USER_ID , b.SCRIP_NAME FROM ZALVITRO_CORP_ANNOUNCEMENTS As a , ZALVITRO_COMPANY_MASTER b , ZALVITRO_USER_MASTER c " +
 							  "  WHERE a.USER_ID=c.USER_ID AND  b.SCRIP_ID=c.SCRIP_ID AND a.Announcement_ID=@aid";
 
-				SqlCommand command1 = new SqlCommand(query,Conn);
-				command1.Parameters.Add(new SqlParameter("@aid", Request.QueryString["aid"]));
+				SqlCommand scripNameCommand = new SqlCommand(query,Conn);
+				scripNameCommand.Parameters.Add(new SqlParameter("@aid", Request.QueryString["aid"]));
 
-				SqlDataReader sdr2 = command1.ExecuteReader();
+				SqlDataReader scripNameReader = scripNameCommand.ExecuteReader();
 				
-				if(sdr2.Read())
-					strScripName=sdr2["SCRIP_NAME"].ToString();
+				if(scripNameReader.Read())
+					strScripName=scripNameReader["SCRIP_NAME"].ToString();
 				
-				sdr2.Close();
-				command1.Dispose();
+				scripNameReader.Close();
+				scripNameCommand.Dispose();
 			}
 
 			if(intAnnouncementType==2 || intAnnouncementType==3)
