@@ -25,7 +25,7 @@ namespace EvroTra.ViewApprovedFiles
 		#region Page Variables
 
 		DataSet dsCompliance = new DataSet();
-		private string ConnectionString = "";
+		private string strQuery = "";
         private string Connection = "";		    
 		private SqlConnection Conn; 
 		private SqlCommand scmdCompliance ; 
@@ -129,11 +129,11 @@ namespace EvroTra.ViewApprovedFiles
 			//Connection opened    
 			Conn.Open();
 
-			ConnectionString = "";
-			ConnectionString = "SELECT SCRIP_ID FROM ZALVITRO_USER_MASTER WHERE USER_ID IN " + 
+			strQuery = "";
+			strQuery = "SELECT SCRIP_ID FROM ZALVITRO_USER_MASTER WHERE USER_ID IN " + 
 				"(SELECT USER_ID FROM ZALVITRO_QTRLY_COMPLIANCE_MASTER WHERE COMPLIANCE_ID =" + 
 				intComplianceID + ")";
-			scmdCompliance = new SqlCommand(ConnectionString,Conn);
+			scmdCompliance = new SqlCommand(strQuery,Conn);
 			drCompliance = (SqlDataReader)(scmdCompliance.ExecuteReader());
 			if (drCompliance.Read())
 			{
@@ -141,9 +141,9 @@ namespace EvroTra.ViewApprovedFiles
 			}
 			drCompliance.Close() ;
 
-			ConnectionString = "";
-			ConnectionString = "select scrip_name from zalvitro_company_master where scrip_id=" + scripID;
-			scmdCompliance = new SqlCommand(ConnectionString,Conn);
+			strQuery = "";
+			strQuery = "select scrip_name from zalvitro_company_master where scrip_id=" + scripID;
+			scmdCompliance = new SqlCommand(strQuery,Conn);
 			drCompliance = (SqlDataReader)(scmdCompliance.ExecuteReader());
 			if (drCompliance.Read())
 			{
@@ -154,14 +154,14 @@ namespace EvroTra.ViewApprovedFiles
 			// get the particular scrip name 
 			errLabel.Text	= scripName;
 
-				ConnectionString = ""; 	
-				ConnectionString =" select a.ITEM_ID,a.DESCRIPTION,a.IS_HEADING,a.MANDATORY,"+
+				strQuery = ""; 	
+				strQuery =" select a.ITEM_ID,a.DESCRIPTION,a.IS_HEADING,a.MANDATORY,"+
 					" a.CLAUSE,b.COMPL_YES_NO,b.REMARKS "+
 					" from ZALVITRO_QTRLY_COMPL_ITEMS_MASTER as a inner join ZALVITRO_" + scripID + 
 					"_QTRLY_COMPL as b on a.ITEM_ID=b.ITEM_ID and a.IS_ACTIVE=1 and " +
 					" b.COMPL_ID="+intComplianceID;
 
-				SqlDataAdapter myComplianceCommand = new SqlDataAdapter(ConnectionString,Conn);
+				SqlDataAdapter myComplianceCommand = new SqlDataAdapter(strQuery,Conn);
 				myComplianceCommand.Fill(dsCompliance);
 				Conn.Close();
   
@@ -180,11 +180,11 @@ namespace EvroTra.ViewApprovedFiles
 				//Open Connection
 				Conn.Open();
 
-				ConnectionString = "";
-				ConnectionString = "select scrip_id from zalvitro_user_master where user_id in " + 
+				strQuery = "";
+				strQuery = "select scrip_id from zalvitro_user_master where user_id in " + 
 					"(select user_id from ZALVITRO_QTRLY_COMPLIANCE_MASTER where compliance_id =" + 
 					intComplianceID + ")";
-				scmdCompliance = new SqlCommand(ConnectionString,Conn);
+				scmdCompliance = new SqlCommand(strQuery,Conn);
 				drCompliance = (SqlDataReader)(scmdCompliance.ExecuteReader());
 				if (drCompliance.Read() && !drCompliance.IsDBNull(0))
 				{
@@ -192,9 +192,9 @@ namespace EvroTra.ViewApprovedFiles
 				}
 				drCompliance.Close() ;
 
-				ConnectionString = "";
-				ConnectionString = "select scrip_name from zalvitro_company_master where scrip_id = " + retObj.scripID;
-				scmdCompliance = new SqlCommand(ConnectionString,Conn);
+				strQuery = "";
+				strQuery = "select scrip_name from zalvitro_company_master where scrip_id = " + retObj.scripID;
+				scmdCompliance = new SqlCommand(strQuery,Conn);
 				drCompliance = (SqlDataReader)(scmdCompliance.ExecuteReader());
 				if (drCompliance.Read() && !drCompliance.IsDBNull(0))
 				{
@@ -202,8 +202,8 @@ namespace EvroTra.ViewApprovedFiles
 				}
 				drCompliance.Close() ;
 
-				string filingDate1 = "select quarter_filing_for from ZALVITRO_QTRLY_COMPLIANCE_MASTER where compliance_id ="+compliance_ID;
-				scmdCompliance = new SqlCommand(filingDate1,Conn);
+				string filingDateQuery = "select quarter_filing_for from ZALVITRO_QTRLY_COMPLIANCE_MASTER where compliance_id ="+compliance_ID;
+				scmdCompliance = new SqlCommand(filingDateQuery,Conn);
 				drCompliance = (SqlDataReader)(scmdCompliance.ExecuteReader());
 				string filingDate = "";
 				if (drCompliance.Read())
