@@ -56,7 +56,7 @@ namespace EvroTra.ViewApprovedFiles
 				//Redirect to login page. To avoid Brute force Attack.
 				System.Web.HttpContext.Current.Response.Redirect("../exchangeLogin/login.aspx");	
 
-			String byConnString = (string)ConfigurationSettings.AppSettings["ConnectionString"];
+			String byConnString = ConfigurationSettings.AppSettings["ConnectionString"];
 			byte[] decryteddata = System.Convert.FromBase64String(byConnString);
 			Connection = System.Text.Encoding.ASCII.GetString(decryteddata);        
 
@@ -134,7 +134,7 @@ namespace EvroTra.ViewApprovedFiles
 				"(SELECT USER_ID FROM ZALVITRO_QTRLY_COMPLIANCE_MASTER WHERE COMPLIANCE_ID =" + 
 				intComplianceID + ")";
 			scmdCompliance = new SqlCommand(strQuery,Conn);
-			drCompliance = (SqlDataReader)(scmdCompliance.ExecuteReader());
+			drCompliance = scmdCompliance.ExecuteReader();
 			if (drCompliance.Read())
 			{
 				scripID = (long)drCompliance.GetSqlDecimal(0);
@@ -144,7 +144,7 @@ namespace EvroTra.ViewApprovedFiles
 			strQuery = "";
 			strQuery = "select scrip_name from zalvitro_company_master where scrip_id=" + scripID;
 			scmdCompliance = new SqlCommand(strQuery,Conn);
-			drCompliance = (SqlDataReader)(scmdCompliance.ExecuteReader());
+			drCompliance = scmdCompliance.ExecuteReader();
 			if (drCompliance.Read())
 			{
 				scripName=drCompliance.GetString(0) ;			
@@ -185,7 +185,7 @@ namespace EvroTra.ViewApprovedFiles
 					"(select user_id from ZALVITRO_QTRLY_COMPLIANCE_MASTER where compliance_id =" + 
 					intComplianceID + ")";
 				scmdCompliance = new SqlCommand(strQuery,Conn);
-				drCompliance = (SqlDataReader)(scmdCompliance.ExecuteReader());
+				drCompliance = scmdCompliance.ExecuteReader();
 				if (drCompliance.Read() && !drCompliance.IsDBNull(0))
 				{
 					retObj.scripID = (long)drCompliance.GetSqlDecimal(0);
@@ -195,7 +195,7 @@ namespace EvroTra.ViewApprovedFiles
 				strQuery = "";
 				strQuery = "select scrip_name from zalvitro_company_master where scrip_id = " + retObj.scripID;
 				scmdCompliance = new SqlCommand(strQuery,Conn);
-				drCompliance = (SqlDataReader)(scmdCompliance.ExecuteReader());
+				drCompliance = scmdCompliance.ExecuteReader();
 				if (drCompliance.Read() && !drCompliance.IsDBNull(0))
 				{
 					retObj.companyName = drCompliance.GetString(0);
@@ -204,7 +204,7 @@ namespace EvroTra.ViewApprovedFiles
 
 				string filingDateQuery = "select quarter_filing_for from ZALVITRO_QTRLY_COMPLIANCE_MASTER where compliance_id ="+compliance_ID;
 				scmdCompliance = new SqlCommand(filingDateQuery,Conn);
-				drCompliance = (SqlDataReader)(scmdCompliance.ExecuteReader());
+				drCompliance = scmdCompliance.ExecuteReader();
 				string filingDate = "";
 				if (drCompliance.Read())
 				{
@@ -215,10 +215,10 @@ namespace EvroTra.ViewApprovedFiles
 				
 					strSql = "select count(ITEM_ID)from ZALVITRO_QTRLY_COMPL_ITEMS_MASTER where IS_ACTIVE=1" ;
 					scmdCompliance = new SqlCommand(strSql,Conn);
-					drCompliance = (SqlDataReader)(scmdCompliance.ExecuteReader());
+					drCompliance = scmdCompliance.ExecuteReader();
 					if (drCompliance.Read() && !drCompliance.IsDBNull(0))
 					{
-						intCount = (int)drCompliance.GetInt32(0);
+						intCount = drCompliance.GetInt32(0);
 					}
 					drCompliance.Close() ;
 
@@ -235,7 +235,7 @@ namespace EvroTra.ViewApprovedFiles
 							compliance_ID + "'" ;
 
 						scmdCompliance = new SqlCommand(strSql,Conn);
-						drCompliance = (SqlDataReader)(scmdCompliance.ExecuteReader());
+						drCompliance = scmdCompliance.ExecuteReader();
 
 						intCount = 0 ;
 						while (drCompliance.Read())

@@ -65,7 +65,7 @@ namespace EvroTra.ViewApprovedFiles
 				//Redirect to login page. To avoid Brute force Attack.
 				HttpContext.Current.Response.Redirect("../exchangeLogin/login.aspx");
 
-			String byConnString = (string)ConfigurationSettings.AppSettings["ConnectionString"];
+			String byConnString = ConfigurationSettings.AppSettings["ConnectionString"];
 			byte[] decryteddata = System.Convert.FromBase64String(byConnString);
 
 			ConnectionString = System.Text.Encoding.ASCII.GetString(decryteddata);

@@ -383,7 +383,7 @@ namespace EvroTra.ViewApprovedFiles
 					myRd = myComm.ExecuteReader(); 
 					// The array is sized from the count query just run, and the reader below fills
 					// it by rIndex. The two queries must agree on the row count.
-					filDet.recDet = new Record_Details[(uint)enCnt]; 
+					filDet.recDet = new Record_Details[enCnt]; 
 					rIndex = 0;
 					if(enCnt!=0)
 						while(myRd.Read())
@@ -490,7 +490,7 @@ namespace EvroTra.ViewApprovedFiles
 						i = 0;
 						if(entCnt != 0)
 						{
-							filDet.recDet[j].entyDet = new Entity_Details[(uint)entCnt];
+							filDet.recDet[j].entyDet = new Entity_Details[entCnt];
 							while(myRd.Read())
 							{
 								filDet.recDet[j].entyDet[i]=new Entity_Details();
@@ -580,7 +580,7 @@ namespace EvroTra.ViewApprovedFiles
 					myComm=new SqlCommand(strQuery,myConn);
 					myRd=myComm.ExecuteReader();
 					rIndex = 0;
-					filDet.segDet = new Record_Details[(uint)enCnt];
+					filDet.segDet = new Record_Details[enCnt];
 					if(enCnt!=0)
 						while(myRd.Read())
 						{
@@ -686,7 +686,7 @@ namespace EvroTra.ViewApprovedFiles
 						i = 0;
 						if(entCnt != 0)
 						{
-							filDet.segDet[j].entyDet = new Entity_Details[(uint)entCnt];
+							filDet.segDet[j].entyDet = new Entity_Details[entCnt];
 							while(myRd.Read())
 							{
 								filDet.segDet[j].entyDet[i]=new Entity_Details();
