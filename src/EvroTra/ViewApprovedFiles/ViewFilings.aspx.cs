@@ -281,7 +281,7 @@ namespace EvroTra.ViewApprovedFiles
 			string strQuery, sqlCmd;
 			SqlConnection myConn;
 			SqlCommand myComm;
-			SqlDataReader myRd,resRd,segRd,unitsRd,curRd;
+			SqlDataReader myRd,resRd,statRd,unitsRd,curRd;
 			string sqlCmdResType,sqlCmdResStat,sqlCmdUnits,sqlCmdCur;
 			
 			string notes="";
@@ -453,11 +453,11 @@ namespace EvroTra.ViewApprovedFiles
 
 						sqlCmdResStat="select result_stat_desc from ZALVITRO_RESULT_STAT_MASTER where result_stat_id='"+filDet.recDet[j].resultStatusID+"'";
 						myComm=new SqlCommand(sqlCmdResStat,myConn);
-						segRd = myComm.ExecuteReader();
-						if(segRd.Read())
-							if(!segRd.IsDBNull(0))
-								filDet.recDet[j].resultStatus=segRd.GetString(0);
-						segRd.Close();
+						statRd = myComm.ExecuteReader();
+						if(statRd.Read())
+							if(!statRd.IsDBNull(0))
+								filDet.recDet[j].resultStatus=statRd.GetString(0);
+						statRd.Close();
 					
 						sqlCmdUnits="select units_desc from ZALVITRO_UNITS_MASTER where units_id='"+filDet.recDet[j].unitsID+"'";
 						myComm=new SqlCommand(sqlCmdUnits,myConn);
@@ -649,11 +649,11 @@ namespace EvroTra.ViewApprovedFiles
 
 						sqlCmdResStat="select result_stat_desc from ZALVITRO_RESULT_STAT_MASTER where result_stat_id='"+filDet.segDet[j].resultStatusID+"'";
 						myComm=new SqlCommand(sqlCmdResStat,myConn);
-						segRd = myComm.ExecuteReader();
-						if(segRd.Read())
-							if(!segRd.IsDBNull(0))
-								filDet.segDet[j].resultStatus=segRd.GetString(0);
-						segRd.Close();
+						statRd = myComm.ExecuteReader();
+						if(statRd.Read())
+							if(!statRd.IsDBNull(0))
+								filDet.segDet[j].resultStatus=statRd.GetString(0);
+						statRd.Close();
 					
 						sqlCmdUnits="select units_desc from ZALVITRO_UNITS_MASTER where units_id='"+filDet.segDet[j].unitsID+"'";
 						myComm=new SqlCommand(sqlCmdUnits,myConn);
