@@ -134,8 +134,8 @@ namespace EvroTra.ZalvitroViewFilings
 			// so any byte above 127 would come out as '?'. This runs on every load, and postback
 			// click and paging events fire after Load, so every query method sees ConnectionString
 			// already set.
-			byte[] str = System.Convert.FromBase64String(System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]);
-			ConnectionString = System.Text.Encoding.ASCII.GetString(str);
+			byte[] connBytes = System.Convert.FromBase64String(System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]);
+			ConnectionString = System.Text.Encoding.ASCII.GetString(connBytes);
 		}
 
 		/// <summary>
