@@ -97,9 +97,8 @@ namespace EvroTra.ViewApprovedFiles
 				string myQuery =  "select Date_Added from ZALVITRO_CORP_ANNOUNCEMENTS " +
 					"where Announcement_ID = '" + iAnnouncementID + "'"  ; 
                 
-				String  constr =  ConnectionString ;
 				SqlCommand myComm ;
-				SqlConnection myConn = new SqlConnection(constr); 
+				SqlConnection myConn = new SqlConnection(ConnectionString); 
 
 				try
 				{
