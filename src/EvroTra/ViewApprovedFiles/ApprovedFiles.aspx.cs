@@ -72,8 +72,8 @@ namespace EvroTra.ViewApprovedFiles {
 
 			DataSet ds  = new DataSet();
 			da.Fill(ds);
-			int x = 0;
-			x = ds.Tables[0].Rows.Count;
+			int rowCount = 0;
+			rowCount = ds.Tables[0].Rows.Count;
 			dgComplReport.DataSource = ds ;
 			dgComplReport.DataBind() ;
 		}
