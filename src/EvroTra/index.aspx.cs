@@ -26,14 +26,14 @@ namespace EvroTra
 			{				
 				
 					
-                string strsalt1 = Session["saltvalue"].ToString();
-                CryptoSysAPI.Md5 objMd4 = CryptoSysAPI.Md5.Instance();
-                objMd4.Init();
-                objMd4.AddData(strsalt1);
-                string strMd4 = objMd4.HexDigest().ToUpper();
+                string strsalt = Session["saltvalue"].ToString();
+                CryptoSysAPI.Md5 objSaltMd5 = CryptoSysAPI.Md5.Instance();
+                objSaltMd5.Init();
+                objSaltMd5.AddData(strsalt);
+                string strSaltHash = objSaltMd5.HexDigest().ToUpper();
                 cookie = Request.Cookies["testvalue"];
                 string strcookie = cookie == null ? null : cookie.Value;
-                if (!strMd4.Equals(strcookie))
+                if (!strSaltHash.Equals(strcookie))
                 {                  
                     HttpContext.Current.Response.Redirect("exchangeLogin/login.aspx");
                 }
@@ -43,14 +43,14 @@ namespace EvroTra
                     
                    // Rotating the salt and cookie means each cookie value passes only one check.
                    GeneratingSaltlb.generatingsalt objSalt = new GeneratingSaltlb.generatingsalt();
-                    string addsalt = objSalt.returnrandomstring();
-                    Session["saltvalue"] = addsalt;
+                    string newsalt = objSalt.returnrandomstring();
+                    Session["saltvalue"] = newsalt;
                     CryptoSysAPI.Md5 objMd5 = CryptoSysAPI.Md5.Instance();
                     objMd5.Init();
-                    objMd5.AddData(addsalt);
-                    string returndata = objMd5.HexDigest().ToUpper();
+                    objMd5.AddData(newsalt);
+                    string newhash = objMd5.HexDigest().ToUpper();
                     cookie = new HttpCookie("testvalue");
-                    cookie.Value = returndata.ToString();
+                    cookie.Value = newhash;
                     Response.Cookies.Add(cookie);
                 }
 
