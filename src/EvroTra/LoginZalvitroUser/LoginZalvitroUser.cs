@@ -74,9 +74,9 @@ namespace EvroTra.LoginZalvitroUser
 			dr = mycommand.ExecuteReader();
             if (dr.Read()) // if the password is correct and user is authorised
             {
-                int wrongpassword;
-                wrongpassword = (int)dr["WRONG_PASSWORD_ATTEMPTS_1"];
-                if (wrongpassword == 3)
+                int wrongAttempts;
+                wrongAttempts = (int)dr["WRONG_PASSWORD_ATTEMPTS_1"];
+                if (wrongAttempts == 3)
                 {
                     lblmsg.Text = "Your login and password has been blocked.";
                 }
@@ -97,12 +97,12 @@ namespace EvroTra.LoginZalvitroUser
                 {
                     lblmsg.Text = "You entered wrong password";
                     // Counted per login id; after the third the count starts again.
-                    wrongICount = wrongICounts.AddOrUpdate(UserName, 1, (id, count) => count % 3 + 1);
-                    if (wrongICount == 3)
+                    wrongPasswordCount = wrongPasswordCounts.AddOrUpdate(UserName, 1, (id, count) => count % 3 + 1);
+                    if (wrongPasswordCount == 3)
                     {
                         chkStatus();
                         lblmsg.Text = "Your Account has been locked please contact to your system admin";
-                        wrongICount = 0;
+                        wrongPasswordCount = 0;
                     }
                 }
                 else
@@ -113,8 +113,8 @@ namespace EvroTra.LoginZalvitroUser
 			mycommand.Dispose();
 			mycon.Dispose();
 	    }
-        public static System.Collections.Concurrent.ConcurrentDictionary<string, int> wrongICounts = new System.Collections.Concurrent.ConcurrentDictionary<string, int>(StringComparer.OrdinalIgnoreCase);
-        public int wrongICount = 0;
+        public static System.Collections.Concurrent.ConcurrentDictionary<string, int> wrongPasswordCounts = new System.Collections.Concurrent.ConcurrentDictionary<string, int>(StringComparer.OrdinalIgnoreCase);
+        public int wrongPasswordCount = 0;
         public int checkloginid()
         {
             string strSelect1 = "";
@@ -143,7 +143,7 @@ namespace EvroTra.LoginZalvitroUser
             param.Value = this.txtUserName.Text.ToString();
             myCommand.Parameters.Add(param);
             SqlParameter param1 = new SqlParameter("@WRONG_PASSWORD_ATTEMPTS_1", SqlDbType.Int);
-            param1.Value = Convert.ToInt32(wrongICount);
+            param1.Value = wrongPasswordCount;
             myCommand.Parameters.Add(param1);
             SqlParameter param2 = new SqlParameter("@ISLOCKED_1", SqlDbType.Bit);
             param2.Value = Convert.ToByte("1");

@@ -21,8 +21,8 @@ namespace EvroTra.login
     /// </summary>
     public class login : System.Web.UI.Page
     {
-        public static System.Collections.Concurrent.ConcurrentDictionary<string, int> gICounts = new System.Collections.Concurrent.ConcurrentDictionary<string, int>(StringComparer.OrdinalIgnoreCase);
-        public int gICount = 0;
+        public static System.Collections.Concurrent.ConcurrentDictionary<string, int> wrongPasswordCounts = new System.Collections.Concurrent.ConcurrentDictionary<string, int>(StringComparer.OrdinalIgnoreCase);
+        public int wrongPasswordCount = 0;
         private static bool itemRemoved = false;
         private CacheItemRemovedCallback onRemove = null;
         private static CacheItemRemovedReason reason;
@@ -145,13 +145,13 @@ namespace EvroTra.login
                     {
                      lblMessage.Text = "You entered wrong password";
                         // Counted per login id; after the third the count starts again.
-                        gICount = gICounts.AddOrUpdate(UserName, 1, (id, count) => count % 3 + 1);
-                        if (gICount == 3)
+                        wrongPasswordCount = wrongPasswordCounts.AddOrUpdate(UserName, 1, (id, count) => count % 3 + 1);
+                        if (wrongPasswordCount == 3)
                         {
                             chkStatus();
 
                             lblMessage.Text = "Your Account has been locked please contact to your system admin";	
-                            gICount = 0;	
+                            wrongPasswordCount = 0;	
                         }
                     }
                     else
@@ -195,7 +195,7 @@ namespace EvroTra.login
             paLoginID.Value = txtLoginID.Text.ToString();
             cmd.Parameters.Add(paLoginID);
             SqlParameter paWrongPassAtmpt = new SqlParameter("@WRONG_PASSWORD_ATTEMPTS", SqlDbType.Int);
-            paWrongPassAtmpt.Value = Convert.ToInt32(gICount);
+            paWrongPassAtmpt.Value = wrongPasswordCount;
             cmd.Parameters.Add(paWrongPassAtmpt);
             SqlParameter paislocked = new SqlParameter("@ISLOCKED", SqlDbType.Bit);
             paislocked.Value = Convert.ToByte("1");
