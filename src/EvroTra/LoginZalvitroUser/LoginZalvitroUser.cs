@@ -64,8 +64,8 @@ namespace EvroTra.LoginZalvitroUser
 			strSelect = "SELECT LOGIN_ID," +
 				"SCRIP_ID,USER_ID,ROLE_ID,WRONG_PASSWORD_ATTEMPTS_1 FROM " +
 				" ZALVITRO_USER_MASTER WHERE LOGIN_ID=@LOGIN_ID and PASSWORD_1=@PASSWORD_1";
-            byte[] b = Convert.FromBase64String(System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]);
-            ConnectionString = System.Text.Encoding.ASCII.GetString(b);
+            byte[] decodedBytes = Convert.FromBase64String(System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]);
+            ConnectionString = System.Text.Encoding.ASCII.GetString(decodedBytes);
             SqlConnection mycon = new SqlConnection(ConnectionString);
 			SqlCommand mycommand = new SqlCommand(strSelect, mycon);
 			mycommand.Parameters.Add("@LOGIN_ID", SqlDbType.VarChar).Value = UserName;
@@ -117,37 +117,37 @@ namespace EvroTra.LoginZalvitroUser
         public int wrongPasswordCount = 0;
         public int checkloginid()
         {
-            string strSelect1 = "";
-            strSelect1 = "SELECT count(*) from  ZALVITRO_USER_MASTER " +
+            string strSelect = "";
+            strSelect = "SELECT count(*) from  ZALVITRO_USER_MASTER " +
                 "WHERE LOGIN_ID=@LOGIN_ID";
-            byte[] b = Convert.FromBase64String(System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]);
-            ConnectionString = System.Text.Encoding.ASCII.GetString(b);
-            SqlConnection mycon1 = new SqlConnection(ConnectionString);
-            SqlCommand mycommand1 = new SqlCommand(strSelect1, mycon1);
-            mycommand1.Parameters.Add("@LOGIN_ID", SqlDbType.VarChar).Value = this.txtUserName.Text.Trim();
-            mycon1.Open();
+            byte[] decodedBytes = Convert.FromBase64String(System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]);
+            ConnectionString = System.Text.Encoding.ASCII.GetString(decodedBytes);
+            SqlConnection mycon = new SqlConnection(ConnectionString);
+            SqlCommand mycommand = new SqlCommand(strSelect, mycon);
+            mycommand.Parameters.Add("@LOGIN_ID", SqlDbType.VarChar).Value = this.txtUserName.Text.Trim();
+            mycon.Open();
             int count;
-            count = (int)mycommand1.ExecuteScalar();
-            mycommand1.Dispose();
-            mycon1.Dispose();
+            count = (int)mycommand.ExecuteScalar();
+            mycommand.Dispose();
+            mycon.Dispose();
             return count;
         }
         public void chkStatus()
         {
-            byte[] b = Convert.FromBase64String(System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]);
-            ConnectionString = System.Text.Encoding.ASCII.GetString(b);
+            byte[] decodedBytes = Convert.FromBase64String(System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]);
+            ConnectionString = System.Text.Encoding.ASCII.GetString(decodedBytes);
             SqlConnection myConn = new SqlConnection(ConnectionString);
             SqlCommand myCommand = new SqlCommand("updateSp_attstatu_BSEUSERLOGMST", myConn);
             myCommand.CommandType = CommandType.StoredProcedure;
-            SqlParameter param = new SqlParameter("@LOGIN_ID", SqlDbType.VarChar, 100);
-            param.Value = this.txtUserName.Text.ToString();
-            myCommand.Parameters.Add(param);
-            SqlParameter param1 = new SqlParameter("@WRONG_PASSWORD_ATTEMPTS_1", SqlDbType.Int);
-            param1.Value = wrongPasswordCount;
-            myCommand.Parameters.Add(param1);
-            SqlParameter param2 = new SqlParameter("@ISLOCKED_1", SqlDbType.Bit);
-            param2.Value = Convert.ToByte("1");
-            myCommand.Parameters.Add(param2);
+            SqlParameter paramLogin = new SqlParameter("@LOGIN_ID", SqlDbType.VarChar, 100);
+            paramLogin.Value = this.txtUserName.Text;
+            myCommand.Parameters.Add(paramLogin);
+            SqlParameter paramWrongAttempts = new SqlParameter("@WRONG_PASSWORD_ATTEMPTS_1", SqlDbType.Int);
+            paramWrongAttempts.Value = wrongPasswordCount;
+            myCommand.Parameters.Add(paramWrongAttempts);
+            SqlParameter paramIsLocked = new SqlParameter("@ISLOCKED_1", SqlDbType.Bit);
+            paramIsLocked.Value = Convert.ToByte("1");
+            myCommand.Parameters.Add(paramIsLocked);
             myConn.Open();
             myCommand.ExecuteNonQuery();
             myConn.Close();
