@@ -122,12 +122,12 @@ namespace EvroTra.login
 
                     string newsaltvalue = objgenerate.returnrandomstring();
                     Session["saltvalue"] = newsaltvalue;
-                    CryptoSysAPI.Md5 objmd5createsalt1 = CryptoSysAPI.Md5.Instance();
-                    objmd5createsalt1.Init();
-                    objmd5createsalt1.AddData(newsaltvalue);
-                    string encrpSaltValue1 = (objmd5createsalt1.HexDigest()).ToUpper();
+                    CryptoSysAPI.Md5 objmd5createsalt = CryptoSysAPI.Md5.Instance();
+                    objmd5createsalt.Init();
+                    objmd5createsalt.AddData(newsaltvalue);
+                    string encrpSaltValue = (objmd5createsalt.HexDigest()).ToUpper();
                     cookie = new HttpCookie("testvalue");
-                    cookie.Value = encrpSaltValue1;
+                    cookie.Value = encrpSaltValue;
 
                     Response.Cookies.Add(cookie);
 
@@ -192,7 +192,7 @@ namespace EvroTra.login
             SqlCommand cmd = new SqlCommand("updateSp_attstatu_EVROTRALOGMST", Conn);
             cmd.CommandType = CommandType.StoredProcedure;
             SqlParameter paLoginID = new SqlParameter("@LOGIN_ID", SqlDbType.VarChar, 100);
-            paLoginID.Value = txtLoginID.Text.ToString();
+            paLoginID.Value = txtLoginID.Text;
             cmd.Parameters.Add(paLoginID);
             SqlParameter paWrongPassAtmpt = new SqlParameter("@WRONG_PASSWORD_ATTEMPTS", SqlDbType.Int);
             paWrongPassAtmpt.Value = wrongPasswordCount;
