@@ -148,9 +148,9 @@ namespace EvroTra.passwordchange
 			string sqlstr = "";
 			sqlstr = "SELECT count(*)FROM ZALVITRO_ADMIN_LOGIN_MASTER WHERE LOGIN_ID=@LOGIN_ID and PASSWORD=@PASSWORD";
 
-			byte[] pwd;		
-			pwd=System.Convert.FromBase64String(System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]);
-			ConnectionString = System.Text.Encoding.ASCII.GetString(pwd);
+			byte[] decodedBytes;		
+			decodedBytes=System.Convert.FromBase64String(System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]);
+			ConnectionString = System.Text.Encoding.ASCII.GetString(decodedBytes);
 			SqlConnection DBConn = new SqlConnection(ConnectionString);
 			SqlCommand DBCommand = new SqlCommand(sqlstr, DBConn);
 
@@ -181,9 +181,9 @@ namespace EvroTra.passwordchange
 				
 			String vhash = md5.HexDigest().ToUpper();
 
-			byte[] pwd;		
-			pwd=System.Convert.FromBase64String(System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]);
-			ConnectionString = System.Text.Encoding.ASCII.GetString(pwd);
+			byte[] decodedBytes;		
+			decodedBytes=System.Convert.FromBase64String(System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]);
+			ConnectionString = System.Text.Encoding.ASCII.GetString(decodedBytes);
 			SqlConnection DBConn = new SqlConnection( ConnectionString );
 			SqlCommand DBCommand = new SqlCommand("updateSp_ChgPassword_EVROTRALOGMST", DBConn);
 			DBCommand.CommandType = CommandType.StoredProcedure;
@@ -225,15 +225,15 @@ namespace EvroTra.passwordchange
 			try
 			{
 				System.Web.Mail.SmtpMail.SmtpServer = System.Configuration.ConfigurationSettings.AppSettings["smtpServer"];
-				System.Web.Mail.MailMessage objApp = new System.Web.Mail.MailMessage();
+				System.Web.Mail.MailMessage mail = new System.Web.Mail.MailMessage();
 
-				objApp.From = "filingadmin@mailhost.example";
-				objApp.To = to;				
-				objApp.Subject = subject;
-				objApp.Body = body;
-				objApp.Priority = System.Web.Mail.MailPriority.High;
-				objApp.BodyFormat = System.Web.Mail.MailFormat.Html;
-				System.Web.Mail.SmtpMail.Send(objApp);
+				mail.From = "filingadmin@mailhost.example";
+				mail.To = to;				
+				mail.Subject = subject;
+				mail.Body = body;
+				mail.Priority = System.Web.Mail.MailPriority.High;
+				mail.BodyFormat = System.Web.Mail.MailFormat.Html;
+				System.Web.Mail.SmtpMail.Send(mail);
 				return 1;
 			}
 			catch
