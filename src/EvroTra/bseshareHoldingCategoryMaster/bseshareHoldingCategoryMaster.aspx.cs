@@ -98,15 +98,15 @@ namespace EvroTra.bseshareHoldingCategoryMaster
 				// The cookie must equal the upper-case hex MD5 of the session salt. A match
 				// replaces the salt and issues a new cookie, so each token is accepted for one
 				// request only.
-				string str1 = Session["saltvalue"].ToString();
+				string salt = Session["saltvalue"].ToString();
 				CryptoSysAPI.Md5 MD51=CryptoSysAPI.Md5.Instance();
 				MD51.Init();
-				MD51.AddData(str1);
-				string output1=MD51.HexDigest().ToUpper();
+				MD51.AddData(salt);
+				string saltHash=MD51.HexDigest().ToUpper();
 				cookie = Request.Cookies["testvalue"];
-				string str2 = cookie.Value;
+				string cookieValue = cookie.Value;
 
-				if (!(output1.Equals(str2)))
+				if (!(saltHash.Equals(cookieValue)))
 				{
 					// Response.Redirect with one argument ends the response, so no code below it
 					// runs.
@@ -116,14 +116,14 @@ namespace EvroTra.bseshareHoldingCategoryMaster
 				else
 				{
 					GeneratingSaltlb.generatingsalt objsalt= new GeneratingSaltlb.generatingsalt();
-					string x=objsalt.returnrandomstring();
-					Session["saltvalue"]= x;
+					string newSalt=objsalt.returnrandomstring();
+					Session["saltvalue"]= newSalt;
 					CryptoSysAPI.Md5 MD52=CryptoSysAPI.Md5.Instance();
 					MD52.Init();
-					MD52.AddData(x);
-					string output2=MD52.HexDigest().ToUpper();
+					MD52.AddData(newSalt);
+					string newSaltHash=MD52.HexDigest().ToUpper();
 					cookie=new HttpCookie("testvalue");
-					cookie.Value=output2;
+					cookie.Value=newSaltHash;
 					Response.Cookies.Add(cookie);
 
 				}
