@@ -89,10 +89,10 @@ namespace ExchangeAdmin.UpdateFinancialYear
         /// </summary>
         private void Page_Load(object sender, System.EventArgs e)
         {
-            ((WebControl)imgCalendar1).Attributes.Add("onclick", "javascript:return popUpCalendar(this," + getClientID1() + ", 'dd/mm/yyyy', '__doPostBack(\\'" + getClientID1() + "\\')')");
-            ((WebControl)imgCalendar2).Attributes.Add("onclick", "javascript:return popUpCalendar(this," + getClientID2() + ", 'dd/mm/yyyy', '__doPostBack(\\'" + getClientID2() + "\\')')");
-            ((WebControl)imgCalendar3).Attributes.Add("onclick", "javascript:return popUpCalendar(this," + getClientID3() + ", 'dd/mm/yyyy', '__doPostBack(\\'" + getClientID3() + "\\')')");
-            ((WebControl)imgCalendar4).Attributes.Add("onclick", "javascript:return popUpCalendar(this," + getClientID4() + ", 'dd/mm/yyyy', '__doPostBack(\\'" + getClientID4() + "\\')')");
+            imgCalendar1.Attributes.Add("onclick", "javascript:return popUpCalendar(this," + getClientID1() + ", 'dd/mm/yyyy', '__doPostBack(\\'" + getClientID1() + "\\')')");
+            imgCalendar2.Attributes.Add("onclick", "javascript:return popUpCalendar(this," + getClientID2() + ", 'dd/mm/yyyy', '__doPostBack(\\'" + getClientID2() + "\\')')");
+            imgCalendar3.Attributes.Add("onclick", "javascript:return popUpCalendar(this," + getClientID3() + ", 'dd/mm/yyyy', '__doPostBack(\\'" + getClientID3() + "\\')')");
+            imgCalendar4.Attributes.Add("onclick", "javascript:return popUpCalendar(this," + getClientID4() + ", 'dd/mm/yyyy', '__doPostBack(\\'" + getClientID4() + "\\')')");
 
             // Postbacks skip this check, so submit_btn_Click repeats it before writing.
             if(!Page.IsPostBack) if(System.Web.HttpContext.Current.Session["CorpLoginID"] == null || System.Web.HttpContext.Current.Session["CorpLoginID"] == ""){System.Web.HttpContext.Current.Response.Redirect("../exchangeLogin/login.aspx");}
@@ -206,7 +206,7 @@ namespace ExchangeAdmin.UpdateFinancialYear
         /// earlier year lands at index 0. Both rows of a save share one rst_created_dt, which is
         /// what the max() subquery matches on.
         /// </summary>
-        private void currentStatus(int scrip_id_VAR2)
+        private void currentStatus(int scripId)
         {
             try
             {
@@ -223,7 +223,7 @@ namespace ExchangeAdmin.UpdateFinancialYear
                 str = "select top 2 rst_scrip_id, rst_from_dt as [fromdate], rst_to_dt as [todate] from RESULT_QUATER_MASTER where rst_scrip_id = @scrip_id and rst_created_dt = (select max(rst_created_dt) from RESULT_QUATER_MASTER where rst_scrip_id = @scrip_id) order by rst_to_dt asc";
                 cmd3 = new System.Data.SqlClient.SqlCommand();
                 cmd3.CommandText = str;
-                cmd3.Parameters.Add(new SqlParameter("@scrip_id", scrip_id_VAR2));
+                cmd3.Parameters.Add(new SqlParameter("@scrip_id", scripId));
                 cmd3.Connection = cnn;
                 cnn.Open();
                 rdr3 = cmd3.ExecuteReader();
@@ -249,7 +249,7 @@ namespace ExchangeAdmin.UpdateFinancialYear
             {
                 // Errors are written into the response instead of being rethrown, so the page
                 // still renders.
-                Response.Write(e1.Message.ToString());
+                Response.Write(e1.Message);
             }
         }
         private void reset_btn_Click(object sender, System.EventArgs e)
@@ -286,7 +286,7 @@ namespace ExchangeAdmin.UpdateFinancialYear
             }
             catch (Exception ex)
             {
-                Response.Write(ex.Message.ToString());
+                Response.Write(ex.Message);
             }
         }
         /// <summary>
@@ -317,7 +317,7 @@ namespace ExchangeAdmin.UpdateFinancialYear
         /// row 01/04/2023 to 31/03/2024 gives previous 01/04/2023 to 31/03/2024 and current start
         /// 1/4/2024.
         /// </summary>
-        private void getData(int scrip_id_VAR)
+        private void getData(int scripId)
         {
             try
             {
@@ -331,7 +331,7 @@ namespace ExchangeAdmin.UpdateFinancialYear
                 str = "select top 1 rst_scrip_id, rst_from_dt as [fromdate], rst_to_dt as [todate] from RESULT_QUATER_MASTER where rst_scrip_id = @scrip_id and rst_created_dt = (select max(rst_created_dt) from RESULT_QUATER_MASTER where rst_scrip_id = @scrip_id) order by rst_to_dt desc";
                 cmd1 = new System.Data.SqlClient.SqlCommand();
                 cmd1.CommandText = str;
-                cmd1.Parameters.Add(new SqlParameter("@scrip_id", scrip_id_VAR));
+                cmd1.Parameters.Add(new SqlParameter("@scrip_id", scripId));
                 cmd1.Connection = cnn;
                 cnn.Open();
                 rdr1 = cmd1.ExecuteReader();
@@ -352,13 +352,12 @@ namespace ExchangeAdmin.UpdateFinancialYear
                         DateFormater dFormat=new DateFormater();
                         DateFormater testDate = new DateFormater();
                         string stDate = testDate.getDateFormat(preFinEndDt_txt.Text);
-                        System.DateTime nextDate = System.Convert.ToDateTime(stDate.ToString()) ;
-                        System.DateTime nDate=nextDate;
+                        System.DateTime preEndDate = System.Convert.ToDateTime(stDate) ;
                         // ToShortDateString follows the server culture. getDMYformate then assumes
                         // month/day/year order. Example: end 31/03/2024 gives 1 April 2024, which
                         // renders as "4/1/2024" and becomes "1/4/2024".
-                        string nextFormatDate =nDate.AddDays(1).ToShortDateString();
-                        currFinStartDt_txt.Text = nextFormatDate.ToString();
+                        string nextFormatDate =preEndDate.AddDays(1).ToShortDateString();
+                        currFinStartDt_txt.Text = nextFormatDate;
                         currFinStartDt_txt.Text = getDMYformate(currFinStartDt_txt.Text);
 
                         currFinEndDt_txt.Text=dFormat.autoCurrFinYear(preFinEndDt_txt.Text);
@@ -373,7 +372,7 @@ namespace ExchangeAdmin.UpdateFinancialYear
             }
             catch (Exception e1)
             {
-                Response.Write(e1.Message.ToString());
+                Response.Write(e1.Message);
             }
         }
         /// <summary>
@@ -396,7 +395,7 @@ namespace ExchangeAdmin.UpdateFinancialYear
              }
             catch (Exception e1)
             {
-                Response.Write(e1.Message.ToString());
+                Response.Write(e1.Message);
             }
             return sqlDateFormate;
         }
@@ -473,10 +472,10 @@ namespace ExchangeAdmin.UpdateFinancialYear
                         // rst_created_dt. currentStatus and getData depend on that to find the
                         // latest save.
                         String InsCreateDT=System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-                        String FY1=df.getDateFormat(currFinStartDt_txt.Text);
-                        String FY2=df.getDateFormat(currFinEndDt_txt.Text);
-                        String Pre1FY=df.getDateFormat(preFinStartDt_txt.Text);
-                        String Pre2FY=df.getDateFormat(preFinEndDt_txt.Text);
+                        String currFromDt=df.getDateFormat(currFinStartDt_txt.Text);
+                        String currToDt=df.getDateFormat(currFinEndDt_txt.Text);
+                        String preFromDt=df.getDateFormat(preFinStartDt_txt.Text);
+                        String preToDt=df.getDateFormat(preFinEndDt_txt.Text);
                         // If the company has no row, reading NSE_SYMBOL throws, and nothing is
                         // inserted.
                         str = "select NSE_SYMBOL from zalvitro_company_master where scrip_id = @scrip_id";
@@ -500,9 +499,9 @@ namespace ExchangeAdmin.UpdateFinancialYear
                         // error is written to the response.
                         cmd4.CommandText = "insert into RESULT_QUATER_MASTER (RST_QUATER_SYMBOL,RST_FROM_DT,RST_CREATED_BY,RST_TO_DT,RST_SCRIP_ID,RST_CREATED_DT) values (@symbol,@fromDt,@createdBy,@toDt,@scripId,@createdDt)";
                         cmd4.Parameters.Add(new SqlParameter("@symbol", zalvitroQTRSYB));
-                        cmd4.Parameters.Add(new SqlParameter("@fromDt", Pre1FY));
+                        cmd4.Parameters.Add(new SqlParameter("@fromDt", preFromDt));
                         cmd4.Parameters.Add(new SqlParameter("@createdBy", zalvitroUser_id));
-                        cmd4.Parameters.Add(new SqlParameter("@toDt", Pre2FY));
+                        cmd4.Parameters.Add(new SqlParameter("@toDt", preToDt));
                         // Comes from the session value set when the dropdown changed, not from the
                         // current selection.
                         cmd4.Parameters.Add(new SqlParameter("@scripId", Convert.ToString(Session["scrip"])));
@@ -514,9 +513,9 @@ namespace ExchangeAdmin.UpdateFinancialYear
                         cmd5.Connection  = cnn;
                         cmd5.CommandText = "insert into RESULT_QUATER_MASTER (RST_QUATER_SYMBOL,RST_FROM_DT,RST_CREATED_BY,RST_TO_DT,RST_SCRIP_ID,RST_CREATED_DT) values (@symbol,@fromDt,@createdBy,@toDt,@scripId,@createdDt)";
                         cmd5.Parameters.Add(new SqlParameter("@symbol", zalvitroQTRSYB));
-                        cmd5.Parameters.Add(new SqlParameter("@fromDt", FY1));
+                        cmd5.Parameters.Add(new SqlParameter("@fromDt", currFromDt));
                         cmd5.Parameters.Add(new SqlParameter("@createdBy", zalvitroUser_id));
-                        cmd5.Parameters.Add(new SqlParameter("@toDt", FY2));
+                        cmd5.Parameters.Add(new SqlParameter("@toDt", currToDt));
                         cmd5.Parameters.Add(new SqlParameter("@scripId", Convert.ToString(Session["scrip"])));
                         cmd5.Parameters.Add(new SqlParameter("@createdDt", InsCreateDT));
                         cmd5.ExecuteNonQuery();
@@ -532,7 +531,7 @@ namespace ExchangeAdmin.UpdateFinancialYear
             }
             catch (Exception e1)
             {
-                Response.Write(e1.Message.ToString());
+                Response.Write(e1.Message);
             }
         } 
     }
