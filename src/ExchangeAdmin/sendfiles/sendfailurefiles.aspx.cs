@@ -41,14 +41,14 @@ namespace ExchangeAdmin.sendfiles
                     
                         // Same rotating token check as the index page, but a mismatch also
                         // abandons the session.
-                        string strsalt1 = Session["saltvalue"].ToString();
-                        CryptoSysAPI.Md5 objMd4 = CryptoSysAPI.Md5.Instance();
-                        objMd4.Init();
-                        objMd4.AddData(strsalt1);
-                        string strMd4 = objMd4.HexDigest().ToUpper();
+                        string salt = Session["saltvalue"].ToString();
+                        CryptoSysAPI.Md5 objSaltMd5 = CryptoSysAPI.Md5.Instance();
+                        objSaltMd5.Init();
+                        objSaltMd5.AddData(salt);
+                        string saltHash = objSaltMd5.HexDigest().ToUpper();
                         cookie = Request.Cookies["testvalue"];
                         string strcookie = cookie == null ? null : cookie.Value;
-                        if (!strMd4.Equals(strcookie))
+                        if (!saltHash.Equals(strcookie))
                         {
                             Session.Abandon();
                             HttpContext.Current.Response.Redirect("../exchangeLogin/login.aspx");
@@ -62,9 +62,9 @@ namespace ExchangeAdmin.sendfiles
                             CryptoSysAPI.Md5 objMd5 = CryptoSysAPI.Md5.Instance();
                             objMd5.Init();
                             objMd5.AddData(addsalt);
-                            string returndata = objMd5.HexDigest().ToUpper();
+                            string newSaltHash = objMd5.HexDigest().ToUpper();
                             cookie = new HttpCookie("testvalue");
-                            cookie.Value = returndata.ToString();
+                            cookie.Value = newSaltHash;
                             Response.Cookies.Add(cookie);
                         }
 
@@ -141,14 +141,14 @@ namespace ExchangeAdmin.sendfiles
 		/// </summary>
 		private void InitializeComponent()
 		{    
-			this.dgfailfiles.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgfailfiles_PageIndexChanged_1);
+			this.dgfailfiles.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgfailfiles_PageIndexChanged);
 			this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}
 		#endregion
         protected HttpCookie cookie;
-		private void dgfailfiles_PageIndexChanged_1(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
+		private void dgfailfiles_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
 			// The new page index only takes effect after the grid is rebound.
 			dgfailfiles.CurrentPageIndex = e.NewPageIndex;
@@ -244,7 +244,7 @@ namespace ExchangeAdmin.sendfiles
 			}
 			catch (Exception ex)
 			{
-				lblDisplay.Text = "EX."+ ex.Message.ToString();
+				lblDisplay.Text = "EX."+ ex.Message;
 			}
 			finally
 			{
