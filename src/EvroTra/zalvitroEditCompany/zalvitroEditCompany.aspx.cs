@@ -161,13 +161,13 @@ namespace EvroTra.zalvitroEditCompany
 
 				conn.Open();
 
-				DataSet ds1 = new DataSet();
+				DataSet ds = new DataSet();
 
-				dap.Fill(ds1);		
+				dap.Fill(ds);		
 
-				if (ds1.Tables[0].Rows.Count >0)
+				if (ds.Tables[0].Rows.Count >0)
 				{
-					industriId.DataSource = ds1;
+					industriId.DataSource = ds;
 					industriId.DataTextField="Industry_desc";
 					industriId.DataValueField="Industry_id";
 					industriId.DataBind();
@@ -333,7 +333,7 @@ namespace EvroTra.zalvitroEditCompany
 			body += " Regards,<br>";
 			body += "CorpFiling Admin<br>";
 
-			int cn = SendMail(bsemailid,subject,body);
+			SendMail(bsemailid,subject,body);
 			Message.MessageBox.Show("The company details updated successfully");
 		}
 
@@ -371,12 +371,12 @@ namespace EvroTra.zalvitroEditCompany
 				strSql="select CompanyCatID,CompanyCatName from ZALVITRO_COMPANY_CATEGORY";
 				dap = new SqlDataAdapter(strSql,conn);
 				conn.Open();
-				DataSet ds1 = new DataSet();
-				dap.Fill(ds1);		
+				DataSet ds = new DataSet();
+				dap.Fill(ds);		
 
-				if (ds1.Tables[0].Rows.Count >0)
+				if (ds.Tables[0].Rows.Count >0)
 				{
-					cboCompantType.DataSource = ds1;
+					cboCompantType.DataSource = ds;
 					cboCompantType.DataTextField="CompanyCatName";
 					cboCompantType.DataValueField="CompanyCatID";
 					cboCompantType.DataBind();
