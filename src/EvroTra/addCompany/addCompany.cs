@@ -75,17 +75,17 @@ namespace EvroTra.addCompany
 			else
 			{				
 				/*** Invalidating Previous Cookies and saving it replaceing new Cookies ***/
-				String cookies=Session["saltvalue"].ToString();
+				String salt=Session["saltvalue"].ToString();
 				CryptoSysAPI.Md5 Md5ObjCookie=CryptoSysAPI.Md5.Instance();
 				Md5ObjCookie.Init();
-				Md5ObjCookie.AddData(cookies);
-				String str=Md5ObjCookie.HexDigest().ToUpper();			
+				Md5ObjCookie.AddData(salt);
+				String saltHash=Md5ObjCookie.HexDigest().ToUpper();			
 				// The "testvalue" cookie must equal the uppercase hex MD5 of the salt held in
 				// Session["saltvalue"]. On a mismatch the session is abandoned and the admin is
 				// sent back to login.
 				cookie = Request.Cookies["testvalue"];
 				String val=cookie.Value;
-				if (str.Equals(val)==false)
+				if (saltHash.Equals(val)==false)
 				{
 					Session.Abandon();
 					HttpContext.Current.Response.Redirect("../exchangeLogin/login.aspx");
@@ -220,9 +220,7 @@ namespace EvroTra.addCompany
 			body += "Date : " + DateTime.Now + "<br><br>";
 			body	+=	" Regards<br>";
 			body	+=	" Admin<br>";
-			int val;	
-		
-			val = SendMail(to, subject, body);
+			SendMail(to, subject, body);
 			
 			Message.MessageBox.Show("Company has been registered successfully");
                     
@@ -307,34 +305,34 @@ namespace EvroTra.addCompany
 				else 
 				{
 					dr.Close();
-					string strT = "";
+					string strCheckCode = "";
 					// The duplicate query uses only the codes that were entered. When both are
 					// filled, a match on either one rejects the company.
 					if (!txtCompanyCode.Text.Equals("") && !txtNseCode.Text.Equals(""))
-						strT = "select * from Zalvitro_Company_Master where Zalvitro_Scrip_Code = @ScripCode or Nse_Symbol = @NseSymbol ";
+						strCheckCode = "select * from Zalvitro_Company_Master where Zalvitro_Scrip_Code = @ScripCode or Nse_Symbol = @NseSymbol ";
 					else if(!txtCompanyCode.Text.Equals("") && txtNseCode.Text.Equals(""))
-							strT = "select * from Zalvitro_Company_Master where Zalvitro_Scrip_Code = @ScripCode ";
+							strCheckCode = "select * from Zalvitro_Company_Master where Zalvitro_Scrip_Code = @ScripCode ";
 					else if(txtCompanyCode.Text.Equals("") && !txtNseCode.Text.Equals(""))
-							strT = "select * from Zalvitro_Company_Master where Nse_Symbol = @NseSymbol ";
+							strCheckCode = "select * from Zalvitro_Company_Master where Nse_Symbol = @NseSymbol ";
 					else
 					{
 						Message.MessageBox.Show("Please enter Either ZALVITRO SCRIP CODE or NSE SYMBOL");
 						return;
 					}
 				
-					SqlCommand cmdT = new SqlCommand(strT,sqlCon);
+					SqlCommand cmdCheckCode = new SqlCommand(strCheckCode,sqlCon);
 					// Both parameters are always added. A query that names only one of them leaves
 					// the other unused.
-					cmdT.Parameters.Add("@ScripCode", SqlDbType.VarChar, 200).Value = txtCompanyCode.Text;
-					cmdT.Parameters.Add("@NseSymbol", SqlDbType.VarChar, 200).Value = txtNseCode.Text;
-					SqlDataReader drT = cmdT.ExecuteReader();
-					if (drT.Read() == true)
+					cmdCheckCode.Parameters.Add("@ScripCode", SqlDbType.VarChar, 200).Value = txtCompanyCode.Text;
+					cmdCheckCode.Parameters.Add("@NseSymbol", SqlDbType.VarChar, 200).Value = txtNseCode.Text;
+					SqlDataReader drCheckCode = cmdCheckCode.ExecuteReader();
+					if (drCheckCode.Read() == true)
 					{
 						Message.MessageBox.Show("This Scrip Code or Symbol Already Exists!!");
 					}
 					else
 					{ 
-						drT.Close();
+						drCheckCode.Close();
 						InserCompany();
 					}
 				}
