@@ -73,7 +73,7 @@ namespace EvroTra.zalvitroAddCompany
 		{    
 			this.btnAddNew.Click += new System.EventHandler(this.btnAddNew_Click);
 			this.dgSectorGrid.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgSectorGrid_PageIndexChanged);
-			this.dgSectorGrid.EditCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgSectorGird_EditCommand);
+			this.dgSectorGrid.EditCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgSectorGrid_EditCommand);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}
@@ -133,13 +133,12 @@ namespace EvroTra.zalvitroAddCompany
 			FillGrid();
 		}
 
-		private void dgSectorGird_EditCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
+		private void dgSectorGrid_EditCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
 			btnAddNew.Text = "Save";
 			lblDisplay.Text ="";
 			// ItemIndex counts rows within the current grid page, matching DataKeys for that page.
 			long catid = Convert.ToInt64(dgSectorGrid.DataKeys[e.Item.ItemIndex]);
-			catid = Convert.ToInt64(dgSectorGrid.DataKeys[e.Item.ItemIndex]);
 			string strselect ="";
 			strselect="SELECT CompanyCatID,CompanyCatName from ZALVITRO_COMPANY_CATEGORY where CompanyCatID=" + catid;	
 			Conn = new SqlConnection(ConnectionString);
