@@ -60,10 +60,10 @@ namespace EvroTra.zalvitroManageComplianceItems
 					GeneratingSaltlb.generatingsalt ObjSalt=new GeneratingSaltlb.generatingsalt();
 					string rndvalue=ObjSalt.returnrandomstring();
 					Session["saltvalue"]=rndvalue;
-					CryptoSysAPI.Md5 MyMm=CryptoSysAPI.Md5.Instance();
-					MyMm.Init();
-					MyMm.AddData(rndvalue);
-					string saltrand=MyMm.HexDigest().ToUpper();
+					CryptoSysAPI.Md5 MyNewMd5=CryptoSysAPI.Md5.Instance();
+					MyNewMd5.Init();
+					MyNewMd5.AddData(rndvalue);
+					string saltrand=MyNewMd5.HexDigest().ToUpper();
 					cookie=new HttpCookie("testvalue");
 					cookie.Value=saltrand;
 					Response.Cookies.Add(cookie);
@@ -141,7 +141,7 @@ namespace EvroTra.zalvitroManageComplianceItems
 
 		private void dgCompliance_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
-			int intItemID=Convert.ToInt32(dgCompliance.DataKeys[(int)e.Item.ItemIndex]);
+			int intItemID=Convert.ToInt32(dgCompliance.DataKeys[e.Item.ItemIndex]);
 			string strsql="";
 			strsql="delete from ZALVITRO_QTRLY_COMPL_ITEMS_MASTER where ITEM_ID=@ITEM_ID";
 			Conn=new System.Data.SqlClient.SqlConnection(ConnectionString);
@@ -166,8 +166,8 @@ namespace EvroTra.zalvitroManageComplianceItems
 		{
 			btnAddNew.Text="Save";
 			lblDisplay.Text="";
-			int intItemID=Convert.ToInt32(dgCompliance.DataKeys[(int)e.Item.ItemIndex]);
-			ViewState["intItemID"]=Convert.ToInt32(dgCompliance.DataKeys[(int)e.Item.ItemIndex]);
+			int intItemID=Convert.ToInt32(dgCompliance.DataKeys[e.Item.ItemIndex]);
+			ViewState["intItemID"]=Convert.ToInt32(dgCompliance.DataKeys[e.Item.ItemIndex]);
 			string strsql="";
 			strsql="select * from  ZALVITRO_QTRLY_COMPL_ITEMS_MASTER where ITEM_ID=@ITEM_ID";
 			Conn=new System.Data.SqlClient.SqlConnection(ConnectionString);
