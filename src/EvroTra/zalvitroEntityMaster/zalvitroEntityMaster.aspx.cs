@@ -140,9 +140,9 @@ namespace EvroTra.zalvitroEntityMaster
 
                 }
             }
-            catch (Exception eHeadLine)
+            catch (Exception ex)
             {
-                lblDisplay.Text = eHeadLine.Message;
+                lblDisplay.Text = ex.Message;
             }
             finally
             {
@@ -172,9 +172,9 @@ namespace EvroTra.zalvitroEntityMaster
 
                 }
             }
-            catch (Exception eHeadLine)
+            catch (Exception ex)
             {
-                lblDisplay.Text = eHeadLine.Message;
+                lblDisplay.Text = ex.Message;
             }
             finally
             {
@@ -206,9 +206,9 @@ namespace EvroTra.zalvitroEntityMaster
                     Message.MessageBox.Show("There is no record.");
                 }
             }
-            catch (Exception eHeadLine)
+            catch (Exception ex)
             {
-                lblDisplay.Text = eHeadLine.Message;
+                lblDisplay.Text = ex.Message;
             }
             finally
             {
@@ -235,11 +235,11 @@ namespace EvroTra.zalvitroEntityMaster
         {
             btnAddNew.Text = "Save";
             lblDisplay.Text = "";
-            long lngCorpHLCode = Convert.ToInt64(this.dgHeadLine.DataKeys[e.Item.ItemIndex]);
+            long lngEditEntityId = Convert.ToInt64(this.dgHeadLine.DataKeys[e.Item.ItemIndex]);
             lngEntityId = Convert.ToInt64(dgHeadLine.DataKeys[e.Item.ItemIndex]);
 
             string strSql = "";
-            strSql = "SELECT * from ZALVITRO_ENTITY_MASTER where ENTITY_ID=" + lngCorpHLCode;
+            strSql = "SELECT * from ZALVITRO_ENTITY_MASTER where ENTITY_ID=" + lngEditEntityId;
 
             Conn = new SqlConnection(ConnectionString);
             Conn.Open();
@@ -320,9 +320,9 @@ namespace EvroTra.zalvitroEntityMaster
                   
                 }
             }
-            catch (Exception eHeadLine)
+            catch (Exception ex)
             {
-                lblDisplay.Text = eHeadLine.Message;
+                lblDisplay.Text = ex.Message;
             }
             finally
             {
@@ -375,9 +375,9 @@ namespace EvroTra.zalvitroEntityMaster
 		             Message.MessageBox.Show("Record Added Successfully");
                 }
 
-                catch (Exception eHeadLine)
+                catch (Exception ex)
                 {
-                    lblDisplay.Text = eHeadLine.Message;
+                    lblDisplay.Text = ex.Message;
                 }
                 finally
                 {
@@ -427,9 +427,9 @@ namespace EvroTra.zalvitroEntityMaster
                     btnAddNew.Text = "Add New";
                 }
 
-                catch (Exception eHeadLine)
+                catch (Exception ex)
                 {
-                    lblDisplay.Text = eHeadLine.StackTrace+eHeadLine.Message;
+                    lblDisplay.Text = ex.StackTrace+ex.Message;
                 }
                 finally
                 {
