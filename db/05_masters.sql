@@ -1,4 +1,4 @@
--- Master data (issue 5): sectors, industries, entities, compliance items, shareholding categories.
+-- Master data: sectors, industries, entities, compliance items, shareholding categories.
 -- T-SQL as SQL Server takes it; loaded after db/01_core.sql (ZALVITRO_COMPANY_MASTER is there).
 CREATE TABLE [dbo].[SH_MAIN_CATEGORY_MASTER] (
 	[Category_ID] [varchar] (50) NOT NULL PRIMARY KEY,

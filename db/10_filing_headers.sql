@@ -1,7 +1,7 @@
 -- The header table of every filing kind, shared by the approval lists, the review pages, the
 -- approved-files pages and the search: ids decimal, flags bit (awaiting approval = both 0),
 -- ZALVITRO_COMMENTS and XML_FILE_NAME set by the review pages. Plus the quarter codes and the
--- refiling rows that rejected results leave. Issues that need a further column add it here.
+-- refiling rows that rejected results leave.
 CREATE TABLE [dbo].[ZALVITRO_FILING_MASTER] (
 	[FILING_ID] [decimal] (18, 0) NOT NULL PRIMARY KEY,
 	[USER_ID] [int] NULL,

@@ -1,4 +1,4 @@
--- Financial results (J15-J17): the records, segment records and notes of a result filing, the
+-- Financial results: the records, segment records and notes of a result filing, the
 -- lookups dummyFiling maps them through (seeded), and the procedures of the two approval lists.
 -- The filing headers are in 10_filing_headers.sql; each company's entity values are in its own
 -- ZALVITRO_<id> and ZALVITRO_<id>_SEGMENT tables, made by addCompany.

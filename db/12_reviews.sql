@@ -1,4 +1,4 @@
--- Reviews (issue 7): company factsheet items, values and directors; the quarterly compliance
+-- Reviews: company factsheet items, values and directors; the quarterly compliance
 -- items; insider trading forms, records and the per-form value tables. The filing headers are in db/10_filing_headers.sql.
 -- T-SQL as SQL Server takes it; loaded in name order through the stand-in.
 CREATE TABLE [dbo].[ZALVITRO_CF_ITEMS_MASTER] (

@@ -1,4 +1,4 @@
--- Shareholding pattern (issue 8): the statement's headlines, records and categories that
+-- Shareholding pattern: the statement's headlines, records and categories that
 -- approveFilings/ShareholdingPattern reads by position. T-SQL as SQL Server takes it; loaded after
 -- db/05_masters.sql (SH_MAIN_CATEGORY_MASTER) and db/10_filing_headers.sql (ZALVITRO_SHAREHOLDING_MASTER).
 -- The per-company tables SH_<scrip>_CATEGORY and ZALVITRO_<scrip>_SH are made by addCompany.

@@ -1,4 +1,4 @@
--- Corporate announcements (J22, J25) and the approved-files lists (J23): the announcement masters, seeded,
+-- Corporate announcements and the approved-files lists: the announcement masters, seeded,
 -- and the three procedures ApprovedFiles binds. ZALVITRO_CORP_ANNOUNCEMENTS is in 10_filing_headers.sql;
 -- the per-company ZALVITRO_<id>_CA tables come from addCompany.
 CREATE TABLE [dbo].[ZALVITRO_ANNOUNCEMENT_TYPE_MASTER] (

@@ -1,4 +1,4 @@
--- Search filings (issue 10, J27): the 22 procedures of ZalvitroViewFilings, each over the header table
+-- Search filings: the 22 procedures of ZalvitroViewFilings, each over the header table
 -- of its filing kind (db/10_filing_headers.sql) joined to the company, by the company users
 -- (USER_ID) where the header has no SCRIP_ID. A day is compared as yyyymmdd (style 112), so a
 -- date range takes the whole of both end days. Status: Approved, Rejected or Pending.

@@ -1,4 +1,4 @@
--- Financial years (issue 11, J28) and the distribution database's failed files (J29).
+-- Financial years and the distribution database's failed files.
 -- T-SQL as SQL Server takes it; loaded after db/01_core.sql (ZALVITRO_COMPANY_MASTER is there).
 CREATE TABLE [dbo].[RESULT_QUATER_MASTER] (
 	[RST_QUATER_SYMBOL] [varchar] (200) NULL,

@@ -1,4 +1,4 @@
--- Test data for the master-data jobs (issue 5, J8-J14), ids 900200-900299. Rows the tests add
+-- Test data for the master-data pages, ids 900200-900299. Rows the tests add
 -- through the pages carry names starting 'T5 ' (categories: ids A_9002nn) and are removed here too;
 -- the tables addCompany creates for 'T5 New Company Ltd' are dropped by the test itself.
 DELETE FROM ZALVITRO_USER_MASTER WHERE USER_ID BETWEEN 900200 AND 900299
@@ -15,8 +15,8 @@ DELETE FROM SH_MAIN_CATEGORY_MASTER WHERE Category_ID LIKE 'A_9002%' OR Category
 GO
 SET IDENTITY_INSERT [dbo].[ZALVITRO_COMPANY_MASTER] ON
 GO
--- 900201 is looked up and 900205 saved (J9), 900202 holds the name, code and symbol the add checks refuse (J8),
--- 900203-900204 own the users of the MIS report (J14).
+-- 900201 is looked up and 900205 saved by the company edit, 900202 holds the name, code and symbol the add checks refuse,
+-- 900203-900204 own the users of the MIS report.
 INSERT INTO ZALVITRO_COMPANY_MASTER (SCRIP_ID, SCRIP_NAME, CompanyCatID, ISIN_NO, REG_ADDR, REG_CITY, REG_STATE, REG_PIN, REG_PHNO, REG_FAX, INDUSTRY_ID, TEMPLATE_ID, company_url, ZALVITRO_SCRIP_CODE, NSE_SYMBOL) VALUES
 (900201, 'T5 Edit Ltd', 3, 'INE900201A01', '1 Edit Road', 'Pune', 'Maharashtra', '411001', '020-1111', '020-1112', 4, 4, 'http://edit.example', '900201', 'T5EDIT'),
 (900202, 'T5 Dup Ltd', 1, 'INE900202A01', '2 Dup Road', 'Mumbai', 'Maharashtra', '400001', '022-2222', '022-2223', 1, 1, 'http://dup.example', '900202', 'T5DUP'),
@@ -47,11 +47,11 @@ INSERT INTO ZALVITRO_USER_MASTER (USER_ID, SCRIP_ID, LOGIN_ID, PASSWORD_1, ROLE_
 GO
 SET IDENTITY_INSERT [dbo].[ZALVITRO_USER_MASTER] OFF
 GO
--- Five sectors so that the seeded six and these make two pages; 900201 is renamed (J10).
+-- Five sectors so that the seeded six and these make two pages; 900201 is renamed.
 INSERT INTO ZALVITRO_COMPANY_CATEGORY (CompanyCatID, CompanyCatName) VALUES
 (900201, 'T5 Sector Edit'), (900202, 'T5 Sector B'), (900203, 'T5 Sector C'), (900204, 'T5 Sector D'), (900205, 'T5 Sector E')
 GO
--- Entities: 900201 is edited (J11), the rest make a second page; parents are db/'s entities (1-3).
+-- Entities: 900201 is edited, the rest make a second page; parents are db/'s entities (1-3).
 INSERT INTO ZALVITRO_ENTITY_MASTER (ENTITY_ID, ENTITY_NAME, XBRL_TAG, SUPPRESS, IS_HEADING, COMMENTS, ENTITY_UNDER, IS_ACTIVE, INDUSTRY_ID, ENTITY_RANK, MANDATORY) VALUES
 (900201, 'T5 Entity Edit', 'T5EditTag', 1, 0, 'edit me', 3, 1, 3, 7, 1),
 (900203, 'T5 Entity 3', 'T5Tag3', 0, 0, '', 0, 1, 1, 3, 0), (900204, 'T5 Entity 4', 'T5Tag4', 0, 0, '', 0, 1, 1, 4, 0),

@@ -1,4 +1,4 @@
--- Approval lists and result review (issue 6, ids 900300-900399, company SCRIP_ID 900390, scrip code 987678).
+-- Approval lists and result review (ids 900300-900399, company SCRIP_ID 900390, scrip code 987678).
 -- Results 900300 (to view), 900301 (to approve), 900302 (to reject): two standalone records each
 -- (the quarter Jul-Sep 2026 and the half year Apr-Sep 2026) and one segment record; 900303-900307
 -- pending headers that fill the list past a page; 900310 approved, 900311 rejected.

@@ -1,4 +1,4 @@
--- Announcement review and approved files (issue 9, ids 900600-900699): company 900600 with its
+-- Announcement review and approved files (ids 900600-900699): company 900600 with its
 -- users, admin ann_admin (password ann-pass1); announcements to review (900601-900603), approved
 -- (900604, 900607-900617), rejected (900605) and pending (900606); results and compliance reports
 -- approved (900600, 900603-900613), pending (900601) and rejected (900602).

@@ -1,4 +1,4 @@
--- Search filings (issue 10, ids 900700-900799): two companies, Alpha filing on 05/10/2026 and Beta
+-- Search filings (ids 900700-900799): two companies, Alpha filing on 05/10/2026 and Beta
 -- on 07/10/2026, some rejected, and older rejections in September that the October searches leave out;
 -- Alpha's six SAST filings make a second page.
 DELETE FROM ZALVITRO_FILING_MASTER WHERE FILING_ID BETWEEN 900700 AND 900799

@@ -1,4 +1,4 @@
--- Financial years and failed distribution files (issue 11, ids 900800-900899).
+-- Financial years and failed distribution files (ids 900800-900899).
 -- 900801 has saved years, 900802 none (the tests save its years), 900803 owns the failed files.
 DELETE FROM RESULT_QUATER_MASTER WHERE RST_SCRIP_ID BETWEEN 900800 AND 900899
 GO
