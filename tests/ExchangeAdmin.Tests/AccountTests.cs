@@ -3,8 +3,8 @@ using Xunit;
 namespace ExchangeAdmin.Tests;
 
 /// <summary>
-/// Admin login, entry page, logout, change password, company-user login, unlock, under construction
-/// (J1, J2, J4, J5, J6, J7, J31), on the rows of tests/data/02_accounts.sql (password acct-pass1).
+/// Admin login, entry page, logout, change password, company-user login, unlock, under construction,
+/// on the rows of tests/data/02_accounts.sql (password acct-pass1).
 /// </summary>
 public class AccountTests
 {

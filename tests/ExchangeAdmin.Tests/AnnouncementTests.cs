@@ -5,7 +5,7 @@ using Xunit;
 namespace ExchangeAdmin.Tests;
 
 /// <summary>
-/// Corporate announcement review (J22) and the approved-files pages (J23 to J26), on the rows of
+/// Corporate announcement review and the approved-files pages, on the rows of
 /// tests/data/14_announcements.sql: company 900600 (Vantor Metals Ltd), admin ann_admin.
 /// </summary>
 public class AnnouncementTests

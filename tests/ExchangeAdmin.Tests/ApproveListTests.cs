@@ -5,7 +5,7 @@ using Xunit;
 namespace ExchangeAdmin.Tests;
 
 /// <summary>
-/// Filings awaiting approval (J15, J16) and the financial-result review (J17), on the filings of
+/// Filings awaiting approval and the financial-result review, on the filings of
 /// company 900390 (scrip code 987678) in tests/data/11_results.sql: of each kind 9003x0 pending, 9003x1 approved and
 /// 9003x2 rejected; results 900300-900307 pending (900300 to view, 900301 to approve, 900302 to
 /// reject), 900310 approved, 900311 rejected.
@@ -15,7 +15,7 @@ public class ApproveListTests
 	const string Company = "Zenith Alloys & Castings Ltd";
 
 	/// <summary>
-	/// Each grid's pending filing, its link as the page in ApproveList/ (the J15 page) writes it,
+	/// Each grid's pending filing, its link as the page in ApproveList/ writes it,
 	/// its approved filing (the rejected one follows it) and a text its review page shows.
 	/// </summary>
 	static readonly (string Grid, int Pending, string Link, int Approved, string Shows)[] Grids =

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace ExchangeAdmin.Tests;
 
-/// <summary>Financial years (J28) and failed distribution files (J29); data in tests/data/16_finyear.sql.</summary>
+/// <summary>Financial years and failed distribution files; data in tests/data/16_finyear.sql.</summary>
 public class FinYearTests
 {
 	const string Page = "UpdateFinancialYear/UpdateFinYear.aspx";

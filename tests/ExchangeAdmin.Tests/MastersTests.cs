@@ -7,7 +7,7 @@ using Xunit;
 namespace ExchangeAdmin.Tests;
 
 /// <summary>
-/// Company and master-data jobs (J8 to J14) on the rows of tests/data/05_masters.sql.
+/// Company and master-data pages on the rows of tests/data/05_masters.sql.
 /// </summary>
 public class MastersTests
 {

@@ -5,8 +5,8 @@ using Xunit;
 namespace ExchangeAdmin.Tests;
 
 /// <summary>
-/// Reviews of a company factsheet (J18), a compliance report (J19) and an insider trading filing
-/// (J21): the pending filings of company 900400 (scrip code 532400) in tests/data/12_reviews.sql,
+/// Reviews of a company factsheet, a compliance report and an insider trading filing:
+/// the pending filings of company 900400 (scrip code 532400) in tests/data/12_reviews.sql,
 /// one approved and one rejected of each kind.
 /// </summary>
 public class ReviewTests

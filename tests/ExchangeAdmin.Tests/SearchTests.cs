@@ -3,7 +3,7 @@ using Xunit;
 
 namespace ExchangeAdmin.Tests;
 
-/// <summary>Search filings (J27); data in tests/data/15_search.sql: Alpha files on 05/10/2026, Beta on 07/10/2026, Alpha's six rejected announcements on 20/08/2026.</summary>
+/// <summary>Search filings; data in tests/data/15_search.sql: Alpha files on 05/10/2026, Beta on 07/10/2026, Alpha's six rejected announcements on 20/08/2026.</summary>
 public class SearchTests
 {
 	const string Page = "ZalvitroViewFilings/ZalvitroViewFilings.aspx";

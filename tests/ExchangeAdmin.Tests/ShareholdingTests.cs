@@ -4,7 +4,7 @@ using Xunit;
 namespace ExchangeAdmin.Tests;
 
 /// <summary>
-/// Shareholding pattern review (J20) on tests/data/13_shareholding.sql: company 900500
+/// Shareholding pattern review on tests/data/13_shareholding.sql: company 900500
 /// (Shareholding Test Industries Ltd), admin sh_admin, pending patterns 900501 and 900502; company
 /// 902100 with patterns 902101 and 902102, copies of 900501 but for the names the tests name.
 /// Figures in the data: statement rows rank * 100 + record rank, other rows category id * 10 + record rank.
