@@ -173,7 +173,7 @@ namespace EvroTra.approveFilings
 				drShareholding=scmdShareholding.ExecuteReader();
 				// If no company row exists, the label keeps the text it has in the page markup.
 				if(drShareholding.Read())
-					lblcompName.Text = (string)drShareholding.GetString(0);
+					lblcompName.Text = drShareholding.GetString(0);
 				
 				drShareholding.Close();
 
@@ -200,8 +200,8 @@ namespace EvroTra.approveFilings
 				// Each must have at least one category, with eight records in sections 0 and 6 to
 				// 8, four in sections 1 to 3 and five in sections 4 and 5. A shorter filing stops
 				// at the first missing index and leaves the later grids unbound.
-				lblheadlinecode.Text=(string)shareholdingDetails.headlineDetails[0].headlineCode;
-				lblheadline.Text=(string)shareholdingDetails.headlineDetails[0].headlineName;
+				lblheadlinecode.Text=shareholdingDetails.headlineDetails[0].headlineCode;
+				lblheadline.Text=shareholdingDetails.headlineDetails[0].headlineName;
 
 				// Column titles come from the record names of the first category of section 0. The
 				// seventh title is fixed text. Column names in a DataTable must be unique, so a
@@ -270,8 +270,8 @@ namespace EvroTra.approveFilings
 
 				// Sections 1 to 3 use a four-column layout. Column 0 is a running serial number
 				// and column 1 is the category name.
-				lblheadlinecode1.Text=(string)shareholdingDetails.headlineDetails[1].headlineCode;
-				lblheadline1.Text=(string)shareholdingDetails.headlineDetails[1].headlineName;
+				lblheadlinecode1.Text=shareholdingDetails.headlineDetails[1].headlineCode;
+				lblheadline1.Text=shareholdingDetails.headlineDetails[1].headlineName;
 
 				DataColumn dtColumn10 = new DataColumn(shareholdingDetails.headlineDetails[1].categoryDetails[0].recordDetails[0].recordName);
 				dtTable1.Columns.Add(dtColumn10);
@@ -319,8 +319,8 @@ namespace EvroTra.approveFilings
 
 				DataTable dtTable2 = new DataTable("newsharedoldingS1");
 
-				lblheadlinecode2.Text=(string)shareholdingDetails.headlineDetails[2].headlineCode;
-				lblheadline2.Text=(string)shareholdingDetails.headlineDetails[2].headlineName;
+				lblheadlinecode2.Text=shareholdingDetails.headlineDetails[2].headlineCode;
+				lblheadline2.Text=shareholdingDetails.headlineDetails[2].headlineName;
 
 				DataColumn dtColumn20 = new DataColumn(shareholdingDetails.headlineDetails[2].categoryDetails[0].recordDetails[0].recordName);
 				dtTable2.Columns.Add(dtColumn20);
@@ -360,8 +360,8 @@ namespace EvroTra.approveFilings
 
 				DataTable dtTable3 = new DataTable("newsharedoldingS2");
 
-				lblheadlinecode3.Text=(string)shareholdingDetails.headlineDetails[3].headlineCode;
-				lblheadline3.Text=(string)shareholdingDetails.headlineDetails[3].headlineName;
+				lblheadlinecode3.Text=shareholdingDetails.headlineDetails[3].headlineCode;
+				lblheadline3.Text=shareholdingDetails.headlineDetails[3].headlineName;
 
 				DataColumn dtColumn30= new DataColumn(shareholdingDetails.headlineDetails[3].categoryDetails[0].recordDetails[0].recordName);
 				dtTable3.Columns.Add(dtColumn30);
@@ -400,8 +400,8 @@ namespace EvroTra.approveFilings
 		
 				DataTable dtTable4 = new DataTable("newsharedoldingS3");
 
-				lblheadlinecode4.Text=(string)shareholdingDetails.headlineDetails[4].headlineCode;
-				lblheadline4.Text=(string)shareholdingDetails.headlineDetails[4].headlineName;
+				lblheadlinecode4.Text=shareholdingDetails.headlineDetails[4].headlineCode;
+				lblheadline4.Text=shareholdingDetails.headlineDetails[4].headlineName;
 
 				// Sections 4 and 5 add a fifth column filled from record 4.
 				DataColumn dtColumn41 = new DataColumn(shareholdingDetails.headlineDetails[4].categoryDetails[0].recordDetails[0].recordName);
@@ -446,8 +446,8 @@ namespace EvroTra.approveFilings
 
 				DataTable dtTable5 = new DataTable("newsharedoldingS3");
 
-				lblheadlinecode5.Text=(string)shareholdingDetails.headlineDetails[5].headlineCode;
-				lblheadline5.Text=(string)shareholdingDetails.headlineDetails[5].headlineName;
+				lblheadlinecode5.Text=shareholdingDetails.headlineDetails[5].headlineCode;
+				lblheadline5.Text=shareholdingDetails.headlineDetails[5].headlineName;
 
 				DataColumn dtColumn50= new DataColumn(shareholdingDetails.headlineDetails[5].categoryDetails[0].recordDetails[0].recordName);
 				dtTable5.Columns.Add(dtColumn50);
@@ -492,8 +492,8 @@ namespace EvroTra.approveFilings
 				
 				DataTable dtTable6 = new DataTable("newsharedoldingS");
 
-				lblheadlinecode6.Text=(string)shareholdingDetails.headlineDetails[6].headlineCode;
-				lblheadline6.Text=(string)shareholdingDetails.headlineDetails[6].headlineName;
+				lblheadlinecode6.Text=shareholdingDetails.headlineDetails[6].headlineCode;
+				lblheadline6.Text=shareholdingDetails.headlineDetails[6].headlineName;
 
 				// Sections 6 to 8 take their column titles and second header row from section 0,
 				// so all four grids share one header layout. Their data rows take the code and
@@ -546,8 +546,8 @@ namespace EvroTra.approveFilings
 
 				DataTable dtTable7 = new DataTable("newsharedoldingS");
 
-				lblheadlinecode7.Text=(string)shareholdingDetails.headlineDetails[7].headlineCode;
-				lblheadline7.Text=(string)shareholdingDetails.headlineDetails[7].headlineName;
+				lblheadlinecode7.Text=shareholdingDetails.headlineDetails[7].headlineCode;
+				lblheadline7.Text=shareholdingDetails.headlineDetails[7].headlineName;
 
 				DataColumn dtColumn70 = new DataColumn(shareholdingDetails.headlineDetails[0].categoryDetails[0].recordDetails[0].recordName);
 				dtTable7.Columns.Add(dtColumn70);
@@ -596,8 +596,8 @@ namespace EvroTra.approveFilings
 				
 				DataTable dtTable8 = new DataTable("newsharedoldingS");
 
-				lblheadlinecode8.Text=(string)shareholdingDetails.headlineDetails[8].headlineCode;
-				lblheadline8.Text=(string)shareholdingDetails.headlineDetails[8].headlineName;
+				lblheadlinecode8.Text=shareholdingDetails.headlineDetails[8].headlineCode;
+				lblheadline8.Text=shareholdingDetails.headlineDetails[8].headlineName;
 
 				DataColumn dtColumn80 = new DataColumn(shareholdingDetails.headlineDetails[0].categoryDetails[0].recordDetails[0].recordName);
 				dtTable8.Columns.Add(dtColumn80);
