@@ -182,7 +182,7 @@ namespace EvroTra.approveFilings
 			}
 			catch(Exception ex)
 			{
-				lblmsg.Text = ex.Message.ToString() + ex.StackTrace;
+				lblmsg.Text = ex.Message + ex.StackTrace;
 			}
             finally
             {
@@ -235,7 +235,7 @@ namespace EvroTra.approveFilings
 			catch(Exception ex)
 			{
 				MessageBox.Show(ex.Message);
-                lblmsg.Text = ex.Message.ToString() + ex.StackTrace;
+                lblmsg.Text = ex.Message + ex.StackTrace;
 				// trans is a field. It is null only if BeginTransaction never ran in this request.
 				if(trans != null)
 					trans.Rollback();
@@ -373,7 +373,7 @@ namespace EvroTra.approveFilings
 								objComplItems.complItemList[index].itemID = (long)drCompliance.GetSqlDecimal(0);
 
 							if(! drCompliance.IsDBNull(1))
-								objComplItems.complItemList[index].itemDescription = drCompliance.GetString(1).ToString();
+								objComplItems.complItemList[index].itemDescription = drCompliance.GetString(1);
 
 							if(! drCompliance.IsDBNull(2))
 								objComplItems.complItemList[index].isHeading = drCompliance.GetBoolean(2);
@@ -382,15 +382,15 @@ namespace EvroTra.approveFilings
 								objComplItems.complItemList[index].isMandatory = drCompliance.GetBoolean(3);
 
 							if(! drCompliance.IsDBNull(4))
-								objComplItems.complItemList[index].clause = drCompliance.GetString(4).ToString();
+								objComplItems.complItemList[index].clause = drCompliance.GetString(4);
 
 							if(! drCompliance.IsDBNull(5))
 								objComplItems.complItemList[index].complianceYesNo = drCompliance.GetString(5);
 
 							if(! drCompliance.IsDBNull(6))
-								objComplItems.complItemList[index].remarks = drCompliance.GetString(6).ToString();
+								objComplItems.complItemList[index].remarks = drCompliance.GetString(6);
 							if(! drCompliance.IsDBNull(7))
-								objComplItems.complItemList[index].XBRLTag = drCompliance.GetString(7).ToString();
+								objComplItems.complItemList[index].XBRLTag = drCompliance.GetString(7);
 
 							index++;
 
@@ -518,7 +518,7 @@ namespace EvroTra.approveFilings
 				strXML=strXML+ "</ClauseOfListingAgreement>";
 				strXML=strXML+ "<ComplianceStatus>";
 				// "True" and "False" are shown as "Yes" and "No".
-				strXML=strXML+ "<![CDATA[" + xmlReplaceWithYESNO((ComplianceList.complItemList[index].complianceYesNo).ToString()) + "]]>";
+				strXML=strXML+ "<![CDATA[" + xmlReplaceWithYESNO(ComplianceList.complItemList[index].complianceYesNo) + "]]>";
 				strXML=strXML+ "</ComplianceStatus>";
 				strXML=strXML+ "<Remarks>";
 				strXML=strXML+"<![CDATA[" + ComplianceList.complItemList[index].remarks + "]]>";
@@ -607,7 +607,7 @@ namespace EvroTra.approveFilings
 			string strMessage="";
 			
 			strMessage +=	"Dear Admin ," + "<br>";
-			strMessage = strMessage + "Following Compliance Report has been " + strType.ToString() + "  for display on Exchange site." + "<br>";
+			strMessage = strMessage + "Following Compliance Report has been " + strType + "  for display on Exchange site." + "<br>";
 			strMessage +=	"The details are as follows." + "<br><br>";
 			strMessage = strMessage + "Company Name : " + HttpUtility.HtmlEncode(errLabel.Text) + "<br>";
 			strMessage = strMessage + "Date : " + System.DateTime.Now + "<br><br>";
@@ -642,7 +642,7 @@ namespace EvroTra.approveFilings
 			}
 			catch(Exception X)
 			{
-				Response.Write ( "Exception Occured while sending mails : " + X.StackTrace.ToString());
+				Response.Write ( "Exception Occured while sending mails : " + X.StackTrace);
 				return 0;
 			}
 		}
@@ -696,7 +696,7 @@ namespace EvroTra.approveFilings
 			{
 				strMessage = "Dear " + strUserNameX + "," + "<br>" + "<br>";
                 strMessage = strMessage + "The compliance report filed by you has been rejected by Exchange Administrator. <br>Please refile the same.<br>";
-				strMessage = strMessage + "Reason for rejection :" + HttpUtility.HtmlEncode(txtComment.Text.ToString()) + "<br>";
+				strMessage = strMessage + "Reason for rejection :" + HttpUtility.HtmlEncode(txtComment.Text) + "<br>";
 				strMessage = strMessage + "Regards" + "<br>";
 				strMessage = strMessage + "Admin" + "<br>" + "<br>";
 				strSubject = "CorpFiling Admin - Rejection of Compliance Report" ; 

@@ -469,7 +469,7 @@ namespace EvroTra.approveFilings
 			String subject = "CorpFiling Admin - Approve Filing.";
 			string message = "" ;
 			message+="Dear Admin ,<br>";
-			message +="Following Insider Trading "+ formName + "  has been " + strType.ToString() + "  for display on ZALVITRO site.<br>" ;
+			message +="Following Insider Trading "+ formName + "  has been " + strType + "  for display on ZALVITRO site.<br>" ;
 			message +="The details are as follows.<br><br>";
 			message +="Company Name : " + scripName +"<br>";
 			message +="Date : " + System.DateTime.Now + "<br><br>" ;
@@ -496,7 +496,7 @@ namespace EvroTra.approveFilings
 			}
 			catch (Exception ex)
 			{
-				Response.Write("Exception Occured while sending mails : " + ex.StackTrace.ToString() );
+				Response.Write("Exception Occured while sending mails : " + ex.StackTrace );
 				return 0;
 			}
 		}
@@ -541,7 +541,7 @@ namespace EvroTra.approveFilings
 			{
 				body = "Dear " + toName + ",<br><br>";
 				body += "The Insider Trading "+ formName +  " filed by you has been rejected by Exchange Administrator. <br>Please refile the same.<br>";
-				body += "Reason for rejection :" +HttpUtility.HtmlEncode(txtComment.Text.ToString())+"<br>";
+				body += "Reason for rejection :" +HttpUtility.HtmlEncode(txtComment.Text)+"<br>";
 				body += "Regards<br>";
 				body += "Admin<br><br>";
 				subject = "CorpFiling Admin - Rejection of Insider Trading " + formName +" ";

@@ -98,7 +98,7 @@ namespace EvroTra.approveFilings
 			string body = "";
 			
 			body += "Dear Admin ,<br>";
-			body += "Following Shareholding Pattern has been " + strType.ToString() +  "  for display on Exchange site.<br>";
+			body += "Following Shareholding Pattern has been " + strType +  "  for display on Exchange site.<br>";
 			body += "The details are as follows.<br><br>";
 			body += "Company Name : " + lblcompName.Text + "<br>";
 			body += "Date : " + DateTime.Now + "<br><br>";
@@ -127,7 +127,7 @@ namespace EvroTra.approveFilings
 			}
 			catch(Exception exp)
 			{
-				Response.Write("Exception Occured while sending mails : " + exp.StackTrace.ToString());
+				Response.Write("Exception Occured while sending mails : " + exp.StackTrace);
 				return 0;
 			}
 		}
@@ -175,7 +175,7 @@ namespace EvroTra.approveFilings
 			{
 				body = "Dear "+strMailToName+",<br><br>";
 				body += "The Shareholding Pattern filed by you has been rejected by Exchange Administrator. <br>Please refile the same.<br>";
-				body += "Reason for rejection :" + HttpUtility.HtmlEncode(txtComment.Text.ToString()) + "<br>";
+				body += "Reason for rejection :" + HttpUtility.HtmlEncode(txtComment.Text) + "<br>";
 				body += "Regards<br>";
 				body += "Admin<br><br>";
 				subject = "CorpFiling Admin - Rejection of Shareholding Pattern ";

@@ -292,7 +292,7 @@ namespace EvroTra.approveFilings
 					// A row gets a serial number only when its record 1 value is empty. Rows with
 					// a blank name or named "Total" then have their serial cleared. SrNo starts at
 					// 0 for each section, so the first numbered row is 1.
-					if(shareholdingDetails.headlineDetails[1].categoryDetails[i].recordDetails[1].recordValue.ToString() == "")
+					if(shareholdingDetails.headlineDetails[1].categoryDetails[i].recordDetails[1].recordValue == "")
 					{
 						SrNo++;
 						dr[0]=SrNo;
@@ -338,7 +338,7 @@ namespace EvroTra.approveFilings
 				for(int i=0;i<shareholdingDetails.headlineDetails[2].categoryDetails.Length;i++)
 				{
 					DataRow dr = dtTable2.NewRow();
-					if(shareholdingDetails.headlineDetails[2].categoryDetails[i].recordDetails[1].recordValue.ToString() == "")
+					if(shareholdingDetails.headlineDetails[2].categoryDetails[i].recordDetails[1].recordValue == "")
 					{
 						SrNo++;
 						dr[0]=SrNo;
@@ -378,7 +378,7 @@ namespace EvroTra.approveFilings
 				for(int i=0;i<shareholdingDetails.headlineDetails[3].categoryDetails.Length;i++)
 				{
 					DataRow dr = dtTable3.NewRow();
-					if(shareholdingDetails.headlineDetails[3].categoryDetails[i].recordDetails[1].recordValue.ToString() == "")
+					if(shareholdingDetails.headlineDetails[3].categoryDetails[i].recordDetails[1].recordValue == "")
 					{
 						SrNo++;
 						dr[0]=SrNo;
@@ -423,7 +423,7 @@ namespace EvroTra.approveFilings
 				for(int i=0;i<shareholdingDetails.headlineDetails[4].categoryDetails.Length;i++)
 				{
 					DataRow dr = dtTable4.NewRow();
-					if(shareholdingDetails.headlineDetails[4].categoryDetails[i].recordDetails[1].recordValue.ToString() == "")
+					if(shareholdingDetails.headlineDetails[4].categoryDetails[i].recordDetails[1].recordValue == "")
 					{
 						SrNo++;
 						dr[0]=SrNo;
@@ -468,7 +468,7 @@ namespace EvroTra.approveFilings
 				for(int i=0;i<shareholdingDetails.headlineDetails[5].categoryDetails.Length;i++)
 				{
 					DataRow dr = dtTable5.NewRow();
-					if(shareholdingDetails.headlineDetails[5].categoryDetails[i].recordDetails[1].recordValue.ToString() == "")
+					if(shareholdingDetails.headlineDetails[5].categoryDetails[i].recordDetails[1].recordValue == "")
 					{
 						SrNo++;
 						dr[0]=SrNo;
