@@ -97,16 +97,16 @@ namespace EvroTra.approveFilings
 				System.Web.HttpContext.Current.Response.Redirect("../exchangeLogin/login.aspx");
 			else
 			{
-				string si;
+				string salt;
 				Md5 md5Obj;
 				string hash;
 				// The page accepts the request only when the upper-case MD5 hex of the session
 				// salt equals the "testvalue" cookie. String.Equals is case-sensitive, so the
 				// ToUpper here must stay in step with the ToUpper used when the cookie is written.
-				si = Session["saltvalue"].ToString();
+				salt = Session["saltvalue"].ToString();
 				md5Obj = Md5.Instance();
 				md5Obj.Init();
-				md5Obj.AddData(si);
+				md5Obj.AddData(salt);
 				hash = md5Obj.HexDigest().ToUpper();
 				cookie = Request.Cookies["testvalue"];
 				string storedvalue =cookie == null ? null : cookie.Value;
@@ -123,19 +123,19 @@ namespace EvroTra.approveFilings
 					// session and the upper-case MD5 hex of that salt replaces the cookie. The
 					// next request must then present the cookie issued by this response, and an
 					// earlier cookie no longer matches.
-					GeneratingSaltlb.generatingsalt SO;
-					SO = new generatingsalt();
-					string op;
-					op =SO.returnrandomstring();
-					Session["saltvalue"]=op;
-					Md5 md5Obj1;
-					md5Obj1 = Md5.Instance();
-					md5Obj1.Init();
-					md5Obj1.AddData(op);
-					string hash1;
-					hash1 = md5Obj1.HexDigest().ToUpper();
+					GeneratingSaltlb.generatingsalt saltGenerator;
+					saltGenerator = new generatingsalt();
+					string newSalt;
+					newSalt =saltGenerator.returnrandomstring();
+					Session["saltvalue"]=newSalt;
+					Md5 newMd5Obj;
+					newMd5Obj = Md5.Instance();
+					newMd5Obj.Init();
+					newMd5Obj.AddData(newSalt);
+					string newHash;
+					newHash = newMd5Obj.HexDigest().ToUpper();
 					cookie = new HttpCookie("testvalue");
-					cookie.Value=hash1;
+					cookie.Value=newHash;
 					Response.Cookies.Add(cookie);
 				}
 			}
