@@ -80,25 +80,25 @@ namespace EvroTra.approveFilings
                     // Each accepted request gets a new salt and a new cookie. After this, only the
                     // latest cookie matches.
                     GeneratingSaltlb.generatingsalt gs = new GeneratingSaltlb.generatingsalt();
-                    string salt1 = gs.returnrandomstring(); Session["saltvalue"] = salt1;
+                    string newSalt = gs.returnrandomstring(); Session["saltvalue"] = newSalt;
                 
 
-                    Md5 oMd51 = Md5.Instance();
-                    oMd51.Init();
-                    oMd51.AddData(salt1);
+                    Md5 oNewMd5 = Md5.Instance();
+                    oNewMd5.Init();
+                    oNewMd5.AddData(newSalt);
 
                     // Get hash as hex string
-                    string strHash1 = oMd51.HexDigest().ToUpper();
+                    string strNewHash = oNewMd5.HexDigest().ToUpper();
 
                     cookie = new HttpCookie("testvalue");
-                    cookie.Value = strHash1;
+                    cookie.Value = strNewHash;
                     Response.Cookies.Add(cookie);
                 }
             }
 
              // The setting holds the connection string as Base64 of ASCII text.
-             byte[] b = Convert.FromBase64String(System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]);
-           Connection = System.Text.Encoding.ASCII.GetString(b);
+             byte[] connectionBytes = Convert.FromBase64String(System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]);
+           Connection = System.Text.Encoding.ASCII.GetString(connectionBytes);
            Conn = new SqlConnection(Connection);
            
             if(!Page.IsPostBack)
@@ -129,8 +129,7 @@ namespace EvroTra.approveFilings
 		private void cmdApprove_Click(object sender, System.EventArgs e)
 		{
 			strType="approved";
-            // Holds the scrip_id read below, not a user id.
-            long intUserID =0;
+            long scrip_id =0;
 			intComplianceID =Convert.ToInt32( Request.QueryString["Compliance_ID"]);
 
 			string strApproved = "update ZALVITRO_QTRLY_COMPLIANCE_MASTER set Approved_By_ZALVITRO=1,REJECTED_BY_ZALVITRO=0,ZALVITRO_COMMENTS =@comments where  COMPLIANCE_ID="+intComplianceID;
@@ -150,7 +149,7 @@ namespace EvroTra.approveFilings
                 scmdCompliance.Transaction = trans;
 				drCompliance = scmdCompliance.ExecuteReader();
 				if(drCompliance.Read())
-					intUserID  = (long)drCompliance.GetSqlDecimal(0);				
+					scrip_id  = (long)drCompliance.GetSqlDecimal(0);				
 				drCompliance.Close();
 
 				cmdApprove.Enabled = false;
@@ -159,7 +158,7 @@ namespace EvroTra.approveFilings
 				// Conn must be closed here. CreateXML calls getlatestComplianceRep, which opens
 				// Conn again, and opening an open SqlConnection throws.
 				Conn.Close();
-				CreateXML(intComplianceID,intUserID);
+				CreateXML(intComplianceID,scrip_id);
 				lblmsg.Text ="";
 				MessageBox.Show("Compliance Report Added.File Created Successfully.");
 				
@@ -614,8 +613,8 @@ namespace EvroTra.approveFilings
 			strMessage +=	" Regards" + "<br>";
 			strMessage +=	" Admin" + "<br>";
 
-			int v;
-			v=SendMail(strEmailID,strSubject,strMessage);
+			int sent;
+			sent=SendMail(strEmailID,strSubject,strMessage);
 		}
 
 		/// <summary>
@@ -640,9 +639,9 @@ namespace EvroTra.approveFilings
 				SmtpMail.Send(mailMessage);
 				return 1;
 			}
-			catch(Exception X)
+			catch(Exception ex)
 			{
-				Response.Write ( "Exception Occured while sending mails : " + X.StackTrace);
+				Response.Write ( "Exception Occured while sending mails : " + ex.StackTrace);
 				return 0;
 			}
 		}
@@ -679,14 +678,13 @@ namespace EvroTra.approveFilings
 		/// </summary>
 		public void sendMail(string strUserName ,string strEmailID , int intStatus)
 		{
-			string strUserNameX = HttpUtility.HtmlEncode(strUserName);
-			string strEmailIDX = strEmailID; 
+			string strUserNameHtml = HttpUtility.HtmlEncode(strUserName);
 			string strMessage;    
 			string strSubject;
 			if (intStatus == 1)
 			{
 							
-				strMessage = "Dear " + strUserNameX + "," + "<br>" + "<br>";
+				strMessage = "Dear " + strUserNameHtml + "," + "<br>" + "<br>";
                 strMessage = strMessage + "The compliance report filed by you has been verified by Exchange Administrator and is now available for viewing at Exchange Site <br>";
 				strMessage = strMessage + "Regards" + "<br>";
 				strMessage = strMessage + "Admin" + "<br>" + "<br>";
@@ -694,7 +692,7 @@ namespace EvroTra.approveFilings
 			}
 			else
 			{
-				strMessage = "Dear " + strUserNameX + "," + "<br>" + "<br>";
+				strMessage = "Dear " + strUserNameHtml + "," + "<br>" + "<br>";
                 strMessage = strMessage + "The compliance report filed by you has been rejected by Exchange Administrator. <br>Please refile the same.<br>";
 				strMessage = strMessage + "Reason for rejection :" + HttpUtility.HtmlEncode(txtComment.Text) + "<br>";
 				strMessage = strMessage + "Regards" + "<br>";
@@ -708,7 +706,7 @@ namespace EvroTra.approveFilings
 				mailMessage = new MailMessage();
 				SmtpMail.SmtpServer=ConfigurationSettings.AppSettings["smtpServer"].ToString();
 				mailMessage.From="corpfilingadmin@corpfiling.example";
-				mailMessage.To=strEmailIDX;
+				mailMessage.To=strEmailID;
 				mailMessage.Subject=strSubject;
 				mailMessage.Body=strMessage;
 				mailMessage.Priority=MailPriority.High;
