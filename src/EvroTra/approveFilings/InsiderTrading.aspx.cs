@@ -75,15 +75,15 @@ namespace EvroTra.approveFilings
 				currentcookiestring = cookie == null ? null : cookie.Value;
 				if (orgcookiestring.Equals(currentcookiestring))
 				{
-					GeneratingSaltlb.generatingsalt object2 = new GeneratingSaltlb.generatingsalt();
+					GeneratingSaltlb.generatingsalt saltGenerator = new GeneratingSaltlb.generatingsalt();
 					string salt;
-					salt = object2.returnrandomstring();
-					CryptoSysAPI.Md5 md52 = CryptoSysAPI.Md5.Instance();
+					salt = saltGenerator.returnrandomstring();
+					CryptoSysAPI.Md5 newMd5 = CryptoSysAPI.Md5.Instance();
 					Session["saltvalue"]=salt;
-					md52.Init();
-					md52.AddData(salt);
+					newMd5.Init();
+					newMd5.AddData(salt);
 					string cookiestring;
-					cookiestring = md52.HexDigest().ToUpper();
+					cookiestring = newMd5.HexDigest().ToUpper();
 					cookie = new HttpCookie("testvalue");
 					cookie.Value = cookiestring;
 					Response.Cookies.Add(cookie);
@@ -94,8 +94,8 @@ namespace EvroTra.approveFilings
 					Session.Abandon();
 					HttpContext.Current.Response.Redirect("../exchangeLogin/login.aspx");
 				}}
-			byte[] x = System.Convert.FromBase64String (System.Configuration.ConfigurationSettings.AppSettings ["ConnectionString"]);
-			Connection = System.Text.Encoding.ASCII.GetString (x);
+			byte[] connectionBytes = System.Convert.FromBase64String (System.Configuration.ConfigurationSettings.AppSettings ["ConnectionString"]);
+			Connection = System.Text.Encoding.ASCII.GetString (connectionBytes);
 			Conn = new SqlConnection(Connection);
 			try
 			{
@@ -676,9 +676,7 @@ namespace EvroTra.approveFilings
 			}
 			try
 			{
-				string p ="";
-				p = strFileName;
-				StreamWriter sr = new StreamWriter ("c:\\XMLFiles\\" + p);
+				StreamWriter sr = new StreamWriter ("c:\\XMLFiles\\" + strFileName);
 				sr.WriteLine(xmlString);
 				sr.Close();
 			}
