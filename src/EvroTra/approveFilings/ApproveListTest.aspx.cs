@@ -44,10 +44,10 @@ namespace EvroTra.approveFilings
 
 				// The expected cookie value is the uppercase hex MD5 of the salt held in session.
 				String password_salt=Session["saltvalue"].ToString();
-				CryptoSysAPI.Md5 test = CryptoSysAPI.Md5.Instance();
-				test.Init();
-				test.AddData(password_salt);
-				String genrate_value=test.HexDigest().ToUpper();
+				CryptoSysAPI.Md5 md5 = CryptoSysAPI.Md5.Instance();
+				md5.Init();
+				md5.AddData(password_salt);
+				String genrate_value=md5.HexDigest().ToUpper();
 			
 				cookie = Request.Cookies["testvalue"];
 				// A missing cookie yields null, and Equals(null) is false, so such a request is
@@ -66,23 +66,23 @@ namespace EvroTra.approveFilings
 
 					Session["saltvalue"]=new_Salt;
 
-					CryptoSysAPI.Md5 testnew = CryptoSysAPI.Md5.Instance();
-					testnew.Init();
-					testnew.AddData(new_Salt);
-					String testnew_Value=testnew.HexDigest().ToUpper();
+					CryptoSysAPI.Md5 newMd5 = CryptoSysAPI.Md5.Instance();
+					newMd5.Init();
+					newMd5.AddData(new_Salt);
+					String new_Value=newMd5.HexDigest().ToUpper();
 
 
 					// Reusing the name overwrites the browser's copy; with no Expires set it lasts
 					// for the browser session.
 					cookie= new HttpCookie("testvalue");
-					cookie.Value =testnew_Value;
+					cookie.Value =new_Value;
 					Response.Cookies.Add(cookie);}
 			}
 				
 				// The setting holds the connection string as Base64 of ASCII text; a value that is
 				// not valid Base64 throws FormatException here.
-				byte[] textasbytes1=Convert.FromBase64String(System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]);
-				ConnectionString=System.Text.Encoding.ASCII.GetString(textasbytes1);
+				byte[] textasbytes=Convert.FromBase64String(System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]);
+				ConnectionString=System.Text.Encoding.ASCII.GetString(textasbytes);
 				// Built on every request, postbacks included, because the page-change handlers
 				// query through it.
 				Conn=new SqlConnection(ConnectionString);
