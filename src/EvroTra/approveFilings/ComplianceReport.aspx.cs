@@ -441,18 +441,18 @@ namespace EvroTra.approveFilings
 			int min=dt.Minute;
 			int sec=dt.Second;
 
-			string day1 = dt.Day.ToString(); if(day<=9) day1="0" + day1;
-			string month1 = dt.Month.ToString();  if(month<=9) month1="0" + month1;
-			string year1 = dt.Year.ToString();
-            string hour1 = dt.Hour.ToString(); if (hour <= 9) hour1 = "0" + hour1;
-			string min1 =  dt.Minute.ToString(); if(min<=9) min1="0" + min1;
-			string sec1 = dt.Second.ToString(); if(sec<=9) sec1="0" + sec1;
+			string strDay = dt.Day.ToString(); if(day<=9) strDay="0" + strDay;
+			string strMonth = dt.Month.ToString();  if(month<=9) strMonth="0" + strMonth;
+			string strYear = dt.Year.ToString();
+            string strHour = dt.Hour.ToString(); if (hour <= 9) strHour = "0" + strHour;
+			string strMin =  dt.Minute.ToString(); if(min<=9) strMin="0" + strMin;
+			string strSec = dt.Second.ToString(); if(sec<=9) strSec="0" + strSec;
 
 			// Two-digit day, month, hour, minute and second: dd-MM-yyyy HH:mm:ss.
-			this.dtDate = day1 + "-" + month1 + "-" + year1 + " " + hour1 + ":" + min1 + ":" + sec1;
+			this.dtDate = strDay + "-" + strMonth + "-" + strYear + " " + strHour + ":" + strMin + ":" + strSec;
 			// ddMMyyHHmm with no separators. Two approvals for one scrip in the same minute get
 			// the same file name.
-			this.dtFileDate = day1 + month1 + year1.Substring(2,2) + "" + hour1 + "" + min1;
+			this.dtFileDate = strDay + strMonth + strYear.Substring(2,2) + "" + strHour + "" + strMin;
 
 			ComplianceItemsListV ComplianceList = new ComplianceItemsListV();
 			ComplianceList=getlatestComplianceRep(Complianceid);
