@@ -35,7 +35,7 @@ namespace EvroTra.approveFilings
 		protected System.Web.UI.WebControls.Button cmdReject;
 		protected System.Web.UI.WebControls.TextBox txtComment;
 		long RecordIDcount=0;
-		long RecordIDcount1=0;
+		long FormRecordIDcount=0;
 		FormDetailsITF formDetITF = new FormDetailsITF();
 		protected System.Web.UI.WebControls.Label lbl_formName;
 		protected System.Web.UI.WebControls.Label lbl_formHeadline;
@@ -142,7 +142,7 @@ namespace EvroTra.approveFilings
 				DataTable dtbl = new DataTable("InsiderTrading");
 				string inputValue = "";
 				int i = 0;
-				while (i < RecordIDcount1)
+				while (i < FormRecordIDcount)
 				{
 					if (formDetITF.recDet[i].IsPercentage && formDetITF.recDet[i].recordName.Trim().Equals("Shareholding subsequent to acquisition"))
 					{
@@ -158,20 +158,20 @@ namespace EvroTra.approveFilings
 				}
 				int j = 0;
 				DataRow dtrow = dtbl.NewRow();
-				while (j < RecordIDcount1)
+				while (j < FormRecordIDcount)
 				{
 					dtrow[j] = "<b>" + formDetITF.recDet[j].recordRank + "</b>";
 					j++;
 				}
 				dtbl.Rows.Add(dtrow);
 				noOfRows = 0;
-				noOfRows = RecordIDcount / RecordIDcount1;
+				noOfRows = RecordIDcount / FormRecordIDcount;
 				i=0;j=0;
 				while (i < noOfRows)
 				{
 					DataRow dtrow1 = dtbl.NewRow();
 					int k = 0;
-					while (k < RecordIDcount1)
+					while (k < FormRecordIDcount)
 					{
 						dtrow1[k] = HttpUtility.HtmlEncode(formDetITF.valueDet[j].value);
 						j++;
@@ -219,11 +219,11 @@ namespace EvroTra.approveFilings
 				drIT = scmdIT.ExecuteReader();
 				if (drIT.Read())
 					if (!drIT.IsDBNull(0))
-						RecordIDcount1 = drIT.GetInt32(0);
+						FormRecordIDcount = drIT.GetInt32(0);
 				drIT.Close();
-				if (RecordIDcount1 > 0)
+				if (FormRecordIDcount > 0)
 				{
-					formDetITF.recDet = new RecordDetailsITF[RecordIDcount1];
+					formDetITF.recDet = new RecordDetailsITF[FormRecordIDcount];
 					inputValue = "";
 					inputValue = "select a.record_id,b.record_name,b.record_rank,b.record_description,b.isactive,b.IsPercentage from ITF_RECORD_FORM_MASTER as a inner join ITF_RECORD_MASTER as b on a.record_id=b.record_id and a.form_id=" + fMasterID + " order by a.Record_Rank";
 					scmdIT = new SqlCommand(inputValue,Conn);
@@ -619,7 +619,7 @@ namespace EvroTra.approveFilings
 			{
 				xmlString+=" <Particular> ";
 				j = 0;
-				while ( j < RecordIDcount1 )
+				while ( j < FormRecordIDcount )
 				{
 					if	(formDetITF.recDet[j].recordName.Trim().Equals("Shareholding subsequent to acquisition") && formDetITF.recDet[j].IsPercentage)
 					{
